@@ -1,0 +1,9 @@
+namespace ObbeNex.Base
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class CDialogStringPickerItem
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Acr.IO;
+using System;
+
+namespace ObbeNex.Base {
+    public static class FileExtensions {
+        /// <summary>
+        /// Overloads are chosen by the static type. IFile values are converted to UTC, while the
+        /// IFileSystemObject version returns LastWriteTime unchanged.
+        /// </summary>
+        public static DateTime GetLastWriteTimeUTC(this IFile value) {
+            return value.LastWriteTime.ToUniversalTime();
+        }
+
+        public static DateTime GetLastWriteTimeUTC(this IFileSystemObject value) {
+            return value.LastWriteTime;
+        }
+    }
+}

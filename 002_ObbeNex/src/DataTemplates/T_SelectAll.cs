@@ -1,0 +1,12 @@
+namespace ObbeNex.DataTemplates
+{
+    /// <summary>
+    /// Bulk check actions applied to every item of a list.
+    /// </summary>
+    public enum T_SelectAll
+    {
+        SelectAll,
+        DeselectAll,
+        ToggleAll
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenbeVan.BasePolygon
+{
+    /// <summary>
+    /// Bemassung Anzeigeeigenschaft
+    /// </summary>
+    public enum T_ShowBemassung { Ohne, AutoPos, Direkt };
+}

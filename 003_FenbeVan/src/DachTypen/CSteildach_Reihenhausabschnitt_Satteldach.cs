@@ -1,0 +1,39 @@
+using ObbeNex.Base;
+using ObbeNex.Darstellung.SkiaSharp;
+using ObbeNex.Darstellung;
+using ObbeNex;
+using ELSANIAPlattformSpecific;
+using ELSANIARoofPlattformSpecific.CallByGraphic;
+using FenbeVan.Assistenten;
+using FenbeVan.Ausmittlung;
+using FenbeVan.BasePolygon;
+using FenbeVan.Darstellung.MFXQP;
+using FenbeVan.Darstellung.SKPaths;
+using FenbeVan.Django;
+using FenbeVan.Eingabe;
+using FenbeVan.Utils;
+using FenbeVan.Verwaltung;
+using FenbeVan.Zeichnung.SKCanvasWrapper;
+using SkiaSharp;
+using static FenbeVan.BasePolygon.CPolygon;
+using static FenbeVan.Darstellung.CPolygonDarstellung;
+using static FenbeVan.Darstellung.MFXQP.CPolygonBezugsobjektPfad;
+using static FenbeVan.Zeichnung.SKCanvasWrapper.CSKCanvasAbsolut;
+
+namespace FenbeVan.DachTypen
+{
+/// <summary>
+/// Terraced-house variant of the gable roof. The base constructor sets the rectangle floor plan,
+/// name and picture, and this constructor only adjusts them.
+/// </summary>
+internal class CSteildach_Reihenhausabschnitt_Satteldach: CSteildach_Satteldach
+    {
+    public CSteildach_Reihenhausabschnitt_Satteldach()
+        {
+        m_bMitReihenhausAbschnitt=true;
+        m_Name="Reihenhaus "+m_Name;
+        // For example "steildach_satteldach.png" becomes "steildach_reihenhaus_satteldach.png".
+        m_PictID=m_PictID.Replace("steildach_", "steildach_reihenhaus_");
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace DalbeBex.Berechnung
+{
+	/// <summary>
+	/// List of edge calculations.
+	/// </summary>
+	public class CKantenBerechnungArray : List<CKantenBerechnung>
+	{
+	}
+}

@@ -1,0 +1,27 @@
+using Android.App;
+using Android.App.Job;
+using Android.Content;
+using System;
+
+namespace PlattformSpecific.Android.Jobs
+{
+    public static class CJobSchedulerHelper
+    {
+
+        /// <summary>
+        /// Returns null when the service is missing or is not a JobScheduler, so callers must check
+        /// for null.
+        /// </summary>
+        public static JobScheduler GetJobScheduler(Context context)
+        {
+            Java.Lang.Object objectOfJobSchedulerService;
+            objectOfJobSchedulerService = context.GetSystemService("jobscheduler");
+            if (!(objectOfJobSchedulerService is JobScheduler))
+            {
+                return null;
+            }
+            return objectOfJobSchedulerService as JobScheduler;
+        }
+
+    }
+}
