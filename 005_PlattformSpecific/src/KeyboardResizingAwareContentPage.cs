@@ -9,7 +9,8 @@ namespace PlattformSpecific
             NOREACT = 0,
             PADDING = 1,
             RESIZE = 2,
-            SCROLL = 3
+            SCROLL = 3,
+            NOTHING_ON_KEYBOARD_SHOW = NOREACT
         }
 
         /// <summary>

@@ -97,6 +97,7 @@ namespace PlattformSpecific.NotificationImpl
     public enum ToastNotificatorDuration
     {
         Short, 
-        Long
+        Long,
+        Medium
     }
 }

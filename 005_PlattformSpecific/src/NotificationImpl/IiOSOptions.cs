@@ -1,0 +1,6 @@
+namespace PlattformSpecific.NotificationImpl
+{
+    public interface IiOSOptions
+    {
+    }
+}

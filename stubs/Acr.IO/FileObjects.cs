@@ -1,0 +1,201 @@
+// Stand-in for the Acr.IO package: IFile and IDirectory implemented over System.IO.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Acr.IO
+{
+    internal class CFile : IFile
+    {
+        readonly System.IO.FileInfo m_Info;
+
+        public CFile(string path)
+        {
+            m_Info = new System.IO.FileInfo(path);
+        }
+
+        System.IO.FileInfo Info
+        {
+            get { m_Info.Refresh(); return m_Info; }
+        }
+
+        public string Name => m_Info.Name;
+        public string FullName => m_Info.FullName;
+        public string Extension => m_Info.Extension;
+        public long Length => Info.Length;
+        public bool Exists => Info.Exists;
+        public IDirectory Directory => new CDirectory(m_Info.DirectoryName);
+        public DateTime LastAccessTime => Info.LastAccessTime;
+        public DateTime LastWriteTime => Info.LastWriteTime;
+        public DateTime CreationTime => Info.CreationTime;
+
+        public string MimeType
+        {
+            get
+            {
+                switch (Extension.ToLowerInvariant())
+                {
+                    case ".jpg": case ".jpeg": return "image/jpeg";
+                    case ".png": return "image/png";
+                    case ".pdf": return "application/pdf";
+                    case ".xml": return "text/xml";
+                    case ".txt": return "text/plain";
+                    case ".htm": case ".html": return "text/html";
+                    default: return "application/octet-stream";
+                }
+            }
+        }
+
+        void CreateDirectory()
+        {
+            System.IO.Directory.CreateDirectory(m_Info.DirectoryName);
+        }
+
+        public IFile CopyTo(string path)
+        {
+            return new CFile(Info.CopyTo(path).FullName);
+        }
+
+        public async Task<IFile> CopyToAsync(string path, bool overwrite = false, Action<FileCopyProgress> onProgress = null, CancellationToken cancelToken = default(CancellationToken))
+        {
+            long Total = Length;
+            long Copied = 0;
+            var Buffer = new byte[81920];
+            using (var Src = OpenRead())
+            using (var Dest = new System.IO.FileStream(path, overwrite ? System.IO.FileMode.Create : System.IO.FileMode.CreateNew))
+            {
+                int nRead;
+                while ((nRead = await Src.ReadAsync(Buffer, 0, Buffer.Length, cancelToken)) > 0)
+                {
+                    await Dest.WriteAsync(Buffer, 0, nRead, cancelToken);
+                    Copied += nRead;
+                    onProgress?.Invoke(new FileCopyProgress(Copied, Total));
+                }
+            }
+            return new CFile(path);
+        }
+
+        public System.IO.Stream Create()
+        {
+            CreateDirectory();
+            return m_Info.Create();
+        }
+
+        public void Delete()
+        {
+            m_Info.Delete();
+        }
+
+        public void MoveTo(string path)
+        {
+            System.IO.File.Move(FullName, path);
+        }
+
+        public System.IO.Stream Open(FileMode mode)
+        {
+            return Open(mode, mode == FileMode.Append ? FileAccess.Write : FileAccess.ReadWrite);
+        }
+
+        public System.IO.Stream Open(FileMode mode, FileAccess access)
+        {
+            return Open(mode, access, FileShare.None);
+        }
+
+        public System.IO.Stream Open(FileMode mode, FileAccess access, FileShare share)
+        {
+            if (mode != FileMode.Open && mode != FileMode.Truncate)
+                CreateDirectory();
+            return new System.IO.FileStream(FullName, (System.IO.FileMode)mode, (System.IO.FileAccess)access, (System.IO.FileShare)share);
+        }
+
+        public System.IO.Stream OpenRead()
+        {
+            return m_Info.OpenRead();
+        }
+
+        public System.IO.StreamReader OpenText()
+        {
+            return m_Info.OpenText();
+        }
+
+        // schreibt die Datei neu (ein vorhandener Inhalt wird verworfen)
+        public System.IO.Stream OpenWrite()
+        {
+            return Open(FileMode.Create, FileAccess.Write, FileShare.Read);
+        }
+
+        public override string ToString() => FullName;
+    }
+
+    internal class CDirectory : IDirectory
+    {
+        readonly System.IO.DirectoryInfo m_Info;
+
+        public CDirectory(string path)
+        {
+            m_Info = new System.IO.DirectoryInfo(path);
+        }
+
+        public string Name => m_Info.Name;
+        public string FullName => m_Info.FullName;
+        public bool Exists { get { m_Info.Refresh(); return m_Info.Exists; } }
+        public DateTime LastWriteTime { get { m_Info.Refresh(); return m_Info.LastWriteTime; } }
+        public IDirectory Parent => m_Info.Parent == null ? null : new CDirectory(m_Info.Parent.FullName);
+
+        public IEnumerable<IFile> Files => Exists ? m_Info.EnumerateFiles().Select(f => (IFile)new CFile(f.FullName)).ToList() : new List<IFile>();
+
+        // liefert das Dateiobjekt im (bei Bedarf angelegten) Verzeichnis; die Datei selbst entsteht erst beim Schreiben
+        public IFile CreateFile(string fileName)
+        {
+            m_Info.Create();
+            return GetFile(fileName);
+        }
+
+        public IDirectory CreateSubdirectory(string name)
+        {
+            m_Info.Create();
+            return new CDirectory(m_Info.CreateSubdirectory(name).FullName);
+        }
+
+        public bool FileExists(string fileName)
+        {
+            return System.IO.File.Exists(System.IO.Path.Combine(FullName, fileName));
+        }
+
+        public IFile GetFile(string fileName)
+        {
+            return new CFile(System.IO.Path.Combine(FullName, fileName));
+        }
+
+        public void MoveTo(string path)
+        {
+            m_Info.MoveTo(path);
+        }
+
+        public void Delete(bool recursive = false)
+        {
+            m_Info.Delete(recursive);
+        }
+
+        static System.IO.SearchOption ToSearchOption(FsSearchOption searchOption)
+        {
+            return searchOption == FsSearchOption.AllDirectories ? System.IO.SearchOption.AllDirectories : System.IO.SearchOption.TopDirectoryOnly;
+        }
+
+        public Task<IEnumerable<IFile>> GetFilesAsync(string searchPattern = null, FsSearchOption searchOption = FsSearchOption.TopDirectoryOnly)
+        {
+            return Task.Run(() => (IEnumerable<IFile>)m_Info.GetFiles(searchPattern ?? "*", ToSearchOption(searchOption))
+                .Select(f => (IFile)new CFile(f.FullName)).ToList());
+        }
+
+        public DirectoryListTask GetDirectoriesAsync(string searchPattern = null, FsSearchOption searchOption = FsSearchOption.TopDirectoryOnly)
+        {
+            return new DirectoryListTask(() => m_Info.GetDirectories(searchPattern ?? "*", ToSearchOption(searchOption))
+                .Select(d => (IDirectory)new CDirectory(d.FullName)).ToList());
+        }
+
+        public override string ToString() => FullName;
+    }
+}

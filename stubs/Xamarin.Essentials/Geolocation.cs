@@ -1,0 +1,78 @@
+// Stand-in for Xamarin.Essentials Location and Geolocation: the device position is read from
+// <data>/location.txt ("lat;lon", invariant culture); no file means no position (null).
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public enum DistanceUnits { Kilometers, Miles }
+    public enum GeolocationAccuracy { Default, Lowest, Low, Medium, High, Best }
+
+    public class Location
+    {
+        public Location(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+            Timestamp = DateTimeOffset.UtcNow;
+        }
+
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public DateTimeOffset Timestamp { get; set; }
+
+        // Großkreisentfernung (Haversine, Erdradius 6371 km)
+        public static double CalculateDistance(double latitudeStart, double longitudeStart, double latitudeEnd, double longitudeEnd, DistanceUnits units)
+        {
+            double Rad = Math.PI / 180;
+            double dLat = (latitudeEnd - latitudeStart) * Rad;
+            double dLon = (longitudeEnd - longitudeStart) * Rad;
+            double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) +
+                Math.Cos(latitudeStart * Rad) * Math.Cos(latitudeEnd * Rad) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+            double Km = 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
+            return units == DistanceUnits.Miles ? Km / 1.609344 : Km;
+        }
+
+        public static double CalculateDistance(Location start, double latitudeEnd, double longitudeEnd, DistanceUnits units)
+            => CalculateDistance(start.Latitude, start.Longitude, latitudeEnd, longitudeEnd, units);
+
+        public static double CalculateDistance(Location start, Location end, DistanceUnits units)
+            => CalculateDistance(start.Latitude, start.Longitude, end.Latitude, end.Longitude, units);
+
+        public override string ToString()
+            => String.Format(CultureInfo.InvariantCulture, "Latitude: {0}, Longitude: {1}", Latitude, Longitude);
+    }
+
+    public class GeolocationRequest
+    {
+        public GeolocationRequest() { }
+        public GeolocationRequest(GeolocationAccuracy accuracy) { DesiredAccuracy = accuracy; }
+        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout) { DesiredAccuracy = accuracy; Timeout = timeout; }
+        public GeolocationAccuracy DesiredAccuracy { get; set; }
+        public TimeSpan Timeout { get; set; }
+    }
+
+    public static class Geolocation
+    {
+        static Location ReadLocation()
+        {
+            string Text = CDataFolder.ReadText("location.txt");
+            if (String.IsNullOrEmpty(Text))
+                return null;
+            string[] Parts = Text.Split(';');
+            double Lat, Lon;
+            if (Parts.Length < 2
+                || !double.TryParse(Parts[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out Lat)
+                || !double.TryParse(Parts[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out Lon))
+                return null;
+            return new Location(Lat, Lon);
+        }
+
+        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(ReadLocation());
+
+        public static Task<Location> GetLocationAsync(GeolocationRequest request = null, CancellationToken cancelToken = default(CancellationToken))
+            => Task.FromResult(ReadLocation());
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using PlattformSpecific;
+using PlattformSpecific.Download;
+using PlattformSpecific.NotificationImpl;
+using Xunit;
+
+namespace VelviRex.Tests
+{
+    public class PlattformSpecificTests
+    {
+        // The wrappers read CPlattformSpecific.Current once; a fresh instance through the private
+        // constructor sees the state before Initialize, as on a platform without an implementation.
+        static T CreateFresh<T>() => (T)Activator.CreateInstance(typeof(T), nonPublic: true);
+
+        [Fact]
+        public void WrapperOhneImplementierung_FallsBackAsDocumented()
+        {
+            var ps = CPlattformSpecific.Current;
+            var (notificator, downloadManager) = (ps.m_Notificator, ps.m_DownloadManager);
+            ps.m_Notificator = null;
+            ps.m_DownloadManager = null;
+            try
+            {
+                Assert.True(CreateFresh<CDownloadManager>().IsCurrentNetworkMetered());
+                var result = CreateFresh<CNotificator>().Notify(new NotificationOptions { Title = "T", Description = "D" }).Result;
+                Assert.Equal(NotificationAction.Failed, result.Action);
+            }
+            finally
+            {
+                (ps.m_Notificator, ps.m_DownloadManager) = (notificator, downloadManager);
+            }
+        }
+    }
+}
