@@ -1,4 +1,5 @@
 using SkiaSharp;
+using ObbeNex.Base;
 
 namespace ObbeNex
 {

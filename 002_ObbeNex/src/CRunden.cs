@@ -8,7 +8,7 @@ namespace ObbeNex
     /// </summary>
     public class CRunden
     {
-        public static void RundeAufNachkommastellen(ref Double val, int AnzahlNK)
+        public static void RundeAufNachkommastellen(ref Double val, int AnzahlNK = 3)
         {
             val = Math.Round(val, AnzahlNK);
         }

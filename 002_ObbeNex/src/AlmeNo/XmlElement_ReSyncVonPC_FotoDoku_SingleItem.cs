@@ -2,6 +2,7 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
+using Acr.IO;
 using Plugin.Media.Abstractions;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;

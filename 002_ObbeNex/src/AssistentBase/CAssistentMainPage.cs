@@ -37,9 +37,9 @@ namespace ObbeNex.AssistentBase
         {
             m_bHasToolbarOben = true;
 
-            m_ButtonLast = CCommon.CreateShortcutImage("links.png", null);
+            m_ButtonLast = CCommon.CreateShortcutImage("links.png", (Command)null);
             m_ButtonLast.Command = new Command(() => OnButtonClicked(-1));
-            m_ButtonNext = CCommon.CreateShortcutImage("rechts.png", null);
+            m_ButtonNext = CCommon.CreateShortcutImage("rechts.png", (Command)null);
             m_ButtonNext.Command = new Command(() => OnButtonClicked(1));
 
 

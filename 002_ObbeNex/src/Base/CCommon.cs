@@ -3,6 +3,7 @@ using System;
 using ObbeNex.Base;
 using ObbeNex.Base.Formel;
 using ObbeNex.Controls;
+using Xamarin.Forms;
 
 
 namespace ObbeNex.Base {
@@ -11,7 +12,7 @@ namespace ObbeNex.Base {
     /// Static helpers shared by the app's pages: icon file names, uniformly styled controls, number
     /// parsing and German-style formatting, text and list helpers.
     /// </summary>
-    public class CCommon {
+    public static class CCommon {
         #region Constants ...
         public const System.Globalization.NumberStyles NumberStyle = System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign;
         public const string m_strCancelIcon = "links.png";
@@ -112,7 +113,20 @@ namespace ObbeNex.Base {
             await vw.ScaleTo(1, 50, Xamarin.Forms.Easing.Linear);
         }
 
-        public static void AddTapGesture(Xamarin.Forms.View vw, Action execute, Func<bool> IsCurrentlyEnabled = null) {
+        /// <summary>
+        /// First Anzahl characters, or the whole text when it is shorter.
+        /// </summary>
+        public static string Left(this string Text, int Anzahl) {
+            return Text.Length <= Anzahl ? Text : Text.Substring(0, Math.Max(0, Anzahl));
+        }
+        /// <summary>
+        /// Same as CSuccessResult.Success(Result); a null result counts as failure.
+        /// </summary>
+        public static bool Success(this CSuccessResult Result) {
+            return CSuccessResult.Success(Result);
+        }
+
+        public static void AddTapGesture(this Xamarin.Forms.View vw, Action execute, Func<bool> IsCurrentlyEnabled = null) {
             vw.GestureRecognizers.Add(CreateTapGesture(vw, execute, IsCurrentlyEnabled));
         }
         /// <summary>
@@ -538,7 +552,7 @@ namespace ObbeNex.Base {
         /// Adds the separator only between texts and skips it when the builder already ends with
         /// it, so separators are not doubled. Blank text is ignored completely.
         /// </summary>
-        public static void AppendText(System.Text.StringBuilder sb, string Text, string Trenner = "\n") {
+        public static void AppendText(this System.Text.StringBuilder sb, string Text, string Trenner = "\n") {
             if (string.IsNullOrWhiteSpace(Text)) {
                 return;
             }

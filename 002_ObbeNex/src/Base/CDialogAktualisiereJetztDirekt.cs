@@ -48,7 +48,7 @@ namespace ObbeNex.Base
 			// All warnings share one label, one per line, next to a single warning icon.
 			if ( arrNote.Count > 0 )
 			{
-				var imgWarnung = CCommon.CreateShortcutImage( "warnung.png", null );
+				var imgWarnung = CCommon.CreateShortcutImage( "warnung.png", (Command)null );
 				imgWarnung.BackgroundColor = Color.Transparent;
 				var lb = CCommon.CreateTextLabel( arrNote[ 0 ] );
 				lb.VerticalOptions = LayoutOptions.FillAndExpand;

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms.PlatformConfiguration;
 using ObbeNex.Pages;
-using ObbeNex.Forms;
 using Xamarin.Forms;
 
 

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms.PlatformConfiguration;
 using ObbeNex.Pages;
 using ObbeNex.Controls;
-using ObbeNex.Forms;
 using Xamarin.Forms;
 
 namespace ObbeNex.Base

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms.PlatformConfiguration;
 using ObbeNex.Pages;
 using ObbeNex.Controls;
-using ObbeNex.Forms;
 using Xamarin.Forms;
 
 namespace ObbeNex.Base

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using ObbeNex.Forms;
 using ObbeNex.Pages;
 using System.Threading.Tasks;
 using ObbeNex.Controls;

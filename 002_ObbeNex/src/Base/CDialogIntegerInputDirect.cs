@@ -1,5 +1,4 @@
 using System;
-using ObbeNex.Forms;
 using Xamarin.Forms;
 
 namespace ObbeNex.Base

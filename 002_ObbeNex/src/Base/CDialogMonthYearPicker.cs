@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms.PlatformConfiguration;
 using ObbeNex.Pages;
-using ObbeNex.Forms;
 using Xamarin.Forms;
 using ObbeNex.Controls;
 

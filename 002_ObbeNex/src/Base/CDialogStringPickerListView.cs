@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using ObbeNex.Forms;
 using ObbeNex.Pages;
 using ObbeNex.Controls;
 

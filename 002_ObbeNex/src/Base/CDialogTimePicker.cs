@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using ObbeNex.Controls;
-using ObbeNex.Forms;
 using ObbeNex.Pages;
 using System;
 using System.Threading.Tasks;

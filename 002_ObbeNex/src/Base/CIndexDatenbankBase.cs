@@ -7,7 +7,6 @@ using ObbeNex.DocView;
 using DebugT = System.Diagnostics.Debug;
 using System.Runtime;
 using ObbeNex.Pages;
-using ObbeNex.Werkzeuge;
 using System.Threading;
 using System.Diagnostics;
 using ObbeNex;

@@ -100,7 +100,8 @@ public abstract class CSimpleListBaseEntry : CListViewItem
     public enum T_TextSrcMode
         {
         NormalString,
-        FormattedText
+        FormattedText,
+        Text = NormalString
         }
     }
 

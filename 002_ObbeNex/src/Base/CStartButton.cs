@@ -33,7 +33,7 @@ public class CStartButton
     protected ObbeNex.Pages.T_StartAction m_StartAction;
     protected Func<bool> m_IsCurrentlyEnabled;
 
-    public CStartButton(string _Bezeichnung, ObbeNex.Pages.T_StartAction _StartAction, Func<bool> _IsCurrentlyEnabled= null)
+    public CStartButton(string _Bezeichnung, ObbeNex.Pages.T_StartAction _StartAction = null, Func<bool> _IsCurrentlyEnabled= null)
         {
         m_Bezeichnung_H = _Bezeichnung;
         m_StartAction = _StartAction;

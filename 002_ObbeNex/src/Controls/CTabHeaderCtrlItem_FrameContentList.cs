@@ -17,7 +17,7 @@ namespace ObbeNex.Controls
 
         protected bool m_bUseScrollViewAsParent = true;
 
-        public CTabHeaderCtrlItem_FrameContentList(PageBaseWithProgress _ParentContentPage, string _Title, string _IconID)
+        public CTabHeaderCtrlItem_FrameContentList(PageBaseWithProgress _ParentContentPage, string _Title, string _IconID = null)
             : base(_Title, _IconID)
         {
             m_ParentContentPage = _ParentContentPage;

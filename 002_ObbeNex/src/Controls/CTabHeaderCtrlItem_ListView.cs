@@ -19,7 +19,7 @@ namespace ObbeNex.Controls
     protected abstract DataTemplate CreateDataTemplate();
     protected abstract void SetItemSource();
 
-    public CTabHeaderCtrlItem_ListView( string _Title, string _IconID) : base(_Title, _IconID)
+    public CTabHeaderCtrlItem_ListView( string _Title, string _IconID = null) : base(_Title, _IconID)
     {
     }
 

@@ -17,7 +17,7 @@ namespace ObbeNex.Controls
         private Label m_LblDatenstand;
         public MFListViewMitSuche<T> m_MFListViewMitSuche;
         
-        public CTabHeaderCtrlItem_ListViewMitSuche(String _Title, String _IconID) : base(_Title, _IconID)
+        public CTabHeaderCtrlItem_ListViewMitSuche(String _Title, String _IconID = null) : base(_Title, _IconID)
         {
         }
 

@@ -223,7 +223,7 @@ namespace ObbeNex.Controls
         /// Decodes a stream into an SKImage and reports the encoded pixel size through
         /// OriginalGroesse. Decode errors are returned as the exception message together with null.
         /// </summary>
-        public static SKImage CreateSKImage(Stream stream, out string Fehlermeldung, out SKSizeI OriginalGroesse, SKSize? RenderSize)
+        public static SKImage CreateSKImage(Stream stream, out string Fehlermeldung, out SKSizeI OriginalGroesse, SKSize? RenderSize = null)
         {
             Fehlermeldung = null;
             OriginalGroesse = new SKSizeI(0, 0);

@@ -7,6 +7,7 @@ namespace ObbeNex.DataTemplates
     {
         SelectAll,
         DeselectAll,
-        ToggleAll
+        ToggleAll,
+        SA_TOGGLE = ToggleAll
     }
 }

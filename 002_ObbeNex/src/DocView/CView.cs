@@ -1,7 +1,6 @@
 using System;
 
 using Xamarin.Forms;
-using ObbeNex.Model;
 using ObbeNex.Base;
 using System.Threading.Tasks;
 using ObbeNex.Pages;

@@ -13,6 +13,7 @@ using System.Threading;
 using ObbeNex.GalleryAccess;
 using PlattformSpecific.NotificationImpl;
 using PlattformSpecific.PermissionHelper;
+using PlattformSpecific.GalleryAccess;
 using static Xamarin.Essentials.Permissions;
 using Xamarin.Essentials;
 

@@ -348,7 +348,7 @@ namespace ObbeNex.Gestures
                             {
                                 m_bRotateDisabledBecauseHasMovedTooMuch = InfoArray[0].m_Dist >= GetMinDistForMoveInPixel() && InfoArray[1].m_Dist >= GetMinDistForMoveInPixel();
                                 if (m_bRotateDisabledBecauseHasMovedTooMuch)
-                                    ObbeNex.Base.CObject.TraceRelease("Has moved too much for rotate");
+                                    ObbeNex.CObject.TraceRelease("Has moved too much for rotate");
                             }
 
                             double AngDiff = InfoArray[0].CalcRotate(InfoArray[1]);
@@ -424,7 +424,7 @@ namespace ObbeNex.Gestures
             if (LastMode != m_TouchMode)
             {
                 LastMode = m_TouchMode;
-                ObbeNex.Base.CObject.TraceDebug("Changed to {0}", GetCurrentTouchActionName());
+                ObbeNex.CObject.TraceDebug("Changed to {0}", GetCurrentTouchActionName());
             }
         }
 

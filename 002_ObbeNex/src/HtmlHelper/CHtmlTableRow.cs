@@ -14,7 +14,7 @@ namespace ObbeNex.HtmlHelper
         /// <summary>
         /// This equals the writer's default colour, so by default the cells emit no colour style.
         /// </summary>
-        Xamarin.Forms.Color     m_TxtColor = ObbeNex.Base.IxdaTor.m_ColorForeground;
+        Xamarin.Forms.Color     m_TxtColor = ObbeNex.Base.MFColors.m_ColorForeground;
         List<CHtmlTableCol>     m_ColArray = new List<CHtmlTableCol>();
         public CHtmlTableRow( CHtmlTableHelper _Table)
         {

@@ -24,7 +24,7 @@ namespace ObbeNex.HtmlHelper
         private CHtmlWriterBase m_Writer;
         public string m_Title = "";
 
-        public static readonly Color m_DefaultTxtColor = ObbeNex.Base.IxdaTor.m_ColorForeground;
+        public static readonly Color m_DefaultTxtColor = ObbeNex.Base.MFColors.m_ColorForeground;
 
         public CHtmlWriterHelper(CHtmlWriterBase _Writer)
         {

@@ -125,7 +125,7 @@ namespace ObbeNex.Pages
                 }
             };
 
-            ObbeNex.Pages.PlatformHelper.Set_iOS_SafeArea(this, m_MainPageContainer);
+            ObbeNex.PlatformHelper.Set_iOS_SafeArea(this, m_MainPageContainer);
 
 
             m_MainParentCtrl.Margin = new Thickness(m_MainMaringLeftRigth, 0, m_MainMaringLeftRigth, 0);

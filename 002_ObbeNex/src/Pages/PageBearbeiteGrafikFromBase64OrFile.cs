@@ -21,7 +21,7 @@ namespace ObbeNex.Pages
         protected string m_Filename;
         protected abstract void OnNewData(string strBase64, string Filename, List<CDrawingObjectPath> completedPaths);
         public bool m_bIntegriereMarkierungGleichInBild = true;
-        public PageBearbeiteGrafikFromBase64OrFile(string _JpgGrafikBase64, string _Filename) : base(null)
+        public PageBearbeiteGrafikFromBase64OrFile(string _JpgGrafikBase64, string _Filename = null) : base(null)
         {
             m_OkCancelHelper = new PageOkCancelHelper(this, new PageOkCancelHelper.T_OnUpdateDataFct(OnUpdateData));
             m_Image.m_bSupportMove = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ObbeNex.Base;
+using Acr.IO;
 
 namespace ObbeNex.SoundRecording
 {

@@ -7,6 +7,8 @@ namespace ObbeNex.Tabelle
     {
         Links = 0,
         Mitte,
-        Rechts
+        Rechts,
+        Left = Links,
+        Right = Rechts
     }
 }

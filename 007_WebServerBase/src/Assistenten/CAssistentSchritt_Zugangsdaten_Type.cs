@@ -37,7 +37,7 @@ namespace WebServerBase.Assistenten
                 return CSuccessResult.Fehler(ErrorMessage);
             }
 
-            if (m_TypeEingabe.m_Typ == T_VerbindungsTyp.Unknown)
+            if (m_TypeEingabe.m_Typ == T_VerbindungsTyp.Unbekannt)
             {
                 return CSuccessResult.Fehler("Bitte einen Verbindungstyp wählen");
             }

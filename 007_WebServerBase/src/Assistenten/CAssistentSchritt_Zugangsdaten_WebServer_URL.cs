@@ -3,8 +3,6 @@ using ObbeNex.AssistentBase;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Download;
-using ObbeNex.SimpleTypes;
-using ObbeNex.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using ObbeNex;
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
-using ObbeNex.Dialogs;
-using ObbeNex.Pages.InputDialog;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
 using Xamarin.Forms;
@@ -102,7 +100,7 @@ namespace WebServerBase.Base
 
 		public override string GetStatus()
 		{
-			return (((m_Status == T_DatenaktualisierungStatus.Wartestellung) ? "warte auf Server-Check" : base.GetStatus()) + "\n") + CFileHelper.GetFilename(m_Dokument);
+			return (((m_Status == T_DatenaktualisierungStatus.WarteAufStart) ? "warte auf Server-Check" : base.GetStatus()) + "\n") + CFileHelper.GetFilename(m_Dokument);
 		}
 
 		/// <summary>
@@ -111,7 +109,7 @@ namespace WebServerBase.Base
 		/// </summary>
 		protected override bool CanStartTaskNow()
 		{
-			if (m_Status != T_DatenaktualisierungStatus.Wartestellung && ((m_Status == T_DatenaktualisierungStatus.Cancelled) == false))
+			if (m_Status != T_DatenaktualisierungStatus.WarteAufStart && ((m_Status == T_DatenaktualisierungStatus.Cancelled) == false))
 			{
 				return false;
 			}

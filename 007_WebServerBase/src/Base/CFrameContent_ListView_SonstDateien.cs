@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ObbeNex;
 using ObbeNex.Base;
-using ObbeNex.Dialogs;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using WebServerBase.Datenaktualisierung;

@@ -1,7 +1,6 @@
 using System;
 using ObbeNex;
 using ObbeNex.Base;
-using ObbeNex.Dialogs;
 using ObbeNex.DocView;
 using Xamarin.Forms;
 

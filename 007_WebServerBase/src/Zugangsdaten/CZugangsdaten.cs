@@ -5,31 +5,6 @@ namespace WebServerBase.Zugangsdaten
     using System.Collections.Generic;
 
 
-    // Verbinundungstyp zum Server
-
-    /// <summary>
-    /// Typ des zu nutzende Servers
-    /// </summary>
-    public enum T_VerbindungsTyp
-    {
-        /// <summary>
-        /// Zero is the stored default, so a fresh install reports Unbekannt until a type is chosen.
-        /// </summary>
-        Unbekannt = 0,
-        // Verbindung wird etabliert über einen vorgegebenen Adress-Pfad + NurMail, also Daten alle via Mail exportiert und importiert
-        [StringValue("Mf Server-Zugriff")]
-        MobilKonverter,
-        // Verbindung wird etabliert über einen konfigurierten Server
-        // Login und Passwort sind notwendig
-        // Server ist entweder Test- oder Live-Server
-        [StringValue("Haupt-Server-Zugriff")]
-        WebServer,
-        // Verbindung wird etabliert über: NurEmail, dass ist mehr eine interne Zugriffsfähigkeit -- urspünglich auch mal als MobilKonverter geplant
-        // Login und Passwort sind optional und in Abhängigkeit des Servers
-        [StringValue("nur Email ohne Synchronisieren")]
-        NurEmail,
-    }
-
 
     public class CVerbindungsTypItem
     {

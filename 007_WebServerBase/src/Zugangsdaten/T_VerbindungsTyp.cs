@@ -1,11 +1,6 @@
 using ObbeNex;
 using ObbeNex.Base;
-using ObbeNex.Datenbank_User;
 using ObbeNex.Download;
-using ObbeNex.SimpleTypes;
-using ObbeNex.Utilities;
-using ObbeNex.Utilities.Prefs;
-using ObbeNex.Utilities.PrefTypes;
 using WebServerBase.Assistenten;
 using Xamarin.Essentials;
 
@@ -33,7 +28,12 @@ namespace WebServerBase.Zugangsdaten
         MobilKonverter= 2,
         NurEmail = 3,
 
-        LastItemType=3
+        LastItemType=3,
+
+        /// <summary>
+        /// Outside the choice range: works only with the built-in data (no server, no user files).
+        /// </summary>
+        Native = 4
     }
 
     //###################################################

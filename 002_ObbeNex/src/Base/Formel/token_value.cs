@@ -22,6 +22,10 @@ namespace ObbeNex.Base.Formel
         /// </summary>
         _ERROR = 3,
         /// <summary>
+        /// comment (; or Tab): the rest of the text is not evaluated
+        /// </summary>
+        WHAT = 4,
+        /// <summary>
         /// Operator tokens reuse their character code as the id, so a single character maps
         /// straight to its token.
         /// </summary>
@@ -45,6 +49,10 @@ namespace ObbeNex.Base.Formel
         /// </summary>
         DIV1 = (int)':',
         POW = (int)'^',
+        LClag = (int)'(',
+        RClag = (int)')',
+        LOBrc = (int)'[',
+        ROBrc = (int)']',
         /// <summary>
         /// ;
         /// </summary>
