@@ -30,7 +30,7 @@ namespace ObbeNex.XMLHelper
         }
         protected override string GetValueAsString()
         {
-            return CCommon.FormatLocale(Value, m_AnzahlNK);
+            return CCommon.FormatLocale(Value, m_AnzahlNK, false);
         }
         protected override CSuccessResult SetValueFromString(int MainVersion, string Val)
         {

@@ -1,0 +1,201 @@
+// Stand-in for Mono.Android's Android.App core types used by 006 and the app head: Activity (lifecycle driven
+// by the host through the Perform* calls, like the Android framework), Application, Service, Result,
+// [Activity], PendingIntent and the system DownloadManager (downloads over HttpClient into a file URI).
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Xamarin.Forms.Platform.Android;
+
+namespace Android.App
+{
+    public enum Result
+    {
+        Canceled = 0, FirstUser = 1, Ok = -1
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string RoundIcon { get; set; }
+        public string Theme { get; set; }
+        public bool MainLauncher { get; set; }
+        public bool Exported { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+
+    /// <summary>The process's Application object; Application.Context is the application context.</summary>
+    public class Application : Context
+    {
+        static Application s_Current;
+
+        public Application() { s_Current = this; }
+
+        public static Context Context => s_Current ?? new Application();
+        public override Context ApplicationContext => this;
+    }
+
+    public abstract class Service : Context
+    {
+    }
+
+    /// <summary>
+    /// An activity. The host plays the framework: PerformCreate/Start/Resume/Pause/Stop/Destroy,
+    /// PerformNewIntent and PerformActivityResult call the protected On* methods, which must call their base.
+    /// </summary>
+    public class Activity : Context
+    {
+        internal enum T_State { Neu, Created, Started, Resumed, Paused, Stopped, Destroyed }
+        internal T_State m_State = T_State.Neu;
+        bool m_CalledBase;
+
+        public Intent Intent { get; set; } = new Intent("android.intent.action.MAIN").AddCategory("android.intent.category.LAUNCHER");
+        public bool IsFinishing { get; private set; }
+        public bool IsResumed => m_State == T_State.Resumed;
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { m_CalledBase = true; AndroidHostRuntime.CurrentActivity = this; }
+        protected virtual void OnStart() { m_CalledBase = true; }
+        protected virtual void OnResume() { m_CalledBase = true; AndroidHostRuntime.CurrentActivity = this; }
+        protected virtual void OnPause() { m_CalledBase = true; }
+        protected virtual void OnStop() { m_CalledBase = true; }
+        protected virtual void OnDestroy() { m_CalledBase = true; }
+        protected virtual void OnNewIntent(Intent intent) { m_CalledBase = true; }
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { m_CalledBase = true; }
+
+        void Perform(string name, T_State newState, Action call, bool checkBase = true)
+        {
+            m_CalledBase = false;
+            if (newState != T_State.Neu)
+                m_State = newState;
+            AndroidHostRuntime.RunOnMainThread(call);
+            if (checkBase && !m_CalledBase)
+                throw new InvalidOperationException("SuperNotCalledException: " + GetType().Name + " did not call through to base." + name + "()");
+        }
+
+        public void PerformCreate(Bundle savedInstanceState) => Perform("OnCreate", T_State.Created, () => OnCreate(savedInstanceState));
+        public void PerformStart()
+        {
+            if (m_State == T_State.Neu) PerformCreate(null);
+            Perform("OnStart", T_State.Started, OnStart);
+        }
+        public void PerformResume()
+        {
+            if (m_State != T_State.Started && m_State != T_State.Paused) PerformStart();
+            Perform("OnResume", T_State.Resumed, OnResume);
+        }
+        public void PerformPause() { if (m_State == T_State.Resumed) Perform("OnPause", T_State.Paused, OnPause); }
+        public void PerformStop() { PerformPause(); if (m_State == T_State.Paused || m_State == T_State.Started) Perform("OnStop", T_State.Stopped, OnStop); }
+        public void PerformDestroy() { PerformStop(); Perform("OnDestroy", T_State.Destroyed, OnDestroy); }
+        public void PerformNewIntent(Intent intent) { Intent = intent; Perform("OnNewIntent", T_State.Neu, () => OnNewIntent(intent), false); }
+        public void PerformActivityResult(int requestCode, Result resultCode, Intent data)
+            => Perform("OnActivityResult", T_State.Neu, () => OnActivityResult(requestCode, resultCode, data), false);
+
+        /// <summary>Another activity (e.g. the speech recogniser) is asked for; the host answers it.</summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode) => AndroidHostRuntime.AddActivityRequest(this, intent, requestCode);
+        public void StartActivity(Intent intent) => AndroidHostRuntime.AddActivityRequest(this, intent, -1);
+        public virtual void Finish() { IsFinishing = true; }
+        /// <summary>The back key (host: "back"); by default the activity finishes.</summary>
+        public virtual void OnBackPressed() => Finish();
+        public void RunOnUiThread(Action action) => AndroidHostRuntime.Looper.PostOrRun(action);
+    }
+
+    [Flags]
+    public enum PendingIntentFlags
+    {
+        Mutable = 33554432, Immutable = 67108864, UpdateCurrent = 134217728, CancelCurrent = 268435456,
+        NoCreate = 536870912, OneShot = 1073741824
+    }
+
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        readonly bool m_IsBroadcast;
+        readonly Context m_Context;
+
+        PendingIntent(Context context, int requestCode, Intent intent, PendingIntentFlags flags, bool broadcast)
+        {
+            m_Context = context; RequestCode = requestCode; Intent = new Intent(intent); Flags = flags; m_IsBroadcast = broadcast;
+        }
+
+        public Intent Intent { get; }
+        public int RequestCode { get; }
+        public PendingIntentFlags Flags { get; }
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+            => new PendingIntent(context, requestCode, intent, flags, false);
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+            => new PendingIntent(context, requestCode, intent, flags, true);
+
+        /// <summary>Fires the intent, optionally filled in (a tapped widget row merges its fill-in intent's extras).</summary>
+        public void Send(Intent fillIn = null)
+        {
+            var intent = new Intent(Intent);
+            if (fillIn?.Extras != null)
+                intent.PutExtras(fillIn.Extras);
+            if (m_IsBroadcast)
+                m_Context.SendBroadcast(intent);
+            else
+                AndroidHostRuntime.AddActivityRequest(null, intent, -1);
+        }
+    }
+
+    public enum DownloadVisibility
+    {
+        Visible = 0, VisibleNotifyCompleted = 1, Hidden = 2, VisibleNotifyOnlyCompletion = 3
+    }
+
+    /// <summary>The system download service: each request is fetched in the background into its file URI.</summary>
+    public class DownloadManager : Java.Lang.Object
+    {
+        long m_LastId;
+
+        public class Request : Java.Lang.Object
+        {
+            public Request(global::Android.Net.Uri uri)
+            {
+                string scheme = uri.Scheme;
+                if (scheme != "http" && scheme != "https")
+                    throw new ArgumentException("Can only download HTTP/HTTPS URIs: " + uri);
+                Uri = uri;
+            }
+
+            public global::Android.Net.Uri Uri { get; }
+            public global::Android.Net.Uri DestinationUri { get; private set; }
+            public DownloadVisibility NotificationVisibility { get; private set; }
+
+            public Request SetDestinationUri(global::Android.Net.Uri uri) { DestinationUri = uri; return this; }
+            public Request SetNotificationVisibility(DownloadVisibility visibility) { NotificationVisibility = visibility; return this; }
+        }
+
+        /// <summary>Starts the download and returns its id; the destination must be a file:// URI.</summary>
+        public long Enqueue(Request request)
+        {
+            string target;
+            if (request.DestinationUri != null)
+            {
+                if (request.DestinationUri.Scheme != "file")
+                    throw new ArgumentException("Not a file URI: " + request.DestinationUri);
+                target = request.DestinationUri.Path;
+            }
+            else
+                target = Path.Combine(AndroidHostRuntime.DataFolder, "Download", Path.GetFileName(request.Uri.Path));
+
+            long id = Interlocked.Increment(ref m_LastId);
+            Task.Run(async () =>
+            {
+                using (var http = new HttpClient())
+                {
+                    var bytes = await http.GetByteArrayAsync(request.Uri.ToString());
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
+                    File.WriteAllBytes(target, bytes);
+                }
+            });
+            return id;
+        }
+    }
+}

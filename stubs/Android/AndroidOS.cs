@@ -1,0 +1,133 @@
+// Stand-in for Mono.Android's Android.OS types that 006 and the app head use: Bundle, Build.VERSION,
+// Parcel/IParcelable, ParcelFileDescriptor; plain .NET over an in-memory value list and System.IO.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Android.OS
+{
+    public enum BuildVersionCodes
+    {
+        Lollipop = 21, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30
+    }
+
+    public static class Build
+    {
+        public static class VERSION
+        {
+            /// <summary>The stand-in phone runs Android 11.</summary>
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.R;
+        }
+    }
+
+    /// <summary>Key/value map (saved instance state, intent extras).</summary>
+    public class Bundle : Java.Lang.Object
+    {
+        internal readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
+
+        public Bundle() { }
+        public Bundle(Bundle b) { if (b != null) PutAll(b); }
+
+        public void PutString(string key, string value) => m_Values[key] = value;
+        public void PutInt(string key, int value) => m_Values[key] = value;
+        public void PutBoolean(string key, bool value) => m_Values[key] = value;
+        public void PutAll(Bundle b) { foreach (var kv in b.m_Values) m_Values[kv.Key] = kv.Value; }
+        public string GetString(string key) => m_Values.TryGetValue(key, out var v) ? v as string : null;
+        public int GetInt(string key, int defaultValue = 0) => m_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public bool GetBoolean(string key, bool defaultValue = false) => m_Values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
+        public object Get(string key) => m_Values.TryGetValue(key, out var v) ? v : null;
+        public bool ContainsKey(string key) => m_Values.ContainsKey(key);
+        public ICollection<string> KeySet() => m_Values.Keys;
+        public int Size() => m_Values.Count;
+        public bool IsEmpty => m_Values.Count == 0;
+    }
+
+    public enum ParcelableWriteFlags
+    {
+        None = 0, ReturnValue = 1
+    }
+
+    /// <summary>Sequential value container; values are read back in the order they were written.</summary>
+    public sealed class Parcel : Java.Lang.Object
+    {
+        readonly List<object> m_Values = new List<object>();
+        int m_Position;
+
+        Parcel() { }
+        public static Parcel Obtain() => new Parcel();
+
+        public int DataPosition() => m_Position;
+        public void SetDataPosition(int pos) => m_Position = pos;
+        public int DataSize() => m_Values.Count;
+        public void Recycle() { m_Values.Clear(); m_Position = 0; }
+
+        void Write(object v)
+        {
+            if (m_Position < m_Values.Count) m_Values[m_Position] = v; else m_Values.Add(v);
+            m_Position++;
+        }
+        object Read()
+        {
+            if (m_Position >= m_Values.Count)
+                throw new InvalidOperationException("Parcel: read past the end (position " + m_Position + ")");
+            return m_Values[m_Position++];
+        }
+
+        public void WriteString(string val) => Write(val);
+        public void WriteInt(int val) => Write(val);
+        public string ReadString() => (string)Read();
+        public int ReadInt() => (int)Read();
+    }
+
+    public interface IParcelable
+    {
+        int DescribeContents();
+        void WriteToParcel(Parcel dest, ParcelableWriteFlags flags);
+    }
+
+    public interface IParcelableCreator
+    {
+        Java.Lang.Object CreateFromParcel(Parcel source);
+        Java.Lang.Object[] NewArray(int size);
+    }
+
+    [Flags]
+    public enum ParcelFileMode
+    {
+        Append = 0x02000000, Truncate = 0x04000000, Create = 0x08000000,
+        ReadOnly = 0x10000000, WriteOnly = 0x20000000, ReadWrite = 0x30000000
+    }
+
+    /// <summary>An open file; the stream is System.IO's.</summary>
+    public class ParcelFileDescriptor : Java.Lang.Object
+    {
+        ParcelFileDescriptor(FileStream stream) { Stream = stream; }
+        public FileStream Stream { get; private set; }
+        public string Path => Stream?.Name;
+
+        public static ParcelFileDescriptor Open(Java.IO.File file, ParcelFileMode mode)
+        {
+            FileAccess access = (mode & ParcelFileMode.ReadWrite) == ParcelFileMode.ReadOnly ? FileAccess.Read
+                : (mode & ParcelFileMode.ReadWrite) == ParcelFileMode.WriteOnly ? FileAccess.Write : FileAccess.ReadWrite;
+            FileMode fm = (mode & ParcelFileMode.Create) != 0
+                ? ((mode & ParcelFileMode.Truncate) != 0 ? FileMode.Create : FileMode.OpenOrCreate)
+                : ((mode & ParcelFileMode.Truncate) != 0 ? FileMode.Truncate : FileMode.Open);
+            var stream = new FileStream(file.Path, fm, access, FileShare.ReadWrite);
+            if ((mode & ParcelFileMode.Append) != 0)
+                stream.Seek(0, SeekOrigin.End);
+            return new ParcelFileDescriptor(stream);
+        }
+
+        public void Close()
+        {
+            Stream?.Dispose();
+            Stream = null;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Close();
+            base.Dispose(disposing);
+        }
+    }
+}

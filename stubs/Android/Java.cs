@@ -1,0 +1,67 @@
+// Stand-in for Mono.Android's Java.Lang, Java.IO and Java.Interop types that 006 uses
+// (Java.Lang.Object with its Class, ICharSequence, Java.IO.File, [ExportField]), as plain .NET.
+using System;
+
+namespace Java.Lang
+{
+    /// <summary>Base of every Java peer; Class is Java's getClass().</summary>
+    public class Object : IDisposable
+    {
+        public Class Class => new Class(GetType());
+        public bool IsDisposed { get; private set; }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            IsDisposed = true;
+        }
+    }
+
+    /// <summary>java.lang.Class of a .NET type (the Android callable wrapper's class).</summary>
+    public sealed class Class : Object
+    {
+        public Class(Type type) { Type = type; }
+        public Type Type { get; }
+        public string Name => Type.FullName;
+        public override string ToString() => "class " + Name;
+        public override bool Equals(object obj) => obj is Class c && c.Type == Type;
+        public override int GetHashCode() => Type.GetHashCode();
+    }
+
+    public interface ICharSequence
+    {
+        int Length();
+        string ToString();
+    }
+}
+
+namespace Java.IO
+{
+    /// <summary>java.io.File: a path; the file itself is opened by the classes it is passed to.</summary>
+    public class File : Java.Lang.Object
+    {
+        public File(string path) { Path = path ?? throw new ArgumentNullException(nameof(path)); }
+        public string Path { get; }
+        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
+        public string Name => System.IO.Path.GetFileName(Path);
+        public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
+        public long Length() => System.IO.File.Exists(Path) ? new System.IO.FileInfo(Path).Length : 0;
+        public override string ToString() => Path;
+    }
+}
+
+namespace Java.Interop
+{
+    /// <summary>Marks a static method whose result Java sees as a static field (e.g. CREATOR).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ExportFieldAttribute : Attribute
+    {
+        public ExportFieldAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+}

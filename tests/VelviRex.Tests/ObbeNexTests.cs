@@ -1,0 +1,259 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ObbeNex;
+using ObbeNex.AssistentBase;
+using ObbeNex.Base;
+using ObbeNex.Data;
+using ObbeNex.DocView;
+using ObbeNex.XMLHelper;
+using Xamarin.Forms;
+using Xunit;
+
+namespace VelviRex.Tests
+{
+    /// <summary>
+    /// Sets VELVIREX_DATA to a fresh temp folder; Dispose restores the old value and deletes the folder.
+    /// </summary>
+    sealed class TempDataFolder : IDisposable
+    {
+        readonly string m_Alt = Environment.GetEnvironmentVariable("VELVIREX_DATA");
+        public readonly string Pfad = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velvirex-test-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        public TempDataFolder() { Environment.SetEnvironmentVariable("VELVIREX_DATA", Pfad); }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("VELVIREX_DATA", m_Alt);
+            Directory.Delete(Pfad, true);
+        }
+    }
+
+    public class ObbeNexDatumZeitTests
+    {
+        // Datum in seiner XML-Form lesen, Tage addieren (Monats-, Jahres- und Schaltjahresgrenzen), wieder schreiben.
+        [Theory]
+        [InlineData("20240228", 2, "20240301")]
+        [InlineData("20231231", 1, "20240101")]
+        [InlineData("20230301", -1, "20230228")]
+        [InlineData("20240229", 365, "20250228")]
+        public void Datum_AddiertTageUeberGrenzen_XmlFormRundreise(string Start, int Tage, string Erwartet)
+        {
+            var Datum = new T_Datum(1, 1, 2000);
+            Assert.True(CSuccessResult.Success(Datum.InitFromXMLString(Start)));
+            Assert.Equal(Start, Datum.GetXMLString());
+            Datum.Add(Tage);
+            Assert.Equal(Erwartet, Datum.GetXMLString());
+        }
+
+        [Fact]
+        public void Datum_Wochentag_Kalenderwoche_Zeit_Zeitspanne()
+        {
+            var Sonntag = new T_Datum(3, 3, 2024);
+            Assert.Equal(0, Sonntag.GetWochenTag());
+            Sonntag.DecrementUntilMonday();
+            Assert.Equal("26.02.2024", Sonntag.ToString());
+            Assert.Equal(29, Sonntag.GetAnzahlTageMonat());
+            Assert.Equal(53, new T_Datum(1, 1, 2021).GetKalenderwoche());
+            Assert.True(new T_Datum(1, 3, 2024).Compare(new T_Datum(29, 2, 2024)) > 0);
+
+            // Ungültige gespeicherte Formen werden abgewiesen und lassen den Wert unverändert.
+            Assert.False(CSuccessResult.Success(Sonntag.InitFromXMLString("20230229")));
+            Assert.Equal("20240226", Sonntag.GetXMLString());
+
+            var Zeit = new T_Zeit();
+            Assert.True(CSuccessResult.Success(Zeit.InitFromXMLString("093005")));
+            Assert.Equal((9, 30, 5), (Zeit.Stunde, Zeit.Minute, Zeit.Sekunde));
+            Assert.Equal("093005", Zeit.GetXMLString());
+            Assert.False(CSuccessResult.Success(Zeit.InitFromXMLString("240000")));
+            Assert.True(Zeit.Compare(new T_Zeit(9, 30, 6)) < 0);
+
+            var Spanne = new T_ZeitSpanne();
+            Assert.True(CSuccessResult.Success(Spanne.InitFromXMLString("1250309")));
+            Assert.Equal((125, 3, 9), (Spanne.Stunden, Spanne.Minuten, Spanne.Sekunden));
+            Assert.Equal("1250309", Spanne.GetXMLString());
+            Spanne = new T_ZeitSpanne(1, 59, 30);
+            Spanne.RundeSekundenAufGanzeMinuten();
+            Assert.Equal("020000", Spanne.GetXMLString());
+        }
+    }
+
+    public class ObbeNexFormelTests
+    {
+        // Fehler == null: gültige Formel mit diesem Wert; sonst liefert sie 0 und die Meldung beginnt mit Fehler.
+        [Theory]
+        [InlineData("2+3*4^2", 50.0, null)]
+        [InlineData("2^3^2 - -2^2", 516.0, null)]
+        [InlineData("2(3+1) + 3x4 + 10:4", 22.5, null)]
+        [InlineData("1,5 + 2h30 + 3² + 2³", 21.0, null)]
+        [InlineData("sin 30° + sqrt(16) + abs(-3) + ln(e) + log(1000)", 11.5, null)]
+        [InlineData("max(2.5,4) + min(2.5,4) + 2*pi ; Kommentar", 12.783185307, null)]
+        // so baut 004 (CWindsogBerechnung) die Auflast-Formel:
+        [InlineData("0,9 * cos(30°) * 45,00  * 9,81  / 1000,0", 0.344076223, null)]
+        [InlineData("Aufrunden(2.3) * 10 + Aufrunden(2.0005)", 32.0, null)]
+        [InlineData("Abrunden(-2.3) * 10 + Abrunden(2.99995)", -27.0, null)]
+        [InlineData("Runden(2.5) * 10 + Runden(-2.5)", 27.0, null)]
+        [InlineData("2+*3", 0.0, "Zahl erwartet")]
+        [InlineData("1/0", 0.0, "Division durch Null")]
+        [InlineData("(2", 0.0, ") erwartet")]
+        [InlineData("2)", 0.0, "schließende Klammer ohne öffnende")]
+        [InlineData("laenge+1", 0.0, "Undefinierter Name")]
+        [InlineData("2 3", 0.0, "+ oder - erwartet")]
+        [InlineData("max(1+2,3)", 0.0, ", erwartet")]
+        public void Formel_Operatoren_Funktionen_Rundung_Fehler(string Formel, double Erwartet, string Fehler)
+        {
+            bool Ok = CCommon.strtodFormel(Formel, out double Wert, out string Meldung);
+            Assert.Equal(Fehler == null, Ok);
+            Assert.Equal(Erwartet, CCommon.strtodFormel(Formel), 9);
+            if (Fehler == null)
+                Assert.Equal(Erwartet, Wert, 9);
+            else
+                Assert.StartsWith(Fehler + ":", Meldung);
+        }
+    }
+
+    public class ObbeNexDokumentTests
+    {
+        class CTestDokument : CDocument
+        {
+            public XmlElementDataValueString m_Name = new XmlElementDataValueString("Name");
+            public XmlElementDataValueDouble m_Wert = new XmlElementDataValueDouble("Wert");
+            public XmlElementDataValueDatum m_Datum = new XmlElementDataValueDatum("Datum");
+            public XmlElementDataValueZeit m_Zeit = new XmlElementDataValueZeit("Zeit");
+
+            public override string GetProjektTitle() => "Test";
+            public override string GetProjektFilesBasePath() => "Dokumente";
+            public override string GetProjektFilesExtension() => ".xml";
+            public override CView CreateView() => null;
+            protected override CAssistentMainPage_NewDocument CreateNewDocumentAssistent() => null;
+
+            protected override void UpdateComponentsForLoadOrSave(bool bSave, int Version)
+            {
+                AddXmlElement(m_Name);
+                AddXmlElement(m_Wert);
+                AddXmlElement(m_Datum);
+                AddXmlElement(m_Zeit);
+            }
+        }
+
+        [Fact]
+        public void Dokument_SpeichernLaden_MitSperre()
+        {
+            using (var Data = new TempDataFolder())
+            {
+                var Doc = new CTestDokument();
+                Doc.m_Name.Value = "Erster Stand";
+                Doc.SetModified();
+                Assert.True(CSuccessResult.Success(Doc.OnSaveDocumentNow("Haus.xml")));
+                // Zweites Speichern ersetzt die vorhandene Datei über die temporäre Datei.
+                Doc.m_Name.Value = "Haus Müller <1>";
+                Doc.m_Wert.Value = 1234.5;
+                Doc.m_Datum.Value = new T_Datum(29, 2, 2024);
+                Doc.m_Zeit.Value = new T_Zeit(7, 5, 9);
+                Assert.True(CSuccessResult.Success(Doc.OnSaveDocumentNow("Haus.xml")));
+                Assert.False(Doc.IsModified());
+                var Ordner = Path.Combine(Data.Pfad, "AppData", "Dokumente");
+                Assert.Equal(new[] { "Haus.xml" }, Directory.GetFiles(Ordner).Select(Path.GetFileName));
+
+                var Geladen = new CTestDokument();
+                Assert.True(CSuccessResult.Success(Geladen.OnOpenDocumentNow("Haus.xml")));
+                Assert.Equal("Haus Müller <1>", Geladen.m_Name.Value);
+                Assert.Equal(1234.5, Geladen.m_Wert.Value);
+                Assert.Equal("20240229", Geladen.m_Datum.Value.GetXMLString());
+                Assert.Equal("070509", Geladen.m_Zeit.Value.GetXMLString());
+
+                // Solange die Datei gesperrt ist (anderswo geöffnet), schlägt das Öffnen fehl; danach gelingt es wieder.
+                var LockFileTyp = typeof(CDocument).Assembly.GetType("ObbeNex.DocView.CLockFile", true);
+                using (var Sperre = (IDisposable)Activator.CreateInstance(LockFileTyp, "Haus.xml"))
+                {
+                    var Res = new CTestDokument().OnOpenDocumentNow("Haus.xml");
+                    Assert.False(CSuccessResult.Success(Res));
+                    Assert.Equal("Haus.xml gesperrt da bereits geöffnet", Res.Fehlermeldung);
+                }
+                Assert.True(CSuccessResult.Success(new CTestDokument().OnOpenDocumentNow("Haus.xml")));
+                Assert.False(CSuccessResult.Success(new CTestDokument().OnOpenDocumentNow("Fehlt.xml")));
+            }
+        }
+    }
+
+    public class ObbeNexTraceTests
+    {
+        class CTestTrace : CTraceFileBase
+        {
+            public CTestTrace() : base("Trace.txt") { }
+            protected override bool GetUseTraceFile() => true;
+            protected override void SetUseTraceFile(bool value) { }
+        }
+
+        // Ab mehr als 65536 Zeichen wird die Datei auf die letzten ganzen Zeilen der letzten 1024 Zeichen gekürzt.
+        [Fact]
+        public void Trace_WirdAufLetzteZeilenGekuerzt()
+        {
+            using (new TempDataFolder())
+            {
+                var Trace = new CTestTrace();
+                Func<int, string> Zeile = i => ("Zeile " + i.ToString("000")).PadRight(99, '.');
+                for (int i = 1; i <= 700; i++)
+                    Trace.WriteLine(Zeile(i));
+
+                // Vor Zeile 657 standen 656 Zeilen zu je 100 Zeichen (65600) in der Datei: es bleiben 647..656.
+                var Erwartet = new StringBuilder();
+                for (int i = 647; i <= 700; i++)
+                    Erwartet.Append(Zeile(i)).Append('\n');
+                Assert.Equal(Erwartet.ToString(), Trace.ReadContent());
+            }
+        }
+    }
+
+    public class ObbeNexAppPropertyTests
+    {
+        class CTestProperties : CAppProperties
+        {
+            public CAppPropertyInteger m_Zahl;
+            public CAppPropertyString m_Text;
+            public CAppPropertyBool m_Schalter;
+            public CAppPropertyDateTime m_Zeitpunkt;
+
+            public CTestProperties() : base("Test")
+            {
+                m_Zahl = new CAppPropertyInteger(this, "Zahl", 7);
+                m_Text = new CAppPropertyString(this, "Text", "Vorgabe");
+                m_Schalter = new CAppPropertyBool(this, "Schalter", false);
+                m_Zeitpunkt = new CAppPropertyDateTime(this, "Zeitpunkt");
+            }
+        }
+
+        [Fact]
+        public void AppProperties_UeberlebenNeueApp()
+        {
+            using (new TempDataFolder())
+            {
+                try
+                {
+                    Forms.Init(new Android.App.Activity(), null);
+                    new Application();
+                    var Props = new CTestProperties();
+                    Props.LoadNow();
+                    Assert.Equal((7, "Vorgabe", false, "noch nie"), (Props.m_Zahl.m_Value, Props.m_Text.m_Value, Props.m_Schalter.m_Value, Props.m_Zeitpunkt.GetContentString()));
+
+                    Props.m_Zahl.m_Value = -42;
+                    Props.m_Text.m_Value = "Dach; Süd";
+                    Props.m_Schalter.m_Value = true;
+                    Props.m_Zeitpunkt.m_DateTime = new DateTime(2024, 2, 29, 13, 45, 7);
+                    Props.SaveAsync().Wait();
+
+                    new Application();
+                    var Neu = new CTestProperties();
+                    Neu.LoadNow();
+                    Assert.Equal((-42, "Dach; Süd", true), (Neu.m_Zahl.m_Value, Neu.m_Text.m_Value, Neu.m_Schalter.m_Value));
+                    Assert.Equal(new DateTime(2024, 2, 29, 13, 45, 7), Neu.m_Zeitpunkt.m_DateTime);
+                }
+                finally
+                {
+                    Application.Current = null;
+                }
+            }
+        }
+    }
+}
