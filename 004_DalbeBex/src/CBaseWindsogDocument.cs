@@ -241,6 +241,173 @@ namespace DalbeBex
 		}
 
 		/// <summary>
+		/// Legt je Dachfläche (auch Gaubenfläche) ein Berechnungsobjekt an: eine in die XY-Ebene
+		/// gedrehte Kopie mit gleicher Kantenreihenfolge, die mitgedrehten Abzugsflächen, die
+		/// Dachneigung, die Ecktypen und die Lage in einer Dachreihe. Beim Reihenhausabschnitt
+		/// werden die Flächen links und rechts des Abschnitts abgezogen. Zuletzt werden die
+		/// Normdachtypen der Kanten ermittelt.
+		/// </summary>
+		private void BuildBerechnungsObjectArray()
+		{
+			BerechnungsObjectArray.Clear();
+			if (m_PolygonSet == null)
+			{
+				return;
+			}
+
+			List<CPolygon> Dachflaechen = new List<CPolygon>();
+			foreach (CPolygon p in m_PolygonSet.Polygone)
+			{
+				if (CEigenschaftenNamen.IstDachflaeche(p) || p.IstEigenschaft(CEigenschaftenNamen.AUSMITTLUNGNAME_GAUBENFLAECHE))
+				{
+					Dachflaechen.Add(p);
+				}
+			}
+
+			// Dachreihe: je Gruppe gleicher Dächer eine Kopie mit Anzahl und Lage in der Reihe.
+			// Die Listen gelten nur, wenn PrepareHaeuserInReihe die Flächen ersetzt hat.
+			List<int> AnzahlDachflaechenInReihe = new List<int>();
+			List<int> RelIndexInReihe = new List<int>();
+			TempPolygonSet_HaeuserInReihe = new CPolygonSet();
+			if (AnzahlDaecherInReihe >= 2)
+			{
+				CDachReihen.PrepareHaeuserInReihe(AnzahlDaecherInReihe, Dachflaechen, TempPolygonSet_HaeuserInReihe, AnzahlDachflaechenInReihe, RelIndexInReihe);
+			}
+			bool bReihe = Dachflaechen.Count > 0 && TempPolygonSet_HaeuserInReihe.Polygone.Count == Dachflaechen.Count &&
+				AnzahlDachflaechenInReihe.Count == Dachflaechen.Count && RelIndexInReihe.Count == Dachflaechen.Count;
+
+			double MinX, MinY, MaxX, MaxY;
+			m_PolygonSet.GetVertexAusdehnung(out MinX, out MinY, out MaxX, out MaxY);
+
+			for (int i = 0; i < Dachflaechen.Count; i++)
+			{
+				CPolygon pOriginal = Dachflaechen[i];
+				CBerechnungsObject pObj = new CBerechnungsObject();
+				pObj.pOriginalPolygon = pOriginal;
+				pObj.Name = string.IsNullOrEmpty(pOriginal.Name) ? $"{i + 1}" : pOriginal.Name;
+				pObj.AnzahlDachflaechen = bReihe ? AnzahlDachflaechenInReihe[i] : 1;
+				pObj.RelIndexDachInReihe = bReihe ? RelIndexInReihe[i] : 0;
+
+				pObj.pPolygon = pOriginal.CreateCopy(pObj.PolygonSet);
+				List<CPolygon> Abzugsflaechen = new List<CPolygon>();
+				m_PolygonSet.GetAbzugsflaechen(pOriginal, Abzugsflaechen);
+				foreach (CPolygon pAbzug in Abzugsflaechen)
+				{
+					pAbzug.CreateCopy(pObj.Abzugsflaechen);
+				}
+
+				CPolygonSet Reihenhausabzug = new CPolygonSet();
+				if (IstReihenhausTyp && m_ReihenhausBreite > 0)
+				{
+					CDachReihen.BuildAbzugsflaechen(new CVector2D(MinX, MinY), new CVector2D(MaxX, MaxY), m_ReihenhausStart, m_ReihenhausBreite, pOriginal, Reihenhausabzug);
+				}
+
+				// Abzugsflächen und Reihenhausabzug werden mit derselben Drehung in die Ebene gelegt.
+				List<CVertex> ZusatzVertexArray = new List<CVertex>();
+				ZusatzVertexArray.AddRange(pObj.Abzugsflaechen.Vertices);
+				ZusatzVertexArray.AddRange(Reihenhausabzug.Vertices);
+				double dNeigung;
+				if (DrehePolygonInXYEbene(pObj.pPolygon, pOriginal, ZusatzVertexArray, out dNeigung) != T_DrehePolygon_Result.OK)
+				{
+					// Waagerechte Fläche: keine Drehung nötig.
+					dNeigung = pOriginal.GetNeigung();
+				}
+				pObj.DachNeigung = dNeigung;
+
+				foreach (CPolygon pStreifen in Reihenhausabzug.Polygone)
+				{
+					pObj.ZusaetzlicheExterneGPCAbzugsflaechen.Add(new CClipperPolygon(pStreifen, T_Create_HoleOption.NoHole));
+				}
+
+				pObj.PolygonSet.Add(pObj.Abzugsflaechen);
+				pObj.pPolygon.SetInnenAussenEckPolygon();
+				pObj.Abzugsflaechen.SetInnenAussenEckPolygon();
+				InitFaerbungWindsogBasisPolygon(pObj.pPolygon);
+				InitBemassungsBasis(pObj);
+
+				BerechnungsObjectArray.Add(pObj);
+			}
+
+			foreach (CBerechnungsObject pObj in BerechnungsObjectArray)
+			{
+				if (pObj.pOriginalPolygon.IstEigenschaft(CEigenschaftenNamen.AUSMITTLUNGNAME_GAUBENFLAECHE))
+				{
+					pObj.DachneigungDerHauptdachflaecheFuerGauben = GetDachneigungHauptdachflaeche(pObj);
+				}
+			}
+
+			PreinitNormdachtyp();
+		}
+
+		/// <summary>
+		/// Die Hauptdachfläche einer Gaube ist die Nicht-Gaubenfläche, in deren Ebene und Grundriss
+		/// die meisten Ecken der Gaubenfläche liegen. Ohne Treffer gilt die eigene Neigung.
+		/// </summary>
+		private double GetDachneigungHauptdachflaeche(CBerechnungsObject pGaube)
+		{
+			double dNeigung = pGaube.DachNeigung;
+			int MaxTreffer = 0;
+			foreach (CBerechnungsObject pObj in BerechnungsObjectArray)
+			{
+				if (pObj.pOriginalPolygon.IstEigenschaft(CEigenschaftenNamen.AUSMITTLUNGNAME_GAUBENFLAECHE))
+				{
+					continue;
+				}
+
+				CPlane Ebene = new CPlane(pObj.pOriginalPolygon);
+				int Treffer = 0;
+				foreach (CVertex v in pGaube.pOriginalPolygon.GetVertices())
+				{
+					if (Math.Abs(Ebene.GetAbstand(v)) < 0.01 && pObj.pOriginalPolygon.PointInObject(v.x, v.y, 0.0001, m_PolygonSet))
+					{
+						Treffer++;
+					}
+				}
+				if (Treffer > MaxTreffer)
+				{
+					MaxTreffer = Treffer;
+					dNeigung = pObj.DachNeigung;
+				}
+			}
+			return dNeigung;
+		}
+
+		/// <summary>
+		/// Bemaßungsgrundlagen der gedrehten Fläche: alle Kanten (mit Abzugsflächen), als Basis die
+		/// Traufkanten (ohne Traufe alle Umrisskanten) mit ihren Ecken und je Basiskante die Seite der
+		/// Fläche (1 = links der Kante, -1 = rechts).
+		/// </summary>
+		private static void InitBemassungsBasis(CBerechnungsObject pObj)
+		{
+			pObj.EdgesFuerBemassungen.AddRange(pObj.PolygonSet.Edges);
+			foreach (CEdge pEdge in pObj.pPolygon.Edges)
+			{
+				if (CEigenschaftenNamen.IstTraufe(pEdge))
+				{
+					pObj.BasisKantenFuerBemassung.Add(pEdge);
+				}
+			}
+			if (pObj.BasisKantenFuerBemassung.Count == 0)
+			{
+				pObj.BasisKantenFuerBemassung.AddRange(pObj.pPolygon.Edges);
+			}
+
+			foreach (CEdge pEdge in pObj.BasisKantenFuerBemassung)
+			{
+				foreach (CVertex v in pEdge.Vertices)
+				{
+					if (pObj.BasisVerticesFuerBemassung.IndexOf(v) < 0)
+					{
+						pObj.BasisVerticesFuerBemassung.Add(v);
+					}
+				}
+				// Um 0,1 nach links versetzte Kante: liegt sie in der Fläche, liegt die Fläche links.
+				CEdge pLinks = new CEdge(CVertex.DrehePunkt2D(pEdge.p1, pEdge.p2, 0.1, Math.PI / 2), CVertex.DrehePunkt2D(pEdge.p2, pEdge.p1, 0.1, -Math.PI / 2));
+				pObj.RichtungBemassung.Add(pObj.pPolygon.Enthaelt(pLinks) ? 1 : -1);
+			}
+		}
+
+		/// <summary>
 		/// In flat-roof mode the polygon is not rotated and the averaged pitch is 0. Otherwise the
 		/// polygon is rotated into the XY plane.
 		/// </summary>

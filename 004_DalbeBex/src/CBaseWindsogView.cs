@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ObbeNex;
 using ObbeNex.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;

@@ -54,7 +54,7 @@ namespace FenbeVan.Assistenten
                     StackLayout SuchenCtrl = base.CreateSuchenView();
                     // The GPS icon is created here, so OnVerwendeGPSPosition depends on the search
                     // view having been built first.
-                    m_Parent.m_VerwendeAktuellePosition_Icon = CCommon.CreateShortcutImage("gps.png", null);
+                    m_Parent.m_VerwendeAktuellePosition_Icon = CCommon.CreateShortcutImage("gps.png", (Command)null);
                     m_Parent.m_VerwendeAktuellePosition_Icon.Command = new Command(() => m_Parent.OnVerwendeGPSPosition() );
                     SuchenCtrl.Children.Add(m_Parent.m_VerwendeAktuellePosition_Icon);
                     return SuchenCtrl;

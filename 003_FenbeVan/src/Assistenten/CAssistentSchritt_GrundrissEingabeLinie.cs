@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using ObbeNex.Controls.RadioButton;
 using ObbeNex.AssistentBase;
 using FenbeVan.DachTypen;
-using ObbeNex.Controls.Tags;
 using System.Reflection.Emit;
 using static SkiaSharp.Views.Forms.Helpers.PropertyConverters;
 using Xamarin.Essentials;
@@ -11,7 +10,6 @@ using Microsoft.Win32.SafeHandles;
 using FenbeVan.BasePolygon;
 using Xamarin.Forms.Shapes;
 using FenbeVan.Dachtypen;
-using PlattformSpecific.ImagesImpl;
 using PlattformSpecific.NotificationImpl;
 
 namespace FenbeVan.Assistenten

@@ -5,7 +5,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls.RadioButton;
 using ObbeNex.AssistentBase;
 using FenbeVan.DachTypen;
-using ObbeNex.Controls.Tags;
 using System.Reflection.Emit;
 using static SkiaSharp.Views.Forms.Helpers.PropertyConverters;
 using Xamarin.Essentials;

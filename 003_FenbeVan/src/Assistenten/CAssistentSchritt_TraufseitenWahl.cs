@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using ObbeNex.Controls.RadioButton;
 using ObbeNex.AssistentBase;
 using FenbeVan.DachTypen;
-using ObbeNex.Controls.Tags;
 using System.Reflection.Emit;
 using static SkiaSharp.Views.Forms.Helpers.PropertyConverters;
 using Xamarin.Essentials;
@@ -12,8 +11,6 @@ using FenbeVan.BasePolygon;
 using Xamarin.Forms.Shapes;
 using FenbeVan.Dachtypen;
 using SkiaSharp;
-using ObbeNex.GlobalVariablen;
-using PlattformSpecific.ImagesImpl;
 
 namespace FenbeVan.Assistenten
 {

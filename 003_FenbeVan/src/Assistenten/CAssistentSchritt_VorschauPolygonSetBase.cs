@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using ObbeNex.Controls.RadioButton;
 using ObbeNex.AssistentBase;
 using FenbeVan.DachTypen;
-using ObbeNex.Controls.Tags;
 using System.Reflection.Emit;
 using static SkiaSharp.Views.Forms.Helpers.PropertyConverters;
 using Xamarin.Essentials;

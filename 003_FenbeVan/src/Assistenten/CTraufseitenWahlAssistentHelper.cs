@@ -1,10 +1,8 @@
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
 using ObbeNex.Controls.RadioButton;
-using ObbeNex.Controls.Tastatur;
 using FenbeVan.BasePolygon;
 using FenbeVan.DachTypen;
-using PlattformSpecific.VibrateImpl;
 using Xamarin.Forms;
 
 namespace FenbeVan.Assistenten

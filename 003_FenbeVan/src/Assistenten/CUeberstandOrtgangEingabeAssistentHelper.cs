@@ -4,9 +4,7 @@ using ObbeNex.AssistentBase;
 using static FenbeVan.BasePolygon.CPolygonSet;
 using ObbeNex.Base;
 using ObbeNex.Controls.RadioButton;
-using ObbeNex.Controls.Tastatur;
 using FenbeVan.DachTypen;
-using PlattformSpecific.VibrateImpl;
 using static FenbeVan.Assistenten.CUeberstandEingabeAssistentHelper;
 
 namespace FenbeVan.Assistenten

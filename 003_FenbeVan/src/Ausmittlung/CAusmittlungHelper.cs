@@ -1,5 +1,4 @@
 using System;
-using ObbeNex.GuiAdapter;
 using ObbeNex.Base;
 using FenbeVan.BasePolygon;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ObbeNex.DataValues;
 using ObbeNex.XMLHelper;
 using FenbeVan.BasePolygon;
 using FenbeVan.MehrfachesBearbeiten;

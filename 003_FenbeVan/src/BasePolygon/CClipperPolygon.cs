@@ -245,7 +245,7 @@ namespace FenbeVan.BasePolygon
                 CPolygon Aufsichtsflaeche = Polygone[0];
                 foreach (CPolygon p in Abzugsflaechen)
                 {
-                    Aufsichtsflaeche.Abzugsflaechen.Add(p);
+                    p.Abzugsflaechen.Add(Aufsichtsflaeche);
                 }
             }
         }

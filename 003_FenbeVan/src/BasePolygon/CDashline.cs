@@ -24,6 +24,8 @@ namespace FenbeVan.BasePolygon
 
             First = DL_SOLID,
             Last = DL_DASHDOTDOTDOT_GAP,
+            Durchgezogen = DL_SOLID,
+            DL_SAEGEZAHN = Last,
         }
 
         #endregion Konstanten

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using ObbeNex.Base;
-using ObbeNex.DataValues;
 using ObbeNex.XMLHelper;
 using FenbeVan.BasePolygon;
 using FenbeVan.DocView;

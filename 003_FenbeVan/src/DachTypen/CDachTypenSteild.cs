@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 
 using FenbeVan.BasePolygon;
-using FenbeVan.FrameworkElement;
 using FenbeVan.XMLElement;
 using FenbeVan.Assistenten;
 using SkiaSharp;
 using ObbeNex;
 using ObbeNex.XMLHelper;
 using ObbeNex.Base;
-using ObbeNex.RenderPersp3D;
 using ObbeNex.DocView;
 
 namespace FenbeVan.DachTypen

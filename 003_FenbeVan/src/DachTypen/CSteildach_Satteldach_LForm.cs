@@ -1,24 +1,9 @@
 using ObbeNex.Base;
-using ObbeNex.Darstellung.SkiaSharp;
-using ObbeNex.Darstellung;
 using ObbeNex;
-using ELSANIAPlattformSpecific;
-using ELSANIARoofPlattformSpecific.CallByGraphic;
 using FenbeVan.Assistenten;
 using FenbeVan.BasePolygon;
-using FenbeVan.Darstellung.MFXQP;
-using FenbeVan.Darstellung.SKPaths;
-using FenbeVan.Django;
-using FenbeVan.Eingabe;
-using FenbeVan.Utils;
-using FenbeVan.Verwaltung;
-using FenbeVan.Zeichnung.SKCanvasWrapper;
 using SkiaSharp;
 using System.Collections.Generic;
-using static FenbeVan.BasePolygon.CPolygon;
-using static FenbeVan.Darstellung.CPolygonDarstellung;
-using static FenbeVan.Darstellung.MFXQP.CPolygonBezugsobjektPfad;
-using static FenbeVan.Zeichnung.SKCanvasWrapper.CSKCanvasAbsolut;
 
 namespace FenbeVan.DachTypen
 {

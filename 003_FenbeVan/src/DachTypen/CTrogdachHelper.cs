@@ -46,7 +46,7 @@ namespace FenbeVan.DachTypen
         /// Returns 0 both for an empty list and for uneven heights, so a real height of 0 cannot be
         /// told apart.
         /// </summary>
-        static double GetHoehe(List<FenbeVan.BasePolygon.CEdge> Array)
+        public static double GetHoehe(List<FenbeVan.BasePolygon.CEdge> Array)
         {
             double ret = 0;
             GetHoehe(Array, ref ret);
@@ -59,6 +59,8 @@ namespace FenbeVan.DachTypen
         static bool GetHoehe(ref double Hoehe, CPolygon pPolygon, string Name)
         {
             List<FenbeVan.BasePolygon.CEdge> edges = new List<FenbeVan.BasePolygon.CEdge>();
+            if (pPolygon == null)
+                return false;
             for (int i = 0; i < pPolygon.Edges.Count; i++)
             {
                 var e = pPolygon.Edges[i];

@@ -6,7 +6,6 @@ using ObbeNex.AlmeNo;
 using FenbeVan.Assistenten;
 using FenbeVan.BasePolygon;
 using FenbeVan.Dachtypen;
-using FenbeVan.ImageInfo;
 using System;
 using System.Runtime.CompilerServices;
 using System.Text;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 
-using FenbeVan.Base;
 using FenbeVan.DocView;
 
 using Xamarin.Forms;
 using ObbeNex.DocView;
-using ObbeNex.Assistenten;
 using ObbeNex.Base;
 using ObbeNex.Pages;
 

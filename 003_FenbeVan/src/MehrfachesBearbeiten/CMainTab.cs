@@ -8,7 +8,6 @@ using ObbeNex.Pages;
 using ObbeNex.Controls;
 using FenbeVan.DocView;
 using FenbeVan.Pages;
-using FenbeVan.Pages.Tabs;
 
 namespace FenbeVan.MehrfachesBearbeiten
 {

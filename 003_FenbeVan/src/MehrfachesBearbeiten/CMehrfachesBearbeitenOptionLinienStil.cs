@@ -4,7 +4,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
 using FenbeVan.BasePolygon;
-using FenbeVan.Pages.Tabs;
 
 namespace FenbeVan.MehrfachesBearbeiten
 {

@@ -12,13 +12,10 @@ using ObbeNex.Pages;
 using ObbeNex.Controls;
 using FenbeVan.BasePolygon;
 using FenbeVan.Pages;
-using FenbeVan.Pages.Tabs;
 using CPolygon = FenbeVan.BasePolygon.CPolygon;
 using static FenbeVan.BasePolygon.CPolygon;
 
 
-using static ObbeNex.Pages.MultiSelectList;
-using FenbeVan.DlgIndOption;
 
 namespace FenbeVan.MehrfachesBearbeiten
 {

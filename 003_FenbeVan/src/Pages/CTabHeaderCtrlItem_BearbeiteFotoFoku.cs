@@ -3,11 +3,9 @@ using ObbeNex.Controls;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using FenbeVan.BasePolygon;
-using FenbeVan.Base;
 using FenbeVan.XMLElement;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using WebServerBase.Services;
 using ObbeNex;
 
 namespace FenbeVan.Pages

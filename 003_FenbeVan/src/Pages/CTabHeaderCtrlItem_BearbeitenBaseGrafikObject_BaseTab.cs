@@ -17,7 +17,7 @@ namespace FenbeVan.Pages
         internal CTabbedDialogBaseView m_Parent; // wegen Fehler in Android ohne I
 
         public CTabHeaderCtrlItem_BearbeitenBaseGrafikObject_BaseTab(CTabbedDialogBaseView _Parent, CBaseGrafikObject _Selected, CPolygonSet _PolygonSet, string _Title, 
-            string _IconID) : base(_Parent, _Title, _IconID)
+            string _IconID = null) : base(_Parent, _Title, _IconID)
         {
             m_Selected = _Selected;
             m_PolygonSet = _PolygonSet;

@@ -2,7 +2,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
-using ObbeNex.resources;
 using FenbeVan.BasePolygon;
 using FenbeVan.DocView;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.resources;
 using FenbeVan.BasePolygon;
 using Xamarin.Forms;
 

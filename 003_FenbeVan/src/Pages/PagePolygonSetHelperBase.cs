@@ -6,7 +6,6 @@ using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static ObbeNex.Base.CButtonArray3;
 
 namespace FenbeVan.Pages
 {

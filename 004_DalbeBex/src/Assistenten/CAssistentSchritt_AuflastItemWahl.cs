@@ -9,11 +9,8 @@ using ObbeNex.DocView;
 using DalbeBex.Stammdaten;
 using DalbeBex.Types;
 using FenbeVan;
-using DalbeBex.Berechnungen;
 using ObbeNex.AssistentBase;
 using ObbeNex.DataTemplates;
-using FenbeVan.Base;
-using DalbeBex.Ausgaben;
 
 namespace DalbeBex.Assistenten
 {

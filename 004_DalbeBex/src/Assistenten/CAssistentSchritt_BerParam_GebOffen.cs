@@ -3,10 +3,8 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.TableLayout;
 using ObbeNex.AssistentBase;
 using ObbeNex.Stammdaten;
-using ObbeNex.Serialize;
 using DalbeBex.Controls;
 using DalbeBex.Types;
 

@@ -3,14 +3,11 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.TableLayout;
 using ObbeNex.AssistentBase;
 using ObbeNex.Stammdaten;
-using ObbeNex.Serialize;
 using DalbeBex.Controls;
 using DalbeBex.Types;
 using FenbeVan.Assistenten;
-using FenbeVan.Teilautomat;
 
 namespace DalbeBex.Assistenten
 {

@@ -1,12 +1,9 @@
 using Xamarin.Forms;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.TableLayout;
 using ObbeNex.AssistentBase;
 using ObbeNex.Stammdaten;
-using ObbeNex.Serialize;
 using FenbeVan.Assistenten;
-using FenbeVan.Teilautomat;
 
 
 namespace DalbeBex.Assistenten

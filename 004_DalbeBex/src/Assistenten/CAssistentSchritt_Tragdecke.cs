@@ -3,10 +3,8 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.TableLayout;
 using ObbeNex.AssistentBase;
 using ObbeNex.Stammdaten;
-using ObbeNex.Serialize;
 using DalbeBex.Controls;
 using DalbeBex.Types;
 
@@ -57,9 +55,9 @@ namespace DalbeBex.Assistenten
         //------------------------------------------------------------------------------------			        		
         public override Task<CSuccessResult> CanLeave()
         {
-            // Accepts only Holzschalung through Trapezblech, relying on the enum order.
-            if (m_Tragdecke < T_WindsogSteildachTragdeckeArt.Holzschalung ||
-                m_Tragdecke > T_WindsogSteildachTragdeckeArt.Trapezblech)
+            // Accepts only First through Last, relying on the enum order.
+            if (m_Tragdecke < T_WindsogSteildachTragdeckeArt.First ||
+                m_Tragdecke > T_WindsogSteildachTragdeckeArt.Last)
                 return Task.FromResult(CSuccessResult.Fehler("Bitte wählen Sie eine Tragdecke"));
 
             return base.CanLeave();

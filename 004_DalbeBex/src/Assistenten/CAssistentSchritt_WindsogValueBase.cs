@@ -1,10 +1,8 @@
 using Xamarin.Forms;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.TableLayout;
 using ObbeNex.AssistentBase;
 using ObbeNex.Stammdaten;
-using ObbeNex.Serialize;
 using FenbeVan.Assistenten;
 
 

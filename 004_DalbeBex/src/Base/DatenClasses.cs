@@ -9,7 +9,6 @@ using ObbeNex.DataTemplates;
 using Xamarin.Forms;
 using System.Xml.Serialization;
 using DalbeBex.Types;
-using FenbeVan.Base;
 using DalbeBex.Stammdaten;
 
 namespace DalbeBex.Base

@@ -1,6 +1,6 @@
+using ObbeNex;
 using ObbeNex.Base;
 using FenbeVan.BasePolygon;
-using DalbeBex.Berechnung.Bemessung;
 using DalbeBex.Controls;
 using DalbeBex.Types;
 using System;

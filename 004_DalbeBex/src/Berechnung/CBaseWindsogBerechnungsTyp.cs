@@ -1,5 +1,6 @@
 using ObbeNex;
 using FenbeVan.BasePolygon;
+using FenbeVan.DachTypen;
 using System;
 using System.Collections.Generic;
 
@@ -500,15 +501,15 @@ namespace DalbeBex.Berechnung
         /// Creates a strip parallel to the calculation edge, running from StartBreite to EndeBreite
         /// into the face. A StartBreite of 0 means the strip starts right at the edge.
         /// </summary>
-        protected void AnlegenBereichStreifen(double StartBreite, double EndeBreite, string Name, CKantenBerechnung pKantenBerechnung, bool BemasseAuchAnTraufe = false)
+        protected void AnlegenBereichStreifen(double WStreifen, double HStreifen, string Name, CKantenBerechnung pKantenBerechnung, bool Filterbar = false)
         {
             if (FlaecheIstRechtwinklig(pKantenBerechnung))
             {
-                ModusRechtwinklig_AnlegenBereichStreifen(StartBreite, EndeBreite, Name, pKantenBerechnung, BemasseAuchAnTraufe);
+                ModusRechtwinklig_AnlegenBereichStreifen(WStreifen, HStreifen, Name, pKantenBerechnung, Filterbar);
             }
             else
             {
-                ModusNichtRechtwinklig_AnlegenBereichStreifen(StartBreite, EndeBreite, Name, pKantenBerechnung, BemasseAuchAnTraufe);
+                ModusNichtRechtwinklig_AnlegenBereichStreifen(WStreifen, HStreifen, Name, pKantenBerechnung, Filterbar);
             }
         }
 

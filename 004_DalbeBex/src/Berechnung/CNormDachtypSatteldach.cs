@@ -1,11 +1,8 @@
 using System;
 using System.Text;
 using ObbeNex;
-using ELSANIALib;
 using FenbeVan.BasePolygon;
 using DalbeBex.Types;
-using DalbeBex.Controls3D;
-using DalbeBex.ElementarTragwerke;
 using DalbeBex.Berechnung.Eurocode2005;
 using DalbeBex.Berechnung.Fachregel2009;
 

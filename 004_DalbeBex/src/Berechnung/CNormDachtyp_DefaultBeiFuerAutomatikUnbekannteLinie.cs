@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ObbeNex;
-using ELSANIALib;
 using FenbeVan.BasePolygon;
 using DalbeBex.Types;
-using DalbeBex.Controls3D;
-using DalbeBex.ElementarTragwerke;
 
 namespace DalbeBex.Berechnung
     {

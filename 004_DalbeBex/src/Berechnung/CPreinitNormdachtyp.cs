@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using ObbeNex;
 using ObbeNex.Base;
 using FenbeVan.BasePolygon;
+using FenbeVan.DachTypen;
 
 namespace DalbeBex.Berechnung
 {

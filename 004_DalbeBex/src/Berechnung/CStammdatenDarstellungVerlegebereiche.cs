@@ -1,10 +1,5 @@
 using ObbeNex;
 using ObbeNex.Base;
-using FenbeVan.Base;
-using FenbeVan.BaseForms;
-using FenbeVan.Global;
-using FenbeVan.Types;
-using DalbeBex.Grafik;
 using DalbeBex.Types;
 using Xamarin.Forms;
 

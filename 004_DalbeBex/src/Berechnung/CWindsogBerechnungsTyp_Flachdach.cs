@@ -1,14 +1,9 @@
 using System.Collections.Generic;
-using CWindsogBerechnungsTypListe = System.Collections.Generic.Dictionary<DalbeBex.Berechnung.E_WINDSOG_BLATT_TYP, DalbeBex.Berechnung.CWindsogBerechnungsTyp>;
-using ObbeNex; using ObbeNex.Geometry; using ObbeNex.Units; using ObbeNex.Tupel; using ObbeNex.Output; using ObbeNex.Eurocode;
+using ObbeNex;
 using ObbeNex.Base;
 using FenbeVan.BasePolygon;
-using FenbeVan.Polygon;
-using FenbeVan.Database;
-using FenbeVan.AddOn;
 using FenbeVan;
 using DalbeBex.Berechnung.Eurocode2005;
-using DalbeBex.Zeichnung;
 
 namespace DalbeBex.Berechnung
 {

@@ -8,6 +8,8 @@ namespace DalbeBex.Berechnung
         MassAnGrunsdlinie = 0,
         MassRandbreite = 1,
         MassAnGrunsdlinie_GebaeudeKante = 2,
+        MassVonEckeKreis = 3,
+        MassAnGrunsdlinie_FussoderGratLinie = MassAnGrunsdlinie,
     }
 
     public enum T_PultdachOrtgangOption

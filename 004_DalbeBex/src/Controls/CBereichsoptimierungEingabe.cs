@@ -2,7 +2,6 @@ using ObbeNex;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using DalbeBex.Base;
-using DalbeBex.Enums;
 using DalbeBex.Types;
 using System;
 using Xamarin.Forms;
@@ -80,7 +79,7 @@ namespace DalbeBex.Controls
 
         ObbeNex.Base.MFImageButton CreateIncrDecrButton(string IconID, int Incr)
         {
-            var Result = CCommon.CreateShortcutImage(IconID, null);
+            var Result = CCommon.CreateShortcutImage(IconID);
             // Each button adds its fixed step through the property setter, so the lower bound of 1
             // applies to clicks as well.
             Result.Command = new Command(() =>

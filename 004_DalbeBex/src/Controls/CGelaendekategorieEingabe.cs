@@ -1,8 +1,6 @@
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Types;
 using DalbeBex.Base;
-using DalbeBex.Enums;
 using DalbeBex.Types;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
 using DalbeBex.Base;
-using DalbeBex.Enums;
 using DalbeBex.Types;
 using System.Collections.Generic;
 using Xamarin.Forms;

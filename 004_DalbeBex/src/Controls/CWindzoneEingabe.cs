@@ -1,7 +1,6 @@
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using DalbeBex.Base;
-using DalbeBex.Enums;
 using DalbeBex.Types;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -20,7 +20,8 @@ namespace DalbeBex.Types
         /// and Verklebung twice, and ToString may return either name.
         /// </summary>
         First = BahnBef,
-        Last = Verklebung
+        Last = Verklebung,
+        Prefa = Last
     }
 
     public enum T_WindsogSteildachBefestigungsSchema
@@ -53,7 +54,8 @@ namespace DalbeBex.Types
         Offen,
 
         First = Geschlossen,
-        Last = Offen
+        Last = Offen,
+        HighElasticity = Last
     }
     public enum T_WindsogSteildachDominanteSeiteInnendruck
     {
@@ -64,6 +66,7 @@ namespace DalbeBex.Types
 
         First = Keine,
         Last = Dreifach,
+        SeiteOhne = Last,
     }
 
     /// <summary>
@@ -92,7 +95,8 @@ namespace DalbeBex.Types
         /// 1 to 3.
         /// </summary>
         First = Offen,
-        Last = Geschlossen
+        Last = Geschlossen,
+        MidrisesClosed = Last
     }
 
     public enum T_WindsogSteildachGelaendekategorieDatenTyp
@@ -116,7 +120,8 @@ namespace DalbeBex.Types
         /// other types here.
         /// </summary>
         FirstEnum = Binnenland,
-        LastEnum = Nordsee
+        LastEnum = Nordsee,
+        OffeneSee = LastEnum
     }
 
     /// <summary>
@@ -163,7 +168,8 @@ namespace DalbeBex.Types
         Windzone4,
 
         First = Windzone1,
-        Last = Windzone4
+        Last = Windzone4,
+        W4 = Windzone4
     }
 
     /// <summary>
@@ -187,6 +193,7 @@ namespace DalbeBex.Types
         /// </summary>
         First = FachRegel_2009,
         Last = EUROCODE2005,
+        FachRegel_2013 = EUROCODE2005,
     }
 
 }

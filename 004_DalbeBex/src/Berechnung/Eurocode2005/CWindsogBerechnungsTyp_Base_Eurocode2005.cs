@@ -1,8 +1,6 @@
 using ObbeNex;
 using FenbeVan;
 using FenbeVan.BasePolygon;
-using FenbeVan.Roofs;
-using FenbeVan.Surface;
 
 
 

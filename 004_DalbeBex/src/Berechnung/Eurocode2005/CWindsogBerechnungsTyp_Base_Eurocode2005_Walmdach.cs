@@ -1,4 +1,3 @@
-using ELSANIAStandardKlassenLibrary.Windsog;
 using System;
 
 namespace DalbeBex.Berechnung.Eurocode2005

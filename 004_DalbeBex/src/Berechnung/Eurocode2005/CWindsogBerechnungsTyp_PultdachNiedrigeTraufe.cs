@@ -1,7 +1,6 @@
 using System;
 using ObbeNex;
 using SkiaSharp;
-using WindsogEurocode;
 using Xamarin.Forms;
 
 namespace DalbeBex.Berechnung.Eurocode2005

@@ -2,7 +2,6 @@ using ObbeNex;
 
 using FenbeVan.BasePolygon;
 
-using WindsogDIN1055100;
 
 using static FenbeVan.BasePolygon.CBaseGrafikObject;
 using static FenbeVan.BasePolygon.CEdge;

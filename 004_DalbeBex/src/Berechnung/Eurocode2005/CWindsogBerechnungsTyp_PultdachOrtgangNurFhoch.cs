@@ -1,6 +1,5 @@
 using ObbeNex;
 using FenbeVan.BasePolygon;
-using WindsogDIN1055100;
 using static FenbeVan.BasePolygon.CEdge;
 
 namespace DalbeBex.Berechnung.Eurocode2005

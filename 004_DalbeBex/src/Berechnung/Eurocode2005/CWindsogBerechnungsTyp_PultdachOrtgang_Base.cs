@@ -17,8 +17,8 @@ namespace DalbeBex.Berechnung.Eurocode2005
 				}
 
 			public override void AnlegenBereiche(
-				DalbeBex.Berechnung.Eurocode2005.CWindsogBerechnung WindsogBerechnung,
-				DalbeBex.Berechnung.Eurocode2005.CKantenBerechnung pKantenBerechnung)
+				DalbeBex.Berechnung.CWindsogBerechnung WindsogBerechnung,
+				DalbeBex.Berechnung.CKantenBerechnung pKantenBerechnung)
 				{
 				double b = CBaseWindsogBerechnungsTyp.GetOtherLaengeB( pKantenBerechnung);
 
@@ -98,7 +98,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
 				}
 
 			public override void BerechneCPE(
-				DalbeBex.Berechnung.Eurocode2005.CWindsogBerechnung WindsogBerechnung,
+				DalbeBex.Berechnung.CWindsogBerechnung WindsogBerechnung,
 				CBerechnungsObjectBereich pBereich)
 				{
 				CTabellenCPEWertArray.T_InitTabellenCPEWertArray InitTabellenCPEWertArray = this.GetCPEWertArray(pBereich.Name);

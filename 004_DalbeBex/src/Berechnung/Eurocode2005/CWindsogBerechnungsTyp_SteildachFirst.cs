@@ -1,7 +1,5 @@
 using System;
 using ObbeNex;
-using WindsogEurocode;
-using WindsogDIN1055100;
 
 namespace DalbeBex.Berechnung.Eurocode2005
 {

@@ -1,7 +1,6 @@
 using System;
 using ObbeNex;
 using FenbeVan.BasePolygon;
-using WindsogEurocode;
 using Xamarin.Forms;
 
 

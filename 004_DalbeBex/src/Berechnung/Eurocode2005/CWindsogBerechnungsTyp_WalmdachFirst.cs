@@ -2,7 +2,6 @@ using ObbeNex;
 
 using FenbeVan.BasePolygon;
 
-using WindsogEurocode;
 
 namespace DalbeBex.Berechnung.Eurocode2005
 

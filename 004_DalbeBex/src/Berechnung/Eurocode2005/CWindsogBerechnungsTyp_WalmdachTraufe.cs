@@ -3,7 +3,6 @@ using ObbeNex;
 
 using FenbeVan.BasePolygon;
 
-using WindsogEurocode;
 
 namespace DalbeBex.Berechnung.Eurocode2005
 

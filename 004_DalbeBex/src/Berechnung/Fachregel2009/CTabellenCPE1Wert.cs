@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using CWindsogBerechnungsTypListe = System.Collections.Generic.Dictionary<DalbeBex.Berechnung.E_WINDSOG_BLATT_TYP, DalbeBex.Berechnung.CWindsogBerechnungsTyp>;
-using ObbeNex; using ObbeNex.Geometry; using ObbeNex.Units; using ObbeNex.Tupel; using ObbeNex.Output; using ObbeNex.Eurocode;
+using ObbeNex;
 using FenbeVan.BasePolygon;
-using FenbeVan.Database;
-using FenbeVan.AddOn;
 using FenbeVan;
 
 namespace DalbeBex.Berechnung.Fachregel2009

@@ -20,8 +20,8 @@ namespace DalbeBex.Berechnung.Fachregel2009
    public abstract class CWindsogBerechnungsTyp_Base_Fachregel2009
       : CBaseWindsogBerechnungsTyp
    {
-      public CWindsogBerechnungsTyp_Base_Fachregel2009(string _Haupttyp, string _Bezeichnung, string _BerechnungsName)
-         : base(_Haupttyp, _Bezeichnung, _BerechnungsName)
+      public CWindsogBerechnungsTyp_Base_Fachregel2009(string BerechnungsTypMenuName, string Name, string Stringtable_Name)
+         : base(BerechnungsTypMenuName, Name, Stringtable_Name)
       {
       }
 
@@ -316,7 +316,7 @@ namespace DalbeBex.Berechnung.Fachregel2009
       /// type that does not occur contributes 0, so the result is never above 0 and is 0 when
       /// neither occurs. Example: -2.0 and -2.9 give -2.9.
       /// </summary>
-      public static double BerechneCPE_WieOrtgangPultOderSatteldach(CWindsogBerechnung WindsogBerechnung, double DachneigungFuerCPEBerechnung, CTabellenCPEWertArray.T_InitTabellenCPEWertArray _pNormSattelDachCPEFct, CTabellenCPEWertArray.T_InitTabellenCPEWertArray _pNormPultDachCPEFct)
+      public static double BerechneCPE_WieOrtgangPultOderSatteldach(CWindsogBerechnung WindsogBerechnung, double DachNeigung, CTabellenCPEWertArray.T_InitTabellenCPEWertArray WerteTabelleAufruf_Satteldach, CTabellenCPEWertArray.T_InitTabellenCPEWertArray WerteTabelleAufruf_Pultdach)
       {
          CTabellenCPEWertArray.T_InitTabellenCPEWertArray pNormSattelDachCPEFct = null;
          CTabellenCPEWertArray.T_InitTabellenCPEWertArray pNormPultDachCPEFct = null;
@@ -326,24 +326,24 @@ namespace DalbeBex.Berechnung.Fachregel2009
 
          if (HabeEinNormdach_PultdachInBerechnung(WindsogBerechnung) == true)
          {
-            pNormPultDachCPEFct = _pNormPultDachCPEFct;
+            pNormPultDachCPEFct = WerteTabelleAufruf_Pultdach;
          }
          if (HabeEinNormdach_AusserPultdachInBerechnung(WindsogBerechnung) == true)
          {
-            pNormSattelDachCPEFct = _pNormSattelDachCPEFct;
+            pNormSattelDachCPEFct = WerteTabelleAufruf_Satteldach;
          }
 
 
          // 1. Satteldach
          if (pNormSattelDachCPEFct != null)
          {
-            vSatteldachCPE = WindsogBerechnung.BerechneCPE(DachneigungFuerCPEBerechnung, pNormSattelDachCPEFct);
+            vSatteldachCPE = WindsogBerechnung.BerechneCPE(DachNeigung, pNormSattelDachCPEFct);
          }
 
          // 2. Pultdach
          if (pNormPultDachCPEFct != null)
          {
-            vPultdachCPE = WindsogBerechnung.BerechneCPE(DachneigungFuerCPEBerechnung, pNormPultDachCPEFct);
+            vPultdachCPE = WindsogBerechnung.BerechneCPE(DachNeigung, pNormPultDachCPEFct);
          }
 
 

@@ -3,8 +3,6 @@ using System;
 using ObbeNex;
 using FenbeVan;
 using FenbeVan.BasePolygon;
-using FenbeVan.Roofs;
-using FenbeVan.Surface;
 
 
 namespace DalbeBex.Berechnung.Fachregel2009

@@ -2,17 +2,11 @@ namespace FenbeVan.Assistenten
 {
     using ObbeNex.AssistentBase;
     using DalbeBex.Assistenten;
-    using static ObbeNex.AssistentBase.CWindsogAssistentDataServices;
 
     using ObbeNex;
 
-    using nsStandards;
-    using static nsStandards.CWindsogConstants;
-    using static nsStandards.CWindsogStandardFunctionsProxy;
 
-    using static nsProgramState.CProgramState;
 
-    using static DalbeBex.Standards.CStandardProxy_WindsogCore;
 
     /// <summary>
     /// Wizard step for the eaves height; the value entered here is kept in m_TraufHoehe for the
