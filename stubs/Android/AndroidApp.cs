@@ -48,6 +48,7 @@ namespace Android.App
     /// <summary>
     /// An activity. The host plays the framework: PerformCreate/Start/Resume/Pause/Stop/Destroy,
     /// PerformNewIntent and PerformActivityResult call the protected On* methods, which must call their base.
+    /// The thread calling them is the main thread.
     /// </summary>
     public class Activity : Context
     {
@@ -73,7 +74,8 @@ namespace Android.App
             m_CalledBase = false;
             if (newState != T_State.Neu)
                 m_State = newState;
-            AndroidHostRuntime.RunOnMainThread(call);
+            AndroidHostRuntime.EnterMainThread();
+            call();
             if (checkBase && !m_CalledBase)
                 throw new InvalidOperationException("SuperNotCalledException: " + GetType().Name + " did not call through to base." + name + "()");
         }

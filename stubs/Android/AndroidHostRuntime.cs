@@ -207,9 +207,11 @@ namespace Xamarin.Forms.Platform.Android
         public static TimeSpan Now => Looper.Now;
         public static bool IsMainThread => Looper.IsMainThread;
 
-        internal static void RunOnMainThread(Action action)
+        /// <summary>The calling thread becomes the main thread (the host's loop thread; Forms.Init does the same).</summary>
+        public static void EnterMainThread()
         {
-            if (IsMainThread) action(); else Looper.Send(_ => action(), null);
+            if (!IsMainThread)
+                Looper.SetMainThread(System.Threading.Thread.CurrentThread);
         }
 
         /// <summary>Runs all queued work and due timers (clock unchanged), then updates the shown page. Main thread only.</summary>

@@ -4,7 +4,6 @@
 // ElementChangedEventArgs, Color.ToAndroid(), PlatformEffect and Platform (renderer lookup through the Registrar).
 using System;
 using System.ComponentModel;
-using System.Threading;
 using Android.Content;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -25,7 +24,7 @@ namespace Xamarin.Forms
         /// </summary>
         public static void Init(Context activity, Bundle bundle)
         {
-            AndroidHostRuntime.Looper.SetMainThread(Thread.CurrentThread);
+            AndroidHostRuntime.EnterMainThread();
             Context = activity;
             Device.PlatformServices = new HostPlatformServices();
             Device.Info = new HostDeviceInfo();

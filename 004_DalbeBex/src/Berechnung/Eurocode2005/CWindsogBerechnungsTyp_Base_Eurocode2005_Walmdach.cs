@@ -107,7 +107,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
             // worst-case path. Every row can therefore decide the result.
             Array.Add(new CTabellenCPEWert(5d, -0.6d, -0.6d));
             Array.Add(new CTabellenCPEWert(15d, -1d, -1.5d));
-            Array.Add(new CTabellenCPEWert(30d, -1.2d, -0.5d));
+            Array.Add(new CTabellenCPEWert(30d, -0.7d, -1.2d));
             Array.Add(new CTabellenCPEWert(45d, -0.6d, -0.6d));
         }
 

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DalbeBex;
+using DalbeBex.Berechnung;
+using DalbeBex.Berechnung.Eurocode2005;
+using DalbeBex.Types;
+using FenbeVan.BasePolygon;
+using FenbeVan.Dachtypen;
+using ObbeNex.AssistentBase;
+using ObbeNex.DocView;
+using Xunit;
+
+namespace VelviRex.Tests
+{
+    public class DalbeBexTests
+    {
+        class CTestWindsogDokument : CBaseWindsogDocument
+        {
+            public override string GetProjektTitle() => "Windsog";
+            public override string GetProjektFilesBasePath() => "Windsog";
+            public override string GetProjektFilesExtension() => ".xml";
+            public override CView CreateView() => null;
+            protected override CAssistentMainPage_NewDocument CreateNewDocumentAssistent() => null;
+        }
+
+        static readonly Dictionary<string, CTabellenCPEWertArray.T_InitTabellenCPEWertArray> Tabellen = new Dictionary<string, CTabellenCPEWertArray.T_InitTabellenCPEWertArray>
+        {
+            ["Sattel F0"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Satteldach.InitTabellenCPEWertArray_F0_Satteldach,
+            ["Sattel G0"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Satteldach.InitTabellenCPEWertArray_G0_Satteldach,
+            ["Walm H"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Walmdach.InitTabellenCPEWertArray_H_Walmdach,
+            ["Walm J"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Walmdach.InitTabellenCPEWertArray_J_Walmdach,
+        };
+
+        // EN 1991-1-4 Tab. 7.4a (Satteldach, θ = 0°) und 7.5 (Walmdach): linear zwischen den Tabellenneigungen,
+        // dann logarithmisch zwischen 1 m² und 10 m²: cpe = cpe1 - (cpe1 - cpe10)·log10(A).
+        [Theory]
+        // F: 15° (-0,9 / -2,0) .. 30° (-0,5 / -1,5); bei 20° cpe1 = -2,0 + 5/15·0,5, cpe10 = -0,9 + 5/15·0,4
+        [InlineData("Sattel F0", 20.0, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -1.833333)]
+        [InlineData("Sattel F0", 20.0, T_WindsogSteildachLastEinzugsflaeche.ZehnQuadratmeter, 0.0, -0.766667)]
+        [InlineData("Sattel F0", -20.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 5.0, -1.087765)]
+        [InlineData("Sattel F0", 20.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 0.5, -1.833333)]
+        [InlineData("Sattel F0", 20.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 25.0, -0.766667)]
+        // G genau auf der Tabellenzeile 30° (-0,5 / -1,5), A = 2 m²: -1,5 + 1,0·log10(2)
+        [InlineData("Sattel G0", 30.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 2.0, -1.198970)]
+        // Walmdach H: 5° (-0,6 / -1,2) .. 15° (-0,3 / -0,3), Mitte 10°
+        [InlineData("Walm H", 10.0, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -0.75)]
+        [InlineData("Walm H", 10.0, T_WindsogSteildachLastEinzugsflaeche.ZehnQuadratmeter, 0.0, -0.45)]
+        // Walmdach J bei 30°: Tab. 7.5 gibt cpe,10 = -0,7 und cpe,1 = -1,2
+        [InlineData("Walm J", 30.0, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -1.2)]
+        [InlineData("Walm J", 30.0, T_WindsogSteildachLastEinzugsflaeche.ZehnQuadratmeter, 0.0, -0.7)]
+        public void BerechneCPE_NachNeigungUndLasteinzugsflaeche(string Tabelle, double Neigung, T_WindsogSteildachLastEinzugsflaeche Art, double A, double Erwartet)
+        {
+            var Doc = new CTestWindsogDokument();
+            Doc.m_BaseWindsogDaten.m_LasteinzugArt = Art;
+            Doc.m_BaseWindsogDaten.m_LasteinzugManuell = A;
+            Assert.Equal(Erwartet, new CWindsogBerechnung(Doc).BerechneCPE(Neigung, Tabellen[Tabelle]), 6);
+        }
+
+        // DIN EN 1991-1-4/NA Tab. NA.B.3 (vereinfachte Mischprofile), q in kN/m².
+        [Theory]
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland, 5.0, 0.39, 0.585)]     // z ≤ 7: 1,5·qref
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland, 7.0, 0.39, 0.585)]
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland, 20.0, 0.47, 1.032590)] // 1,7·qref·(z/10)^0,37
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland, 60.0, 0.39, 1.259042)] // z > 50: 2,1·qref·(z/10)^0,24
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah, 3.0, 0.56, 1.008)]     // z ≤ 4: 1,8·qref
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah, 25.0, 0.32, 0.942587)] // 2,3·qref·(z/10)^0,27
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah, 80.0, 0.56, 2.161466)] // z > 50: 2,6·qref·(z/10)^0,19
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Nordsee, 2.0, 0.56, 1.1)]          // z ≤ 2: 1,1 kN/m²
+        [InlineData(T_WindsogSteildachGelaendekategorieDatenTyp.Nordsee, 30.0, 0.32, 1.848180)]    // 1,5·(z/10)^0,19, ohne qref
+        public void GetStaudruck_MischprofileNachNA(T_WindsogSteildachGelaendekategorieDatenTyp Profil, double z, double qRef, double Erwartet)
+        {
+            var Profile = new CGelaendekategorieDatenArray();
+            var Daten = Profil == T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland ? Profile.Binnenland
+                : Profil == T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah ? Profile.Kuestennah : Profile.Nordsee;
+            Assert.Equal(Erwartet, Daten.GetStaudruck(z, qRef), 6);
+        }
+
+        static CBerechnungsObjectBereich Bereich(double Last, double Flaeche)
+        {
+            var B = new CBerechnungsObjectBereich("B", null);
+            B.LastUndBeiwerte.Last = Last;
+            B.GPCPolygon = new CClipperPolygon(new[] { new CVertex(0, 0), new CVertex(1, 0), new CVertex(1, Flaeche), new CVertex(0, Flaeche) }, T_Create_HoleOption.NoHoles);
+            return B;
+        }
+
+        // Die nach Last sortierten Bereiche werden abwechselnd oben (die zwei stärksten) und unten (die zwei
+        // schwächsten) zusammengelegt, bis die gewählte Anzahl Verlegebereiche erreicht ist. Ein Verbund behält
+        // die Last seines stärksten Bereichs und summiert die Flächen; 0 heißt: keine Optimierung.
+        [Theory]
+        [InlineData(0, "-3:1|-2.5:2|-2:3|-1.5:4|-1:5")]
+        [InlineData(5, "-3:1|-2.5:2|-2:3|-1.5:4|-1:5")]
+        [InlineData(4, "-3:3|-2:3|-1.5:4|-1:5")]
+        [InlineData(3, "-3:3|-2:3|-1.5:9")]
+        [InlineData(2, "-3:6|-1.5:9")]
+        [InlineData(1, "-3:15")]
+        public void ZusammenfassungBereiche_AufGewaehlteAnzahlVerlegebereiche(int Anzahl, string Erwartet)
+        {
+            var Zusammenfassung = new CZusammenfassungBereichArray();
+            for (int i = 0; i < 5; i++)
+                Zusammenfassung.Add(new CZusammenfassungBereich(Bereich(-3 + 0.5 * i, i + 1)));
+            CBereicheZusammenfassen.ZusammenfassungBereiche(Zusammenfassung, Anzahl);
+            Assert.Equal(Erwartet, string.Join("|", Zusammenfassung.Select(z =>
+                FormattableString.Invariant($"{z.Bereich.LastUndBeiwerte.Last}:{Math.Round(z.Gesamtflaeche, 6)}"))));
+        }
+
+        // Rechteckiges Flachdach 20 × 10 m, Traufhöhe 6 m, Windzone 3 in 900 m ü. NN, küstennah, A = 5 m²,
+        // geschlossen, Eurocode, Schiefer. qref = 0,47·(0,2 + 0,9) = 0,517; q(6 m) = 2,3·qref·0,6^0,27 = 1,0359 → 1,036;
+        // cpe(F) = -2,5 + 0,7·log10(5) = -2,0107 → -2,011; Windsog = 1,5·1,036·(-2,011) = -3,12509 → -3,126.
+        [Fact]
+        public void Berechne_Flachdach_BereichF_WindsogLast()
+        {
+            using (new TempDataFolder())
+            {
+                var Doc = new CTestWindsogDokument();
+                var Dach = new CFlachdach_Rechteck();
+                Dach.SimuliereRechteckGrundrissEingabe(20, 10);
+                Assert.True(ObbeNex.Base.CSuccessResult.Success(Doc.SetDachTyp(Dach)));
+                var D = Doc.m_BaseWindsogDaten;
+                D.m_TraufHoehe = 6;
+                D.m_Windzone = T_WindsogSteildachWindzone.Windzone3;
+                D.m_HoeheNN = 900;
+                D.m_Gelaendekategorie = T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah;
+                D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.Manuell;
+                D.m_LasteinzugManuell = 5;
+                D.m_OffenArt = T_WindsogSteildachGebaeudeOffenTyp.Geschlossen;
+                D.m_Steildach_Windsognorm = T_WindsogSteildach_Windsognorm.EUROCODE2005;
+                D.m_BefestigungsArt = T_WindsogSteildachBefestigungsArt.Schiefer;
+
+                Doc.Berechne();
+                Doc.BaueInformation();
+
+                // Die stärkste Zeile B1 ist der Eckbereich F (Spalten: Name, Farbe, Staudruck, cpe, SF, res. Last).
+                Func<string, string> Zeile1 = Kopf => Doc.Tabelle_Oben.First(s => s.m_Zeilen[0].m_Text == Kopf).m_Zeilen[2].m_Text;
+                Assert.Equal("B1", Doc.Tabelle_Oben[0].m_Zeilen[2].m_Text);
+                Assert.Equal(("1,036", "-2,011", "-3,126"), (Zeile1("Staudruck"), Zeile1("cpe"), Zeile1("res. Last")));
+            }
+        }
+    }
+}
