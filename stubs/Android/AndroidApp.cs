@@ -104,7 +104,6 @@ namespace Android.App
         public virtual void Finish() { IsFinishing = true; }
         /// <summary>The back key (host: "back"); by default the activity finishes.</summary>
         public virtual void OnBackPressed() => Finish();
-        public void RunOnUiThread(Action action) => AndroidHostRuntime.Looper.PostOrRun(action);
     }
 
     [Flags]

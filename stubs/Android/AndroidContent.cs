@@ -100,7 +100,6 @@ namespace Android.Content
         public global::Android.Net.Uri Data { get; set; }
         public string Package { get; set; }
         public ComponentName Component { get; set; }
-        public ICollection<string> Categories => m_Categories;
         public Bundle Extras => m_Extras == null ? null : new Bundle(m_Extras);
 
         public Intent SetAction(string action) { Action = action; return this; }
@@ -111,18 +110,13 @@ namespace Android.Content
         Intent Put(string name, object value) { (m_Extras ??= new Bundle()).m_Values[name] = value; return this; }
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
-        public Intent PutExtra(string name, long value) => Put(name, value);
-        public Intent PutExtra(string name, bool value) => Put(name, value);
         public Intent PutExtra(string name, int[] value) => Put(name, value);
         public Intent PutStringArrayListExtra(string name, IList<string> value) => Put(name, value == null ? null : new List<string>(value));
         public Intent PutExtras(Bundle extras) { (m_Extras ??= new Bundle()).PutAll(extras); return this; }
 
         object Get(string name) => m_Extras?.Get(name);
-        public bool HasExtra(string name) => m_Extras?.ContainsKey(name) ?? false;
         public string GetStringExtra(string name) => Get(name) as string;
         public int GetIntExtra(string name, int defaultValue) => Get(name) is int i ? i : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => Get(name) is long l ? l : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => Get(name) is bool b ? b : defaultValue;
         public int[] GetIntArrayExtra(string name) => Get(name) as int[];
         public IList<string> GetStringArrayListExtra(string name) => Get(name) as IList<string>;
 
@@ -142,8 +136,8 @@ namespace Android.Content
             if (m_Extras != null)
                 foreach (var kv in m_Extras.m_Values.OrderBy(kv => kv.Key, StringComparer.Ordinal))
                 {
-                    string prefix = kv.Value switch { string _ => "S", int _ => "i", long _ => "l", bool _ => "B", _ => null };
-                    string value = kv.Value is bool b ? (b ? "true" : "false") : Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    string prefix = kv.Value switch { string _ => "S", int _ => "i", _ => null };
+                    string value = Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture);
                     if (prefix != null)
                         sb.Append(prefix).Append('.').Append(global::Android.Net.Uri.Encode(kv.Key)).Append('=').Append(global::Android.Net.Uri.Encode(value)).Append(';');
                 }

@@ -25,10 +25,7 @@ namespace Android.Graphics
         public int ToArgb() => unchecked((int)m_Argb);
         public static implicit operator int(Color c) => c.ToArgb();
 
-        public static Color Transparent => new Color(0);
-        public static Color Black => new Color(0, 0, 0);
         public static Color White => new Color(255, 255, 255);
-        public static Color Red => new Color(255, 0, 0);
         public static Color Blue => new Color(0, 0, 255);
         public override string ToString() => "Color [A=" + A + ", R=" + R + ", G=" + G + ", B=" + B + "]";
     }
@@ -42,8 +39,7 @@ namespace Android.Graphics
     {
         public enum Mode
         {
-            Clear = 0, Src = 1, Dst = 2, SrcOver = 3, DstOver = 4, SrcIn = 5, DstIn = 6, SrcOut = 7, DstOut = 8,
-            SrcAtop = 9, DstAtop = 10, Xor = 11, Multiply = 13, Screen = 14
+            Clear = 0, Src = 1, Dst = 2, SrcOver = 3, DstOver = 4, SrcIn = 5, DstIn = 6, Multiply = 13
         }
     }
 
@@ -91,7 +87,6 @@ namespace Android.Graphics
         }
 
         public void EraseColor(int color) => m_Bitmap.Erase(new SKColor(unchecked((uint)color)));
-        public int GetPixel(int x, int y) => unchecked((int)(uint)m_Bitmap.GetPixel(x, y));
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

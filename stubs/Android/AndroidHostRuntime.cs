@@ -1,7 +1,7 @@
 // Host side of the Android stand-in (what the phone's looper, window manager and system UI do), for the host
 // program and tests: the main-thread loop with its clock, the renderer's part for pages (platform enabling, layout,
 // Appearing/Disappearing), open dialogs, shown toasts, posted notifications, activity requests (speech input)
-// and home-screen widgets.
+// and home-screen widgets; touches on shown views (Touch).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -57,8 +57,6 @@ namespace Xamarin.Forms.Platform.Android
             }
             m_Signal.Set();
         }
-
-        public void PostOrRun(Action action) { if (IsMainThread) action(); else Post(action); }
 
         public override void Post(SendOrPostCallback d, object state) => Post(() => d(state));
 
@@ -212,6 +210,8 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (!IsMainThread)
                 Looper.SetMainThread(System.Threading.Thread.CurrentThread);
+            // Awaits in the app's handlers come back through the loop, also when a test runner had set its own context.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(Looper);
         }
 
         /// <summary>Runs all queued work and due timers (clock unchanged), then updates the shown page. Main thread only.</summary>
@@ -332,6 +332,26 @@ namespace Xamarin.Forms.Platform.Android
             }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 EnablePlatform(child);
+        }
+
+        // ---------------- touch ----------------
+        /// <summary>
+        /// A finger on the screen: the event (action, pointer id, point in device-independent units relative to the
+        /// view) goes to the view's native view and, while unhandled, up through its parents (point moved into their
+        /// coordinates), as Android dispatches it; true if one handled it (e.g. an attached touch effect).
+        /// </summary>
+        public static bool Touch(View view, global::Android.Views.MotionEventActions action, Point point, int pointerId = 0)
+        {
+            double scale = Device.Info.ScalingFactor;
+            var e = new global::Android.Views.MotionEvent(action, pointerId, (float)(point.X * scale), (float)(point.Y * scale));
+            for (Element element = view; element != null; element = element.Parent)
+                if (element is VisualElement ve)
+                {
+                    if (Platform.GetRenderer(ve) is global::Android.Views.View native && native.DispatchTouchEvent(e))
+                        return true;
+                    e = e.Offset((float)(ve.X * scale), (float)(ve.Y * scale));
+                }
+            return false;
         }
 
         // ---------------- dialogs ----------------

@@ -73,8 +73,6 @@ namespace Android.App.Job
             return ResultSuccess;
         }
 
-        public IList<JobInfo> AllPendingJobs { get { lock (m_Pending) return new List<JobInfo>(m_Pending.Values); } }
-
         void Run(JobInfo job)
         {
             lock (m_Pending)
@@ -101,7 +99,5 @@ namespace Android.App.Job
             if (reschedule)
                 Schedule(job);
         }
-
-        public void Cancel(int jobId) { lock (m_Pending) m_Pending.Remove(jobId); }
     }
 }

@@ -80,25 +80,20 @@ namespace Android.Media
             }
         }
 
-        public void Reset() { Check("reset", T_State.Initial, T_State.SourceSet, T_State.FormatSet, T_State.Prepared); m_State = T_State.Initial; }
         public void Release() => m_State = T_State.Released;
     }
 
     public class MediaPlayer : Java.Lang.Object
     {
-        enum T_State { Idle, Initialized, Prepared, Started, Paused, Stopped, Completed, Released }
+        enum T_State { Idle, Initialized, Prepared, Started, Stopped, Completed, Released }
         T_State m_State = T_State.Idle;
         string m_Path;
         int m_Generation;
-        TimeSpan m_StartedAt;
-        int m_Position;
 
         public event EventHandler Completion;
 
         public int Duration { get; private set; }
         public bool IsPlaying => m_State == T_State.Started;
-        public int CurrentPosition => m_State == T_State.Started
-            ? Math.Min(Duration, m_Position + (int)(AndroidHostRuntime.Looper.Now - m_StartedAt).TotalMilliseconds) : m_Position;
 
         void Check(string call, params T_State[] allowed)
         {
@@ -133,7 +128,6 @@ namespace Android.Media
                     else if (id == "data" && byteRate > 0)
                     {
                         Duration = (int)(size * 1000L / byteRate);
-                        m_Position = 0;
                         m_State = T_State.Prepared;
                         return;
                     }
@@ -143,43 +137,28 @@ namespace Android.Media
             }
         }
 
+        /// <summary>Plays from the start; Completion comes on the main thread when the duration has passed.</summary>
         public void Start()
         {
-            Check("start", T_State.Prepared, T_State.Paused, T_State.Completed, T_State.Started);
-            if (m_State == T_State.Started)
-                return;
-            if (m_State == T_State.Completed)
-                m_Position = 0;
+            Check("start", T_State.Prepared, T_State.Completed);
             m_State = T_State.Started;
-            m_StartedAt = AndroidHostRuntime.Looper.Now;
             int generation = ++m_Generation;
             AndroidHostRuntime.Looper.PostDelayed(() =>
             {
                 if (generation != m_Generation || m_State != T_State.Started)
                     return;
-                m_Position = Duration;
                 m_State = T_State.Completed;
                 Completion?.Invoke(this, EventArgs.Empty);
-            }, TimeSpan.FromMilliseconds(Duration - m_Position));
-        }
-
-        public void Pause()
-        {
-            Check("pause", T_State.Started, T_State.Paused);
-            m_Position = CurrentPosition;
-            m_Generation++;
-            m_State = T_State.Paused;
+            }, TimeSpan.FromMilliseconds(Duration));
         }
 
         public void Stop()
         {
-            Check("stop", T_State.Prepared, T_State.Started, T_State.Paused, T_State.Stopped, T_State.Completed);
-            m_Position = 0;
+            Check("stop", T_State.Prepared, T_State.Started, T_State.Stopped, T_State.Completed);
             m_Generation++;
             m_State = T_State.Stopped;
         }
 
-        public void Reset() { m_Generation++; m_State = T_State.Idle; m_Path = null; Duration = 0; }
         public void Release() { m_Generation++; m_State = T_State.Released; }
     }
 }
@@ -194,6 +173,5 @@ namespace Android.Speech
         public const string ExtraMaxResults = "android.speech.extra.MAX_RESULTS";
         public const string ExtraResults = "android.speech.extra.RESULTS";
         public const string LanguageModelFreeForm = "free_form";
-        public const string LanguageModelWebSearch = "web_search";
     }
 }

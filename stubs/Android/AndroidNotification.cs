@@ -28,8 +28,6 @@ namespace Android.App
 
     public class NotificationChannel : Java.Lang.Object
     {
-        long[] m_VibrationPattern;
-
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
             Id = id; Name = name; Importance = importance;
@@ -37,7 +35,6 @@ namespace Android.App
 
         public string Id { get; }
         public string Name { get; set; }
-        public string Description { get; set; }
         public NotificationImportance Importance { get; set; }
         public int LightColor { get; set; }
         public bool ShouldShowLights { get; private set; }
@@ -45,8 +42,8 @@ namespace Android.App
 
         public void EnableLights(bool lights) => ShouldShowLights = lights;
         public void EnableVibration(bool vibration) => ShouldVibrate = vibration;
-        public void SetVibrationPattern(long[] pattern) { m_VibrationPattern = pattern; ShouldVibrate = pattern != null && pattern.Length > 0; }
-        public long[] GetVibrationPattern() => m_VibrationPattern;
+        public void SetVibrationPattern(long[] pattern) { VibrationPattern = pattern; ShouldVibrate = pattern != null && pattern.Length > 0; }
+        public long[] VibrationPattern { get; private set; }
     }
 
     public class Notification : Java.Lang.Object
@@ -58,14 +55,11 @@ namespace Android.App
         public Bundle Extras { get; } = new Bundle();
         public string ChannelId { get; internal set; }
         public int SmallIcon { get; internal set; }
-        public long When { get; internal set; }
-        public bool ShowWhen { get; internal set; } = true;
         public bool AutoCancel { get; internal set; }
         public bool LocalOnly { get; internal set; }
         public int Priority { get; internal set; }
         public NotificationDefaults Defaults { get; internal set; }
         public PendingIntent ContentIntent { get; internal set; }
-        public PendingIntent DeleteIntent { get; internal set; }
         public IList<Action> Actions { get; } = new List<Action>();
 
         public class Action : Java.Lang.Object
@@ -98,21 +92,17 @@ namespace Android.App
             readonly Notification m_N = new Notification();
             Style m_Style;
 
-            public Builder(Context context) { m_N.When = DateTimeOffset.Now.ToUnixTimeMilliseconds(); }
-            public Builder(Context context, string channelId) : this(context) { m_N.ChannelId = channelId; }
+            public Builder(Context context) { }
+            public Builder(Context context, string channelId) { m_N.ChannelId = channelId; }
 
             public Builder SetContentTitle(string title) { m_N.Extras.PutString(ExtraTitle, title); return this; }
             public Builder SetContentText(string text) { m_N.Extras.PutString(ExtraText, text); return this; }
             public Builder SetSmallIcon(int icon) { m_N.SmallIcon = icon; return this; }
-            public Builder SetWhen(long when) { m_N.When = when; return this; }
-            public Builder SetShowWhen(bool show) { m_N.ShowWhen = show; return this; }
             public Builder SetAutoCancel(bool autoCancel) { m_N.AutoCancel = autoCancel; return this; }
             public Builder SetLocalOnly(bool localOnly) { m_N.LocalOnly = localOnly; return this; }
             public Builder SetPriority(int priority) { m_N.Priority = priority; return this; }
             public Builder SetDefaults(NotificationDefaults defaults) { m_N.Defaults = defaults; return this; }
             public Builder SetContentIntent(PendingIntent intent) { m_N.ContentIntent = intent; return this; }
-            public Builder SetDeleteIntent(PendingIntent intent) { m_N.DeleteIntent = intent; return this; }
-            public Builder SetChannelId(string channelId) { m_N.ChannelId = channelId; return this; }
             public Builder AddAction(int icon, string title, PendingIntent intent) { m_N.Actions.Add(new Action(icon, title, intent)); return this; }
             public Builder SetStyle(Style style) { m_Style = style; return this; }
 
@@ -130,25 +120,16 @@ namespace Android.App
         readonly Dictionary<string, NotificationChannel> m_Channels = new Dictionary<string, NotificationChannel>();
         readonly List<StatusBarNotification> m_Active = new List<StatusBarNotification>();
 
-        /// <summary>Registers a channel; an existing channel keeps its settings, only its name and description change.</summary>
+        /// <summary>Registers a channel; an existing channel keeps its settings, only its name changes.</summary>
         public void CreateNotificationChannel(NotificationChannel channel)
         {
             lock (m_Active)
             {
                 if (m_Channels.TryGetValue(channel.Id, out var old))
-                {
                     old.Name = channel.Name;
-                    old.Description = channel.Description;
-                }
                 else
                     m_Channels[channel.Id] = channel;
             }
-        }
-
-        public NotificationChannel GetNotificationChannel(string channelId)
-        {
-            lock (m_Active)
-                return m_Channels.TryGetValue(channelId ?? "", out var c) ? c : null;
         }
 
         public void Notify(int id, Notification notification) => Notify(null, id, notification);
@@ -169,7 +150,7 @@ namespace Android.App
                     return;
                 }
                 m_Active.RemoveAll(s => s.Id == id && s.Tag == tag);
-                m_Active.Add(new StatusBarNotification(tag, id, notification, DateTimeOffset.Now.ToUnixTimeMilliseconds(), global::Android.App.Application.Context.PackageName));
+                m_Active.Add(new StatusBarNotification(tag, id, notification, DateTimeOffset.Now.ToUnixTimeMilliseconds()));
             }
         }
 
@@ -184,15 +165,14 @@ namespace Android.Service.Notification
 {
     public class StatusBarNotification : Java.Lang.Object
     {
-        public StatusBarNotification(string tag, int id, global::Android.App.Notification notification, long postTime, string packageName)
+        public StatusBarNotification(string tag, int id, global::Android.App.Notification notification, long postTime)
         {
-            Tag = tag; Id = id; Notification = notification; PostTime = postTime; PackageName = packageName;
+            Tag = tag; Id = id; Notification = notification; PostTime = postTime;
         }
 
         public string Tag { get; }
         public int Id { get; }
         public global::Android.App.Notification Notification { get; }
         public long PostTime { get; }
-        public string PackageName { get; }
     }
 }

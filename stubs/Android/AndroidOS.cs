@@ -30,16 +30,11 @@ namespace Android.OS
 
         public void PutString(string key, string value) => m_Values[key] = value;
         public void PutInt(string key, int value) => m_Values[key] = value;
-        public void PutBoolean(string key, bool value) => m_Values[key] = value;
         public void PutAll(Bundle b) { foreach (var kv in b.m_Values) m_Values[kv.Key] = kv.Value; }
         public string GetString(string key) => m_Values.TryGetValue(key, out var v) ? v as string : null;
         public int GetInt(string key, int defaultValue = 0) => m_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public bool GetBoolean(string key, bool defaultValue = false) => m_Values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
         public object Get(string key) => m_Values.TryGetValue(key, out var v) ? v : null;
         public bool ContainsKey(string key) => m_Values.ContainsKey(key);
-        public ICollection<string> KeySet() => m_Values.Keys;
-        public int Size() => m_Values.Count;
-        public bool IsEmpty => m_Values.Count == 0;
     }
 
     public enum ParcelableWriteFlags
@@ -56,10 +51,7 @@ namespace Android.OS
         Parcel() { }
         public static Parcel Obtain() => new Parcel();
 
-        public int DataPosition() => m_Position;
         public void SetDataPosition(int pos) => m_Position = pos;
-        public int DataSize() => m_Values.Count;
-        public void Recycle() { m_Values.Clear(); m_Position = 0; }
 
         void Write(object v)
         {
@@ -103,7 +95,6 @@ namespace Android.OS
     {
         ParcelFileDescriptor(FileStream stream) { Stream = stream; }
         public FileStream Stream { get; private set; }
-        public string Path => Stream?.Name;
 
         public static ParcelFileDescriptor Open(Java.IO.File file, ParcelFileMode mode)
         {

@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.Widget (Toast, TextView/EditText, RemoteViews, RemoteViewsService),
-// Android.Views (View, ViewGroup), Android.Appwidget (AppWidgetProvider, AppWidgetManager) and Android.Text
+// Android.Views (View, ViewGroup, touch: View.Touch, MotionEvent), Android.Appwidget (AppWidgetProvider, AppWidgetManager) and Android.Text
 // (SpannableString, StyleSpan). Shown toasts and the placed home-screen widgets are kept for the host to print.
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,51 @@ namespace Android.Views
         public Drawable Background { get; set; } = new Drawable();
         public bool IsFocused { get; private set; }
         public bool RequestFocus() { IsFocused = true; return true; }
-        public void ClearFocus() => IsFocused = false;
+
+        public class TouchEventArgs : EventArgs
+        {
+            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public MotionEvent Event { get; }
+        }
+
+        /// <summary>Touches on this view (the host delivers them through AndroidHostRuntime.Touch).</summary>
+        public event EventHandler<TouchEventArgs> Touch;
+
+        /// <summary>Hands the event to the Touch handlers; true if one handled it (Handled is preset to true).</summary>
+        public virtual bool DispatchTouchEvent(MotionEvent e)
+        {
+            var handler = Touch;
+            if (handler == null)
+                return false;
+            var args = new TouchEventArgs(true, e);
+            handler(this, args);
+            return args.Handled;
+        }
+    }
+
+    public enum MotionEventActions
+    {
+        Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6
+    }
+
+    /// <summary>A touch event of one pointer; coordinates in pixels relative to the view that gets it.</summary>
+    public sealed class MotionEvent : Java.Lang.Object
+    {
+        readonly int m_PointerId;
+        readonly float m_X, m_Y;
+
+        public MotionEvent(MotionEventActions action, int pointerId, float x, float y) { ActionMasked = action; m_PointerId = pointerId; m_X = x; m_Y = y; }
+
+        public MotionEventActions ActionMasked { get; }
+        public int ActionIndex => 0;
+        public int PointerCount => 1;
+        public int GetPointerId(int pointerIndex) => m_PointerId;
+        public float GetX(int pointerIndex) => m_X;
+        public float GetY(int pointerIndex) => m_Y;
+        public float GetX() => m_X;
+        public float GetY() => m_Y;
+        internal MotionEvent Offset(float dx, float dy) => new MotionEvent(ActionMasked, m_PointerId, m_X + dx, m_Y + dy);
     }
 
     public class ViewGroup : View

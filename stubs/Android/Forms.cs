@@ -1,7 +1,9 @@
 // Stand-in for Xamarin.Forms.Platform.Android (which needs Mono.Android): Forms.Init setting Xamarin.Forms up headless,
 // [ExportRenderer], FormsAppCompatActivity (LoadApplication; the activity lifecycle drives the app's Start/Sleep/Resume
 // and the pages' Appearing), the renderers 006 derives from (EntryRenderer, EditorRenderer on a FormsEditText),
-// ElementChangedEventArgs, Color.ToAndroid(), PlatformEffect and Platform (renderer lookup through the Registrar).
+// ElementChangedEventArgs, Color.ToAndroid(), PlatformEffect and Platform (renderer lookup through the Registrar;
+// views with effects and no exported renderer get a DefaultRenderer, so their platform effects attach),
+// Context.FromPixels/ToPixels.
 using System;
 using System.ComponentModel;
 using Android.Content;
@@ -137,6 +139,10 @@ namespace Xamarin.Forms.Platform.Android
         protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e) => ElementPropertyChanged?.Invoke(this, e);
         protected void SetNativeControl(TNativeView control) => Control = control;
 
+        /// <summary>As a ViewGroup: the native control (child) gets the touch first, then the renderer itself.</summary>
+        public override bool DispatchTouchEvent(global::Android.Views.MotionEvent e)
+            => (Control != null && Control.DispatchTouchEvent(e)) || base.DispatchTouchEvent(e);
+
         void IEffectControlProvider.RegisterEffect(Effect effect)
         {
             if (effect is PlatformEffect pe)
@@ -145,6 +151,18 @@ namespace Xamarin.Forms.Platform.Android
                 pe.SetControl(Control);
             }
         }
+    }
+
+    /// <summary>Renderer of a view without an exported renderer (layouts, canvases): no native control of its own.</summary>
+    public class DefaultRenderer : ViewRenderer<View, global::Android.Views.View>
+    {
+        public DefaultRenderer(Context context) : base(context) { }
+    }
+
+    public static class ContextExtensions
+    {
+        public static double FromPixels(this Context self, double pixels) => pixels / Device.Info.ScalingFactor;
+        public static double ToPixels(this Context self, double dp) => dp * Device.Info.ScalingFactor;
     }
 
     public class FormsEditText : global::Android.Widget.EditText
@@ -214,8 +232,17 @@ namespace Xamarin.Forms.Platform.Android
 
         internal static void AttachRenderer(VisualElement element)
         {
-            if (GetRenderer(element) == null && Registrar.Registered.GetHandlerType(element.GetType()) != null)
-                SetRenderer(element, CreateRendererWithContext(element, Forms.Context ?? global::Android.App.Application.Context));
+            if (GetRenderer(element) != null)
+                return;
+            var context = Forms.Context ?? global::Android.App.Application.Context;
+            if (Registrar.Registered.GetHandlerType(element.GetType()) != null)
+                SetRenderer(element, CreateRendererWithContext(element, context));
+            else if (element is View view && view.Effects.Count > 0)
+            {
+                var renderer = new DefaultRenderer(context);
+                renderer.SetElement(view);
+                SetRenderer(element, renderer);
+            }
         }
     }
 }

@@ -29,8 +29,6 @@ namespace Java.Lang
         public Type Type { get; }
         public string Name => Type.FullName;
         public override string ToString() => "class " + Name;
-        public override bool Equals(object obj) => obj is Class c && c.Type == Type;
-        public override int GetHashCode() => Type.GetHashCode();
     }
 
     public interface ICharSequence
@@ -47,10 +45,6 @@ namespace Java.IO
     {
         public File(string path) { Path = path ?? throw new ArgumentNullException(nameof(path)); }
         public string Path { get; }
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public string Name => System.IO.Path.GetFileName(Path);
-        public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
-        public long Length() => System.IO.File.Exists(Path) ? new System.IO.FileInfo(Path).Length : 0;
         public override string ToString() => Path;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using PlattformSpecific;
 using PlattformSpecific.Download;
 using PlattformSpecific.NotificationImpl;
@@ -13,7 +14,7 @@ namespace VelviRex.Tests
         static T CreateFresh<T>() => (T)Activator.CreateInstance(typeof(T), nonPublic: true);
 
         [Fact]
-        public void WrapperOhneImplementierung_FallsBackAsDocumented()
+        public async Task WrapperOhneImplementierung_FallsBackAsDocumented()
         {
             var ps = CPlattformSpecific.Current;
             var (notificator, downloadManager) = (ps.m_Notificator, ps.m_DownloadManager);
@@ -22,7 +23,7 @@ namespace VelviRex.Tests
             try
             {
                 Assert.True(CreateFresh<CDownloadManager>().IsCurrentNetworkMetered());
-                var result = CreateFresh<CNotificator>().Notify(new NotificationOptions { Title = "T", Description = "D" }).Result;
+                var result = await CreateFresh<CNotificator>().Notify(new NotificationOptions { Title = "T", Description = "D" });
                 Assert.Equal(NotificationAction.Failed, result.Action);
             }
             finally

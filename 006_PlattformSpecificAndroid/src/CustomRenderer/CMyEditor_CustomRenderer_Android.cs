@@ -19,6 +19,16 @@ namespace PlattformSpecific.Android.CustomRenderer
         {
         }
 
+        protected override void OnElementChanged(ElementChangedEventArgs<Editor> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement is ObbeNex.Base.CMyEditor editor)
+            {
+                editor._GetCursorPosition = GetCursorPosition;
+                editor._SetCursorPosition = SetCursorPosition;
+            }
+        }
+
         public int GetCursorPosition()
         {
             return this.Control.SelectionStart;

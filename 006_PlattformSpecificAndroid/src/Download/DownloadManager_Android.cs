@@ -1,7 +1,6 @@
 using System;
 using Android.Content;
 using Android.Net;
-using Android.Support.V4.App;
 using PlattformSpecific.Download;
 
 namespace PlattformSpecific.Android.Download

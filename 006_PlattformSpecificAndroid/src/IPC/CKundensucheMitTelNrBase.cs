@@ -2,9 +2,7 @@ using System;
 
 using Android.Net;
 using ObbeNex;
-using ObbeNex.DB;
 using ObbeNex.Base;
-using PlattformSpecific.Android.Intents;
 using Android.Content;
 using PlattformSpecific.Android.Widgets;
 using ObbeNex.Pages;

@@ -3,8 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Provider;
-using Android.Support.V4.App;
-using Android.Support.V4.Media.Session;
 using System.Linq;
 
 namespace PlattformSpecific.Android.NotificationImpl

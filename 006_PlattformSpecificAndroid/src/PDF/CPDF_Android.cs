@@ -5,7 +5,7 @@ namespace PlattformSpecific.Android.PDF
     /// <summary>
     /// Android PDF access; the page images come from PdfRenderer.
     /// </summary>
-    class CPDF_Android : CPDFBase
+    public class CPDF_Android : CPDFBase
     {
         public override IPDF_ImagePages GetInterface_ImagePages()
         {

@@ -39,6 +39,7 @@ namespace PlattformSpecific.Android.Widgets
         protected WidgetListViewItem(Parcel source)
         {
             // Reads in the order WriteToParcel writes: text, ref data, bold flag as 0/1, icon id.
+            m_Data = new CWidgetData(null, null, false);
             m_Data.Textzeile = source.ReadString();
             m_Data.ItemRefData = source.ReadString();
             m_Data.bBold = source.ReadInt() != 0;

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using ObbeNex.Controls;
+using ObbeNex.Pages;
+
+namespace VelviRex.Droid
+{
+    public class PageKonfiguration : PageKonfigurationBase
+    {
+        protected override CTabHeaderCtrlItem AddTabs(List<CTabHeaderCtrlItem> Tabs)
+        {
+            AddTab_Anzeige(Tabs);
+            return Tabs[0];
+        }
+    }
+}

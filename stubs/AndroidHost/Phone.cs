@@ -1,0 +1,325 @@
+// Stand-in for the phone: starts the app's MainActivity as Android does (OnCreate, OnStart, OnResume), pumps the
+// main thread and plays screen and touch in text. The console program (Program.cs) and the tests drive the app
+// through this class.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using SkiaSharp.Views.Forms;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+
+namespace AndroidHost
+{
+    public class Phone
+    {
+        /// <summary>Something the user can tap, with the text shown for it.</summary>
+        class CTappable
+        {
+            public string Text;
+            public View View;
+            public Action Tap;
+            public TapGestureRecognizer Recognizer;
+        }
+
+        readonly List<CTappable> m_Tappables = new List<CTappable>();
+        readonly List<InputView> m_Entries = new List<InputView>();
+        readonly List<Action> m_Rows = new List<Action>();
+        readonly List<SKCanvasView> m_Canvases = new List<SKCanvasView>();
+        TapGestureRecognizer m_LastTap;
+        int m_TapCount;
+
+        public Activity Activity { get; private set; }
+
+        public string DataFolder => AndroidHostRuntime.DataFolder;
+
+        public Page Page => AndroidHostRuntime.CurrentPage;
+
+        public HostDialog Dialog
+        {
+            get { lock (AndroidHostRuntime.OpenDialogs) return AndroidHostRuntime.OpenDialogs.LastOrDefault(); }
+        }
+
+        /// <summary>Toasts shown since the last screen, as the phone showed them.</summary>
+        public List<string> Toasts { get; } = new List<string>();
+
+        public Phone(string dataFolder = null)
+        {
+            if (!string.IsNullOrEmpty(dataFolder))
+                Environment.SetEnvironmentVariable("VELVIREX_DATA", dataFolder);
+            Directory.CreateDirectory(DataFolder);
+        }
+
+        /// <summary>Starts the app as the launcher does: a new MainActivity, then OnCreate, OnStart, OnResume.</summary>
+        public void Start()
+        {
+            AndroidHostRuntime.EnterMainThread();
+            lock (AndroidHostRuntime.OpenDialogs)
+                AndroidHostRuntime.OpenDialogs.Clear();
+            Activity = new VelviRex.Droid.MainActivity();
+            Activity.PerformCreate(null);
+            Activity.PerformStart();
+            Activity.PerformResume();
+            Settle();
+        }
+
+        /// <summary>Ends the app as Android does when it is closed: OnPause, OnStop, OnDestroy.</summary>
+        public void Stop()
+        {
+            if (Activity == null)
+                return;
+            Activity.PerformDestroy();
+            Activity = null;
+            Settle();
+        }
+
+        /// <summary>
+        /// Lets the app do what it has to after an action: queued work, animations and timers (virtual clock),
+        /// and work that other threads hand back in real time.
+        /// </summary>
+        public void Settle(double realSeconds = 0.2)
+        {
+            AndroidHostRuntime.AdvanceTime(TimeSpan.FromSeconds(1));
+            AndroidHostRuntime.RunUntil(() => false, TimeSpan.FromSeconds(realSeconds));
+            AndroidHostRuntime.AdvanceTime(TimeSpan.FromSeconds(1));
+        }
+
+        /// <summary>Pumps in real time until the condition holds or the timeout has passed.</summary>
+        public bool WaitFor(Func<bool> condition, double seconds = 30)
+        {
+            return AndroidHostRuntime.RunUntil(condition, TimeSpan.FromSeconds(seconds));
+        }
+
+        /// <summary>The visible page (or the open dialog) as text; numbers the entries, list rows and canvases.</summary>
+        public string Screen()
+        {
+            m_Tappables.Clear();
+            m_Entries.Clear();
+            m_Rows.Clear();
+            m_Canvases.Clear();
+            var sb = new StringBuilder();
+            var page = Page;
+            if (page != null)
+            {
+                sb.AppendLine("== " + (string.IsNullOrEmpty(page.Title) ? page.GetType().Name : page.Title) + " ==");
+                Walk(page, null, sb);
+            }
+            var dialog = Dialog;
+            if (dialog != null)
+                sb.AppendLine("-- " + dialog.Kind + ": " + dialog.Title + (dialog.Message != null ? " / " + dialog.Message : "")
+                    + " -- " + string.Join(" | ", dialog.Buttons.Select(b => "[" + b + "]")));
+            Toasts.AddRange(AndroidHostRuntime.TakeToasts());
+            foreach (var toast in Toasts)
+                sb.AppendLine("(toast) " + toast.Replace("\n", " / "));
+            Toasts.Clear();
+            return sb.ToString();
+        }
+
+        void Walk(Element element, TapGestureRecognizer tap, StringBuilder sb)
+        {
+            if (element is VisualElement ve && !ve.IsVisible)
+                return;
+            if (element is View v)
+            {
+                var own = v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                if (own != null)
+                    tap = own;
+                switch (v)
+                {
+                    case Label label:
+                        var text = label.Text ?? label.FormattedText?.ToString();
+                        if (string.IsNullOrWhiteSpace(text))
+                            break;
+                        if (tap != null)
+                            AddGesture(sb, text, tap, v);
+                        else
+                            sb.AppendLine(text);
+                        break;
+                    case Button button:
+                        AddTappable(sb, button.Text, v, () => ((IButtonController)button).SendClicked());
+                        break;
+                    case InputView input:
+                        m_Entries.Add(input);
+                        sb.AppendLine("#" + m_Entries.Count + " <" + (string.IsNullOrEmpty(input.Text) ? "" : input.Text) + ">"
+                            + (input is Entry e && !string.IsNullOrEmpty(e.Placeholder) ? " (" + e.Placeholder + ")" : ""));
+                        break;
+                    case CheckBox check:
+                        AddTappable(sb, check.IsChecked ? "x" : " ", v, () => check.IsChecked = !check.IsChecked);
+                        break;
+                    case Switch sw:
+                        AddTappable(sb, sw.IsToggled ? "on" : "off", v, () => sw.IsToggled = !sw.IsToggled);
+                        break;
+                    case Slider slider:
+                        sb.AppendLine("<slider " + slider.Value + ">");
+                        break;
+                    case Image image:
+                        var command = image.GetType().GetProperty("Command")?.GetValue(image) as System.Windows.Input.ICommand;
+                        if (tap != null)
+                            AddGesture(sb, "img:" + ImageName(image), tap, v);
+                        else if (command != null)
+                            AddTappable(sb, "img:" + ImageName(image), v, () => command.Execute(null));
+                        break;
+                    case SKCanvasView canvas:
+                        m_Canvases.Add(canvas);
+                        sb.AppendLine("<canvas " + m_Canvases.Count + " " + Math.Round(canvas.Width) + "x" + Math.Round(canvas.Height) + ">");
+                        break;
+                    case ListView list:
+                        WalkList(list, sb);
+                        return;
+                }
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                if (!(child is Page))
+                    Walk(child, tap, sb);
+        }
+
+        void WalkList(ListView list, StringBuilder sb)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            for (int i = 0; i < cells.Count; i++)
+            {
+                var cell = cells[i];
+                int index = i;
+                var parts = new List<string>();
+                if (cell is TextCell tc)
+                    parts.Add(tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " / " + tc.Detail));
+                else if (cell is ViewCell vc && vc.View != null)
+                    parts.AddRange(Texts(vc.View));
+                m_Rows.Add(() => list.NotifyRowTapped(index, cells[index]));
+                sb.AppendLine("row " + m_Rows.Count + ": " + string.Join(" | ", parts.Where(p => !string.IsNullOrWhiteSpace(p))));
+            }
+        }
+
+        static IEnumerable<string> Texts(Element element)
+        {
+            if (element is VisualElement ve && !ve.IsVisible)
+                yield break;
+            if (element is Label l)
+                yield return l.Text ?? l.FormattedText?.ToString();
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                foreach (var text in Texts(child))
+                    yield return text;
+        }
+
+        void AddGesture(StringBuilder sb, string text, TapGestureRecognizer tap, View view)
+        {
+            // The recognizer sits on the view itself or on the nearest ancestor that has one.
+            Element owner = view;
+            while (owner is View ov && !ov.GestureRecognizers.Contains(tap))
+                owner = owner.Parent;
+            m_Tappables.Add(new CTappable { Text = text, View = owner as View ?? view, Recognizer = tap });
+            sb.AppendLine("[" + text + "]");
+        }
+
+        static string ImageName(Image image)
+        {
+            if (!string.IsNullOrEmpty(image.AutomationId))
+                return image.AutomationId;
+            if (image.Source is FileImageSource file)
+                return file.File;
+            // Resource icons keep their name only inside the control that set them.
+            for (var t = image.GetType(); t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                    if (f.FieldType == typeof(string) && f.GetValue(image) is string s && s.EndsWith(".png"))
+                        return s;
+            return "icon";
+        }
+
+        void AddTappable(StringBuilder sb, string text, View view, Action tap)
+        {
+            m_Tappables.Add(new CTappable { Text = text, View = view, Tap = tap });
+            sb.AppendLine("[" + text + "]");
+        }
+
+        /// <summary>Taps what shows the text (exactly, else the first that contains it); false if nothing does.</summary>
+        public bool Tap(string text)
+        {
+            Screen();
+            var hit = m_Tappables.FirstOrDefault(t => t.Text == text)
+                ?? m_Tappables.FirstOrDefault(t => t.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
+            if (hit == null)
+                return false;
+            if (hit.Recognizer == null)
+            {
+                m_LastTap = null;
+                hit.Tap();
+            }
+            else
+            {
+                // A double-tap recognizer fires on the second tap in a row on it, as the touch screen does.
+                m_TapCount = hit.Recognizer == m_LastTap ? m_TapCount + 1 : 1;
+                m_LastTap = hit.Recognizer;
+                if (m_TapCount >= hit.Recognizer.NumberOfTapsRequired)
+                {
+                    m_LastTap = null;
+                    hit.Recognizer.SendTapped(hit.View);
+                }
+            }
+            Settle();
+            return true;
+        }
+
+        /// <summary>Types into the n-th entry (1-based, in screen order) and completes it.</summary>
+        public bool Type(int number, string text)
+        {
+            Screen();
+            if (number < 1 || number > m_Entries.Count)
+                return false;
+            var input = m_Entries[number - 1];
+            input.Focus();
+            input.Text = text;
+            if (input is Entry entry)
+                ((IEntryController)entry).SendCompleted();
+            input.Unfocus();
+            Settle();
+            return true;
+        }
+
+        /// <summary>Taps the n-th list row (1-based, in screen order).</summary>
+        public bool Row(int number)
+        {
+            Screen();
+            if (number < 1 || number > m_Rows.Count)
+                return false;
+            m_Rows[number - 1]();
+            Settle();
+            return true;
+        }
+
+        /// <summary>Answers the open dialog with a button's text (a prompt with the typed text).</summary>
+        public bool Answer(string choice)
+        {
+            var dialog = Dialog;
+            if (dialog == null)
+                return false;
+            dialog.Answer(choice);
+            Settle();
+            return true;
+        }
+
+        /// <summary>The hardware back button.</summary>
+        public void Back()
+        {
+            Activity?.OnBackPressed();
+            Settle();
+        }
+
+        /// <summary>Writes each canvas of the page as PNG into the data folder; returns the file names.</summary>
+        public List<string> Snap()
+        {
+            Screen();
+            var files = new List<string>();
+            for (int i = 0; i < m_Canvases.Count; i++)
+            {
+                var file = Path.Combine(DataFolder, "snap-" + (i + 1) + ".png");
+                File.WriteAllBytes(file, m_Canvases[i].SnapshotPng());
+                files.Add(file);
+            }
+            return files;
+        }
+    }
+}
