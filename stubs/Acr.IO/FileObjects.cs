@@ -131,12 +131,22 @@ namespace Acr.IO
 
     internal class CDirectory : IDirectory
     {
-        readonly System.IO.DirectoryInfo m_Info;
+        readonly System.IO.DirectoryInfo m_Fest;
+        readonly string m_Wurzel;
 
         public CDirectory(string path)
         {
-            m_Info = new System.IO.DirectoryInfo(path);
+            m_Fest = new System.IO.DirectoryInfo(path);
         }
+
+        // eine Wurzel (AppData, Public ...) liegt bei jeder Verwendung im aktuellen Datenordner und wird bei Bedarf angelegt
+        internal CDirectory(string wurzel, bool bWurzel)
+        {
+            m_Wurzel = wurzel;
+        }
+
+        System.IO.DirectoryInfo m_Info => m_Wurzel == null ? m_Fest
+            : System.IO.Directory.CreateDirectory(System.IO.Path.Combine(FileSystem.GetDataFolder(), m_Wurzel));
 
         public string Name => m_Info.Name;
         public string FullName => m_Info.FullName;

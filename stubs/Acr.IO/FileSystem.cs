@@ -29,8 +29,7 @@ namespace Acr.IO
 
         static IDirectory GetRoot(string Name)
         {
-            var Info = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(GetDataFolder(), Name));
-            return new CDirectory(Info.FullName);
+            return new CDirectory(Name, true);
         }
 
         public IDirectory AppData => GetRoot("AppData");

@@ -29,6 +29,7 @@ namespace AndroidHost
         readonly List<CTappable> m_Tappables = new List<CTappable>();
         readonly List<InputView> m_Entries = new List<InputView>();
         readonly List<Action> m_Rows = new List<Action>();
+        readonly List<Cell> m_RowCells = new List<Cell>();
         readonly List<SKCanvasView> m_Canvases = new List<SKCanvasView>();
         TapGestureRecognizer m_LastTap;
         int m_TapCount;
@@ -97,9 +98,12 @@ namespace AndroidHost
         /// <summary>The visible page (or the open dialog) as text; numbers the entries, list rows and canvases.</summary>
         public string Screen()
         {
+            // A test runner may have put its own context around the test: what the user does runs on the main loop.
+            AndroidHostRuntime.EnterMainThread();
             m_Tappables.Clear();
             m_Entries.Clear();
             m_Rows.Clear();
+            m_RowCells.Clear();
             m_Canvases.Clear();
             var sb = new StringBuilder();
             var page = Page;
@@ -116,6 +120,9 @@ namespace AndroidHost
             foreach (var toast in Toasts)
                 sb.AppendLine("(toast) " + toast.Replace("\n", " / "));
             Toasts.Clear();
+            // the status bar: posted notifications stay until cancelled
+            foreach (var n in AndroidHostRuntime.Notifications)
+                sb.AppendLine("(notification) " + n.Notification.Extras.GetString(Notification.ExtraTitle) + " / " + n.Notification.Extras.GetString(Notification.ExtraText));
             return sb.ToString();
         }
 
@@ -166,6 +173,9 @@ namespace AndroidHost
                     case SKCanvasView canvas:
                         m_Canvases.Add(canvas);
                         sb.AppendLine("<canvas " + m_Canvases.Count + " " + Math.Round(canvas.Width) + "x" + Math.Round(canvas.Height) + ">");
+                        // A drawing with its own tap recognizer (an image button) is tapped as "canvas n".
+                        if (own != null)
+                            AddGesture(sb, "canvas " + m_Canvases.Count, own, v);
                         break;
                     case ListView list:
                         WalkList(list, sb);
@@ -190,7 +200,14 @@ namespace AndroidHost
                 else if (cell is ViewCell vc && vc.View != null)
                     parts.AddRange(Texts(vc.View));
                 m_Rows.Add(() => list.NotifyRowTapped(index, cells[index]));
+                m_RowCells.Add(cell);
                 sb.AppendLine("row " + m_Rows.Count + ": " + string.Join(" | ", parts.Where(p => !string.IsNullOrWhiteSpace(p))));
+                // What can be used inside the row (text and image buttons, entries, drawings) shows indented under it.
+                var inner = new StringBuilder();
+                if (cell is ViewCell vcInner && vcInner.View != null)
+                    Walk(vcInner.View, null, inner);
+                foreach (var line in inner.ToString().Split('\n').Where(l => l.StartsWith("[") || l.StartsWith("#") || l.StartsWith("<")))
+                    sb.AppendLine("  " + line.TrimEnd());
             }
         }
 
@@ -241,8 +258,19 @@ namespace AndroidHost
             Screen();
             var hit = m_Tappables.FirstOrDefault(t => t.Text == text)
                 ?? m_Tappables.FirstOrDefault(t => t.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
-            if (hit == null)
-                return false;
+            return hit != null && Press(hit);
+        }
+
+        /// <summary>Taps the n-th (1-based, screen order) of the things that show exactly this text.</summary>
+        public bool Tap(string text, int n)
+        {
+            Screen();
+            var hit = m_Tappables.Where(t => t.Text == text).Skip(n - 1).FirstOrDefault();
+            return hit != null && Press(hit);
+        }
+
+        bool Press(CTappable hit)
+        {
             if (hit.Recognizer == null)
             {
                 m_LastTap = null;
@@ -290,9 +318,38 @@ namespace AndroidHost
             return true;
         }
 
+        /// <summary>Long-presses the n-th list row (1-based) and picks its context action showing the text.</summary>
+        public bool RowAction(int number, string text)
+        {
+            Screen();
+            if (number < 1 || number > m_RowCells.Count)
+                return false;
+            var item = m_RowCells[number - 1].ContextActions.FirstOrDefault(m => m.Text == text);
+            if (item == null)
+                return false;
+            ((IMenuItemController)item).Activate();
+            Settle();
+            return true;
+        }
+
+        /// <summary>A finger taps the n-th canvas (1-based) at a point in device-independent units of the canvas.</summary>
+        public bool Touch(int canvas, double x, double y)
+        {
+            Screen();
+            if (canvas < 1 || canvas > m_Canvases.Count)
+                return false;
+            var view = m_Canvases[canvas - 1];
+            view.SnapshotPng();   // the screen shows the drawing before the finger lands on it
+            bool handled = AndroidHostRuntime.Touch(view, global::Android.Views.MotionEventActions.Down, new Point(x, y));
+            AndroidHostRuntime.Touch(view, global::Android.Views.MotionEventActions.Up, new Point(x, y));
+            Settle();
+            return handled;
+        }
+
         /// <summary>Answers the open dialog with a button's text (a prompt with the typed text).</summary>
         public bool Answer(string choice)
         {
+            AndroidHostRuntime.EnterMainThread();
             var dialog = Dialog;
             if (dialog == null)
                 return false;
@@ -304,6 +361,7 @@ namespace AndroidHost
         /// <summary>The hardware back button.</summary>
         public void Back()
         {
+            AndroidHostRuntime.EnterMainThread();
             Activity?.OnBackPressed();
             Settle();
         }
