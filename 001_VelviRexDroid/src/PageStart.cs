@@ -1,4 +1,7 @@
 using ObbeNex.Pages;
+using WebServerBase.Assistenten;
+using WebServerBase.Base;
+using WebServerBase.Pages;
 
 namespace VelviRex.Droid
 {
@@ -10,6 +13,7 @@ namespace VelviRex.Droid
         public PageStart()
         {
             m_ToolbarOben.m_bHasMenuOption = true;
+            m_AktualisierungDirect = new CAktualisierungDirect();
         }
 
         public override string GetPageSubTitle()
@@ -19,6 +23,8 @@ namespace VelviRex.Droid
 
         protected override void AddStartViews()
         {
+            AddStartButton("Sonstige Dateien", async () => await StartNewPage(new PageSonstigeDateien(CSonstigeDateienListe.Current.GetDateien(), CSonstigeDateienverwaltung.CacheType_Dokumente)));
+            AddStartButton("Zugangsdaten", async () => await StartNewPage(new CAssistentMainPage_Zugangsdaten()));
             AddStartButton("Konfiguration", async () => await StartNewPage(new PageKonfiguration()));
             AddStartButton("Programminformation", async () => await StartNewPage(new PageProgrammInformation()));
         }

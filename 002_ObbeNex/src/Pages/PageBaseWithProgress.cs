@@ -147,7 +147,8 @@ namespace ObbeNex.Pages
 
         ~PageBaseWithProgress()
         {
-            Current = null;
+            if (Current == this)
+                Current = null;
         }
 
 

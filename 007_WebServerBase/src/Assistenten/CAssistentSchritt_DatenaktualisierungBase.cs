@@ -52,6 +52,10 @@ namespace WebServerBase.Assistenten
             // The transferred-size counter is reset per step instance, so the "übertragen" figure
             // only covers downloads since this step was created.
             CDownloadImmediate.ResetLengthContentDatenDownload();
+            // The watchdog ends with the page, also where the step never closes itself (the
+            // credentials wizard's connection test); otherwise it holds a pool thread for good.
+            if (_Parent != null)
+                _Parent.CloseNowCompletedHandler += (s, e) => CancelWatchDog();
         }
 
         public override void AddContent(bool bIsHorizontal, StackLayout Parent)
@@ -548,7 +552,7 @@ namespace WebServerBase.Assistenten
                 // the timer after the first tick.
                 Xamarin.Forms.Device.StartTimer(TimeSpan.FromMilliseconds(250), () =>
                 {
-                    m_TaskWatchDog.Start();
+                    m_TaskWatchDog?.Start();
                     /* true to continue the timer, false to stop it.*/
                     return false;
                 });
