@@ -6,6 +6,11 @@ namespace VelviRex.Droid
 {
     public class PageKonfiguration : PageKonfigurationBase
     {
+        public PageKonfiguration()
+        {
+            m_AktualisierungDirect = new CAktualisierungDirect();
+        }
+
         protected override CTabHeaderCtrlItem AddTabs(List<CTabHeaderCtrlItem> Tabs)
         {
             AddTab_Anzeige(Tabs);

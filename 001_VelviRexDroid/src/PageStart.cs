@@ -23,6 +23,8 @@ namespace VelviRex.Droid
 
         protected override void AddStartViews()
         {
+            AddStartButton("Neue Berechnung", async () => await new CWindsogDocument().StarteNewDocumentAssistent(this));
+            AddStartButton("Berechnungen", async () => await StartNewPage(new PageWindsogDateiListe()));
             AddStartButton("Sonstige Dateien", async () => await StartNewPage(new PageSonstigeDateien(CSonstigeDateienListe.Current.GetDateien(), CSonstigeDateienverwaltung.CacheType_Dokumente)));
             AddStartButton("Zugangsdaten", async () => await StartNewPage(new CAssistentMainPage_Zugangsdaten()));
             AddStartButton("Konfiguration", async () => await StartNewPage(new PageKonfiguration()));

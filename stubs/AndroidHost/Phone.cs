@@ -255,17 +255,23 @@ namespace AndroidHost
         /// <summary>Taps what shows the text (exactly, else the first that contains it); false if nothing does.</summary>
         public bool Tap(string text)
         {
-            Screen();
-            var hit = m_Tappables.FirstOrDefault(t => t.Text == text)
-                ?? m_Tappables.FirstOrDefault(t => t.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
+            CTappable hit = null;
+            Look(() => (hit = m_Tappables.FirstOrDefault(t => t.Text == text)
+                ?? m_Tappables.FirstOrDefault(t => t.Text.Contains(text, StringComparison.OrdinalIgnoreCase))) != null);
             return hit != null && Press(hit);
+        }
+
+        /// <summary>Looks at the screen until what is sought shows (a page may still be loading), at most 5 s.</summary>
+        bool Look(Func<bool> found)
+        {
+            return WaitFor(() => { Screen(); return found(); }, 5);
         }
 
         /// <summary>Taps the n-th (1-based, screen order) of the things that show exactly this text.</summary>
         public bool Tap(string text, int n)
         {
-            Screen();
-            var hit = m_Tappables.Where(t => t.Text == text).Skip(n - 1).FirstOrDefault();
+            CTappable hit = null;
+            Look(() => (hit = m_Tappables.Where(t => t.Text == text).Skip(n - 1).FirstOrDefault()) != null);
             return hit != null && Press(hit);
         }
 
@@ -294,8 +300,7 @@ namespace AndroidHost
         /// <summary>Types into the n-th entry (1-based, in screen order) and completes it.</summary>
         public bool Type(int number, string text)
         {
-            Screen();
-            if (number < 1 || number > m_Entries.Count)
+            if (number < 1 || !Look(() => number <= m_Entries.Count))
                 return false;
             var input = m_Entries[number - 1];
             input.Focus();
@@ -310,8 +315,7 @@ namespace AndroidHost
         /// <summary>Taps the n-th list row (1-based, in screen order).</summary>
         public bool Row(int number)
         {
-            Screen();
-            if (number < 1 || number > m_Rows.Count)
+            if (number < 1 || !Look(() => number <= m_Rows.Count))
                 return false;
             m_Rows[number - 1]();
             Settle();
@@ -321,8 +325,7 @@ namespace AndroidHost
         /// <summary>Long-presses the n-th list row (1-based) and picks its context action showing the text.</summary>
         public bool RowAction(int number, string text)
         {
-            Screen();
-            if (number < 1 || number > m_RowCells.Count)
+            if (number < 1 || !Look(() => number <= m_RowCells.Count))
                 return false;
             var item = m_RowCells[number - 1].ContextActions.FirstOrDefault(m => m.Text == text);
             if (item == null)
@@ -335,8 +338,7 @@ namespace AndroidHost
         /// <summary>A finger taps the n-th canvas (1-based) at a point in device-independent units of the canvas.</summary>
         public bool Touch(int canvas, double x, double y)
         {
-            Screen();
-            if (canvas < 1 || canvas > m_Canvases.Count)
+            if (canvas < 1 || !Look(() => canvas <= m_Canvases.Count))
                 return false;
             var view = m_Canvases[canvas - 1];
             view.SnapshotPng();   // the screen shows the drawing before the finger lands on it

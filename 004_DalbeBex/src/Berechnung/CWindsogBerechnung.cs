@@ -925,7 +925,7 @@ namespace DalbeBex.Berechnung
             }
             // The formula string is also shown to the user, so the number is taken from the same
             // text to keep display and result in step. It is rounded down to whole thousandths.
-            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000;
+            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000.0;
         }
 
         public string GetWiderstandTeilwBefestigteDachziegelAlsFormel(CBerechnungsObjectBereich pBereich, int TypVerklammerung, bool MitFormel)
@@ -1147,7 +1147,7 @@ namespace DalbeBex.Berechnung
             {
                 return 0;
             }
-            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000;
+            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000.0;
         }
 
         public double GetEigenlastZiegel()
@@ -1157,7 +1157,7 @@ namespace DalbeBex.Berechnung
             {
                 return 0;
             }
-            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000;
+            return CRunden.Abrunden(CCommon.strtodFormel(Formel) * 1000) / 1000.0;
         }
 
         public string GetEigenlastZiegelAlsFormel(bool MitFormel)
