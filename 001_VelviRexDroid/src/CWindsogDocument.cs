@@ -14,7 +14,7 @@ namespace VelviRex.Droid
     {
         public override CView CreateView()
         {
-            return new CBaseWindsogView(this);
+            return new CWindsogView(this);
         }
 
         public override string GetProjektFilesBasePath()

@@ -279,7 +279,7 @@ namespace VelviRex.Tests
             Assert.Contains("Halle", Screen.Split('\n').First(z => z.StartsWith("row 1: ")));
             Zeile(1);                                        // Tippen öffnet
             Screen = Bildschirm();
-            Assert.True(Screen.Contains("== CBaseWindsogView ==\n[img:links.png]\nVelviRex\nHalle\n"), Screen);
+            Assert.True(Screen.Contains("== CWindsogView ==\n[img:links.png]\nVelviRex\nHalle\n"), Screen);
             var T = Tabellen();
             Assert.Equal(Soglasten_WZ2, T[0].Skip(2));
             Assert.Equal(Befestigung, T[1].Skip(2));
