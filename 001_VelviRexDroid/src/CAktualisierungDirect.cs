@@ -11,7 +11,7 @@ namespace VelviRex.Droid
 {
     /// <summary>
     /// Menü "Aktualisieren": öffnet die Seite der Datenaktualisierung mit den Aufgaben der App und endet, wenn sie
-    /// geschlossen wurde (eine Dokumentansicht lädt ihr Dokument danach neu).
+    /// geschlossen wurde (eine Dokumentansicht lädt ihr Dokument danach neu), und speichert den Datenstand.
     /// </summary>
     public class CAktualisierungDirect : IAktualisierungDirect
     {
@@ -24,6 +24,8 @@ namespace VelviRex.Droid
             // Nicht geöffnet (CanOpenPage) oder schon wieder geschlossen: nichts abzuwarten.
             if (Parent.Navigation.NavigationStack.Contains(Page))
                 await Geschlossen.Task;
+            // Der Datenstand, den die Aufgaben gemeldet haben, überdauert einen Neustart.
+            await CInfoUeberDatenstandBase.SaveModifiedAsync(CInfoUeberDatenstand.Current);
         }
 
         /// <summary>

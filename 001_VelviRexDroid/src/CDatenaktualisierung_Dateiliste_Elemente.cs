@@ -1,4 +1,5 @@
 using FenbeVan.DocView;
+using ObbeNex.Base;
 using ObbeNex.Download;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
@@ -37,6 +38,11 @@ namespace VelviRex.Droid
         protected override bool HabeZugangsrecht()
         {
             return HabeZugangsrechtElemente();
+        }
+
+        protected override CDatenstandInfo GetDatenstandInfo()
+        {
+            return CInfoUeberDatenstand.Current.m_Elemente;
         }
 
         protected override CDatenaktualisierungNetworkProperty GetNetwork()

@@ -9,13 +9,12 @@ using WebServerBase.Zugriffsrechte;
 namespace VelviRex.Droid
 {
     /// <summary>
-    /// Liste der sonstigen Dateien: die PDF-Dokumente im Server-Ordner Dokumente. Die Startseite zeigt sie
+    /// Liste der sonstigen Dateien: alle Dateien im Server-Ordner Dokumente. Die Startseite zeigt sie
     /// (PageSonstigeDateien), ein Tipp lädt die Datei über XamFileLink in den Cache und öffnet sie.
     /// </summary>
     public class CDatenaktualisierung_Dateiliste_SonstDateien : CDatenaktualisierung_Dateiliste
     {
         public const string SubDir = "Dokumente";
-        public const string Extension = "pdf";
 
         public CDatenaktualisierung_Dateiliste_SonstDateien(CAssistentSchritt_DatenaktualisierungBase _Parent) : base(_Parent)
         {
@@ -32,9 +31,19 @@ namespace VelviRex.Droid
             return "Dateiliste";
         }
 
-        protected override bool HabeZugangsrecht()
+        public static bool HabeZugangsrechtDokumente()
         {
             return CZugangsrecht.Current.ZugangsInformation_Dokument.m_MainZugang;
+        }
+
+        protected override bool HabeZugangsrecht()
+        {
+            return HabeZugangsrechtDokumente();
+        }
+
+        protected override CDatenstandInfo GetDatenstandInfo()
+        {
+            return CInfoUeberDatenstand.Current.m_SonstDateien;
         }
 
         protected override CDatenaktualisierungNetworkProperty GetNetwork()
@@ -42,14 +51,9 @@ namespace VelviRex.Droid
             return CDatenaktualisierungNetworkProperty.Always;
         }
 
-        public override void InitHttpPostData(CHttpPostDataEntityArray HttpPostDataEntityArray)
-        {
-            base.InitHttpPostData(HttpPostDataEntityArray);
-            HttpPostDataEntityArray.AddPostData("ext", Extension);
-        }
-
         /// <summary>
-        /// Der Server nennt Dateien ohne Endung; gemerkt wird der Pfad für XamFileLink (Dokumente/Name.pdf).
+        /// Ohne "ext" nennt der Server jede Datei mit ihrer Endung; gemerkt wird der Pfad für XamFileLink
+        /// (Dokumente/Name.Endung), die Endung wählt beim Öffnen die Ansicht (CSonstigeDateienverwaltung.ExecuteFile).
         /// </summary>
         protected override CSuccessResult OnDataLoaded(CDownloadTaskWebServer_Dateiliste DownloadTask)
         {
@@ -57,7 +61,7 @@ namespace VelviRex.Droid
             var Dateien = new List<string>();
             foreach (var Item in m_Dateiliste.m_Dateien)
                 if (!Item.m_XmlIsDirectory.Value)
-                    Dateien.Add(SubDir + "/" + Item.m_XmlFName.Value + "." + Extension);
+                    Dateien.Add(SubDir + "/" + Item.m_XmlFName.Value);
             CSonstigeDateienListe.Current.SetDateien(Dateien);
             return Result;
         }

@@ -1,4 +1,5 @@
 using DalbeBex;
+using ObbeNex.Base;
 
 namespace VelviRex.Droid
 {
@@ -11,6 +12,11 @@ namespace VelviRex.Droid
         public CWindsogView(CWindsogDocument _Doc) : base(_Doc)
         {
             m_AktualisierungDirect = new CAktualisierungDirect();
+        }
+
+        protected override CDatenstandInfo GetDatenstandInfo()
+        {
+            return CInfoUeberDatenstand.Current.m_Elemente;
         }
     }
 }

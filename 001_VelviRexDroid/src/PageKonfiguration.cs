@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
 
@@ -9,6 +10,11 @@ namespace VelviRex.Droid
         public PageKonfiguration()
         {
             m_AktualisierungDirect = new CAktualisierungDirect();
+        }
+
+        protected override CDatenstandInfo GetDatenstandInfo()
+        {
+            return CInfoUeberDatenstand.Current.m_Elemente;
         }
 
         protected override CTabHeaderCtrlItem AddTabs(List<CTabHeaderCtrlItem> Tabs)

@@ -1,3 +1,4 @@
+using ObbeNex.Base;
 using ObbeNex.Pages;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
@@ -16,9 +17,12 @@ namespace VelviRex.Droid
             m_AktualisierungDirect = new CAktualisierungDirect();
         }
 
-        public override string GetPageSubTitle()
+        /// <summary>
+        /// "Stand:" und "Letzte Aktualisierung" zeigen die letzte erfolgreiche Aktualisierung der Elementbibliotheken.
+        /// </summary>
+        protected override CDatenstandInfo GetDatenstandInfo()
         {
-            return App.PrgName;
+            return CInfoUeberDatenstand.Current.m_Elemente;
         }
 
         protected override void AddStartViews()

@@ -1,3 +1,4 @@
+using ObbeNex.Base;
 using ObbeNex.Pages;
 
 namespace VelviRex.Droid
@@ -10,6 +11,11 @@ namespace VelviRex.Droid
         public PageWindsogDateiListe()
         {
             m_AktualisierungDirect = new CAktualisierungDirect();
+        }
+
+        protected override CDatenstandInfo GetDatenstandInfo()
+        {
+            return CInfoUeberDatenstand.Current.m_Elemente;
         }
 
         protected override CWindsogDocument CreateDocument()

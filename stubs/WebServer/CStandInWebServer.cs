@@ -24,7 +24,8 @@
 //                         (only files with that extension)
 //                         -> <Dateiliste><Item><FName/><Dir>0|1</Dir><Groesse/><Zeit>yyyyMMddHHmmss</Zeit>
 //                            [nested <Item>s of a directory when recursive=y]</Item>...</Dateiliste>
-//                            FName of a file is its name WITHOUT extension (the client matches bare names),
+//                            FName of a file is its name WITHOUT extension when ext is asked (the client adds
+//                            ext to the bare name), else its full name;
 //                            of a directory its full name; Zeit = last write time (local); directories first.
 //  cmd=DateiContent       fields fname, optional subdir/ext (DokAnhang is accepted and ignored)
 //                         -> <Datei><FName>bare name</FName><Groesse/><Zeit/><Content>Base64 of the file</Content></Datei>
@@ -285,7 +286,7 @@ namespace WebServer
                     continue;
                 if (Ext != "" && !string.Equals(Datei.Extension, "." + Ext, StringComparison.OrdinalIgnoreCase))
                     continue;
-                yield return Item(Path.GetFileNameWithoutExtension(Datei.Name), false, Datei.Length, Datei.LastWriteTime, null);
+                yield return Item((Ext == "") ? Datei.Name : Path.GetFileNameWithoutExtension(Datei.Name), false, Datei.Length, Datei.LastWriteTime, null);
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using AndroidHost;
+using VelviRex.Droid;
 using WebServer;
 using WebServerBase.Assistenten;
 using WebServerBase.Zugangsdaten;
@@ -36,6 +38,7 @@ namespace VelviRex.Tests
             File.WriteAllText(Path.Combine(m_ServerOrdner, "Elemente", "Windsog.XELEM"), "<Server/>");
             File.WriteAllText(Path.Combine(m_ServerOrdner, "Dokumente", "Plan.pdf"), "%PDF-1.4\n");
             m_Server.Start(m_ServerOrdner, 0);
+            NeuerProzess();
             m_Phone = new Phone(m_Daten.Pfad);
             m_Phone.Start();
         }
@@ -50,6 +53,14 @@ namespace VelviRex.Tests
         }
 
         string Lokal(string Name) => Path.Combine(m_Daten.Pfad, "AppData", "Elemente", Name);
+
+        /// <summary>Was ein neuer Prozess nicht behält: den einmal geladenen Datenstand.</summary>
+        static void NeuerProzess()
+        {
+            var Create = typeof(CInfoUeberDatenstand).GetMethod("CreateCurrent", BindingFlags.NonPublic | BindingFlags.Static);
+            typeof(CInfoUeberDatenstand).GetField("_Current", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Lazy<CInfoUeberDatenstand>(() => (CInfoUeberDatenstand)Create.Invoke(null, null)));
+        }
 
         static string Gespeichert(string Key) => Application.Current.Properties.TryGetValue(Key, out var Wert) ? (string)Wert : null;
 
@@ -74,16 +85,21 @@ namespace VelviRex.Tests
             return Screen.Contains("erfolgreich beendet.");
         }
 
-        /// <summary>Menü "Aktualisieren" der Startseite, bis die Seite der Aktualisierung sich wieder schließt.</summary>
-        void Aktualisieren()
+        /// <summary>
+        /// Menü "Aktualisieren" der Startseite, bis die Seite der Aktualisierung sich wieder schließt; gibt den Dialog
+        /// davor zurück.
+        /// </summary>
+        string Aktualisieren()
         {
             Assert.True(m_Phone.Tap("img:menu.png"));
             Assert.True(m_Phone.Tap("Aktualisieren"));
-            Assert.Contains("Letzte Aktualisierung", m_Phone.Screen());
+            var Dialog = m_Phone.Screen();
+            Assert.Contains("Letzte Aktualisierung", Dialog);
             Assert.True(m_Phone.Tap("Aktualisieren"));
             Assert.IsType<CAssistentMainPage_Aktualisierung>(m_Phone.Page);
             string Screen = null;
             Assert.True(m_Phone.WaitFor(() => (Screen = m_Phone.Screen()).Contains("== PageStart ==") && !Screen.Contains("Bitte warten")), Screen);
+            return Dialog;
         }
 
         void AlteZugangsdaten()
@@ -154,6 +170,32 @@ namespace VelviRex.Tests
             var Cache = Path.Combine(m_Daten.Pfad, "AppData", "FileCache", "Dok", "Plan.pdf");
             Assert.True(m_Phone.WaitFor(() => m_Phone.Screen().Contains("== PageShowImagesRenderedFromPDF ==")), m_Phone.Screen());
             Assert.Equal("%PDF-1.4\n", File.ReadAllText(Cache));
+        }
+
+        [Fact]
+        public void Aktualisieren_DatenstandBleibtNachNeustart_FehlschlagAendertIhnNicht()
+        {
+            Assert.True(Zugangsdaten("geheim"));
+            Assert.DoesNotContain("Stand:", m_Phone.Screen());
+            Assert.Contains("Letzte Aktualisierung: n.v.", Aktualisieren());
+            var Heute = DateTime.Now.ToString("dd.MM.yyyy");
+            Assert.Contains("Stand: " + Heute, m_Phone.Screen());
+            Assert.Contains("Letzte Aktualisierung: " + Heute, Aktualisieren());
+
+            m_Phone.Stop();
+            NeuerProzess();
+            m_Phone.Start();
+            Assert.Contains("Stand: " + Heute, m_Phone.Screen());
+            // ein früherer Stand, dann schlägt die Aktualisierung fehl (Server aus): der Stand bleibt
+            CInfoUeberDatenstand.Current.m_Elemente.m_LastSuccessfulTryZeitstempel.m_DateTime = new DateTime(2026, 1, 2, 3, 4, 0);
+            m_Server.Stop();
+            Assert.True(m_Phone.Tap("img:menu.png"));
+            Assert.True(m_Phone.Tap("Aktualisieren"));
+            Assert.Contains("Letzte Aktualisierung: 02.01.2026 03:04", m_Phone.Screen());
+            Assert.True(m_Phone.Tap("Aktualisieren"));
+            Assert.True(m_Phone.WaitFor(() => m_Phone.Screen().Contains("Verbindung zum Server fehlgeschlagen.")), m_Phone.Screen());
+            Assert.True(m_Phone.Tap("img:links.png"));
+            Assert.Contains("Stand: 02.01.2026 03:04", m_Phone.Screen());
         }
     }
 }

@@ -312,15 +312,16 @@ namespace VelviRex.Tests
         }
 
         [Fact]
-        public void SonstigeDateien_PdfTonFotodokuScanUndBildVomServer()
+        public void SonstigeDateien_ListeMitJederArt_TonFotodokuScanBildUndUnbekannt()
         {
             var Ordner = Path.Combine(m_Daten.Pfad, "Server");
             var Dok = Directory.CreateDirectory(Path.Combine(Ordner, "Dokumente")).FullName;
             File.WriteAllText(Path.Combine(Ordner, CStandInWebServer.BenutzerDatei), "<Benutzer><User Name=\"max\" Pwd=\"geheim\"><Zugang>"
                 + "<Dokument><MainZugang>1</MainZugang></Dokument></Zugang></User></Benutzer>");
-            ErzeugePdf(Path.Combine(Dok, "Plan.pdf"), (200, 100), (100, 300));
+            File.WriteAllText(Path.Combine(Dok, "Plan.pdf"), "%PDF-1.4\n");
             File.WriteAllBytes(Path.Combine(Dok, "Ansage.m4a"), Wav(4));
             File.WriteAllBytes(Path.Combine(Dok, "Foto.png"), Png(40, 30));
+            File.WriteAllText(Path.Combine(Dok, "Notiz.xyz"), "?");
             SpeichereDoku(new CMFDokuDoc(), Path.Combine(Dok, "Baustelle.AlmeNo"), ("Traufe undicht", Png(64, 48), Wav(3)), ("Nur Text", null, null));
             SpeichereDoku(new CMFScanDoc(), Path.Combine(Dok, "Lieferschein.OblaBex"), (null, Png(30, 60), null), (null, Png(60, 30), null));
             var Server = new CStandInWebServer();
@@ -336,17 +337,12 @@ namespace VelviRex.Tests
                 Assert.True(m_Phone.Tap("Aktualisieren"));
                 Assert.IsType<CAssistentMainPage_Aktualisierung>(m_Phone.Page);
                 Assert.True(m_Phone.WaitFor(() => Screen.Contains("[Sonstige Dateien]")), Screen);
-                // PDF: über die Startseite, wie die App die Dokumente des Servers listet
+                // die Liste der App nennt jede Datei des Ordners mit ihrer Endung (PDF öffnen: DatenaktualisierungAppTests)
                 Assert.True(m_Phone.Tap("Sonstige Dateien"), Screen);
-                Assert.True(m_Phone.Tap("Plan"));
+                var Liste = Screen;
+                foreach (var Name in new[] { "Ansage.m4a", "Baustelle.AlmeNo", "Foto.png", "Lieferschein.OblaBex", "Notiz.xyz", "Plan.pdf" })
+                    Assert.Contains("[" + Name + "]", Liste);
                 bool Zeigt(string Text) => m_Phone.WaitFor(() => Screen.Contains(Text));
-                Assert.True(Zeigt("Seite 1 / 2"), Screen);
-                m_Phone.Back();
-                m_Phone.Back();
-                // die übrigen Arten (die App listet nur PDF): dieselbe Seite mit ihrer Liste, wie ein Aufrufer von 007 sie öffnet
-                var Liste = new XmlElementValueList_String("SonstDat");
-                Liste.GetList().AddRange(new[] { "Dokumente/Ansage.m4a", "Dokumente/Baustelle.AlmeNo", "Dokumente/Lieferschein.OblaBex", "Dokumente/Foto.png" });
-                Starte(p => p.StartNewPage(new PageSonstigeDateien(Liste, CSonstigeDateienverwaltung.CacheType_Dokumente), true));
                 Assert.True(m_Phone.Tap("Ansage.m4a"));
                 Assert.True(Zeigt("Wiedergabe läuft"), Screen);
                 Assert.Equal(Wav(4), File.ReadAllBytes(Path.Combine(m_Daten.Pfad, "AppData", "FileCache", "Dok", "Ansage.m4a")));
@@ -375,6 +371,10 @@ namespace VelviRex.Tests
                 Assert.Contains("Seite 2 / 2", Screen);
                 Assert.Equal((60, 30), Groesse(AngezeigtesBild()));
                 m_Phone.Back();
+                // eine Art, die die App nicht öffnen kann: ihre eigene Meldung
+                Assert.True(m_Phone.Tap("Notiz.xyz"));
+                Assert.True(Zeigt("-- Alert: Datei kann nicht geöffnet werden. / Notiz.xyz --"), Screen);
+                Assert.True(m_Phone.Answer("OK"));
                 // Bild mit Zoom
                 Assert.True(m_Phone.Tap("Foto.png"));
                 Assert.Equal((40, 30), Groesse(AngezeigtesBild()));
