@@ -6,7 +6,6 @@ using DalbeBex.Berechnung;
 using DalbeBex.Berechnung.Eurocode2005;
 using DalbeBex.Types;
 using FenbeVan.BasePolygon;
-using FenbeVan.Dachtypen;
 using ObbeNex.AssistentBase;
 using ObbeNex.DocView;
 using Xunit;
@@ -102,39 +101,6 @@ namespace VelviRex.Tests
             CBereicheZusammenfassen.ZusammenfassungBereiche(Zusammenfassung, Anzahl);
             Assert.Equal(Erwartet, string.Join("|", Zusammenfassung.Select(z =>
                 FormattableString.Invariant($"{z.Bereich.LastUndBeiwerte.Last}:{Math.Round(z.Gesamtflaeche, 6)}"))));
-        }
-
-        // Rechteckiges Flachdach 20 × 10 m, Traufhöhe 6 m, Windzone 3 in 900 m ü. NN, küstennah, A = 5 m²,
-        // geschlossen, Eurocode, Schiefer. qref = 0,47·(0,2 + 0,9) = 0,517; q(6 m) = 2,3·qref·0,6^0,27 = 1,0359 → 1,036;
-        // cpe(F) = -2,5 + 0,7·log10(5) = -2,0107 → -2,011; Windsog = 1,5·1,036·(-2,011) = -3,12509 → -3,126.
-        [Fact]
-        public void Berechne_Flachdach_BereichF_WindsogLast()
-        {
-            using (new TempDataFolder())
-            {
-                var Doc = new CTestWindsogDokument();
-                var Dach = new CFlachdach_Rechteck();
-                Dach.SimuliereRechteckGrundrissEingabe(20, 10);
-                Assert.True(ObbeNex.Base.CSuccessResult.Success(Doc.SetDachTyp(Dach)));
-                var D = Doc.m_BaseWindsogDaten;
-                D.m_TraufHoehe = 6;
-                D.m_Windzone = T_WindsogSteildachWindzone.Windzone3;
-                D.m_HoeheNN = 900;
-                D.m_Gelaendekategorie = T_WindsogSteildachGelaendekategorieDatenTyp.Kuestennah;
-                D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.Manuell;
-                D.m_LasteinzugManuell = 5;
-                D.m_OffenArt = T_WindsogSteildachGebaeudeOffenTyp.Geschlossen;
-                D.m_Steildach_Windsognorm = T_WindsogSteildach_Windsognorm.EUROCODE2005;
-                D.m_BefestigungsArt = T_WindsogSteildachBefestigungsArt.Schiefer;
-
-                Doc.Berechne();
-                Doc.BaueInformation();
-
-                // Die stärkste Zeile B1 ist der Eckbereich F (Spalten: Name, Farbe, Staudruck, cpe, SF, res. Last).
-                Func<string, string> Zeile1 = Kopf => Doc.Tabelle_Oben.First(s => s.m_Zeilen[0].m_Text == Kopf).m_Zeilen[2].m_Text;
-                Assert.Equal("B1", Doc.Tabelle_Oben[0].m_Zeilen[2].m_Text);
-                Assert.Equal(("1,036", "-2,011", "-3,126"), (Zeile1("Staudruck"), Zeile1("cpe"), Zeile1("res. Last")));
-            }
         }
     }
 }

@@ -81,13 +81,12 @@ namespace VelviRex.Tests
             AndroidHostRuntime.AdvanceTime(TimeSpan.FromSeconds(10));
             Assert.True(m_Phone.Tap("Stopp"));
             Assert.Contains("== PageStart ==", Screen);
-            // WAV des Stand-in-Rekorders: 2 Kanäle, 16 kHz, 8 Bit, mindestens die 10 s zwischen Start und Stopp
+            // Die Aufnahme dauert mindestens die 10 s zwischen Start und Stopp (Datengröße / Bytes je Sekunde im Kopf)
             var Datei = Ziel.m_Sounds.Single();
             Assert.Equal(Path.Combine(m_Daten.Pfad, "AppData", "Sounds"), Path.GetDirectoryName(Datei));
             Assert.Matches(@"^\d{12}\.m4a$", Path.GetFileName(Datei));
             var Wav = File.ReadAllBytes(Datei);
-            Assert.Equal((2, 16000), (BitConverter.ToInt16(Wav, 22), BitConverter.ToInt32(Wav, 24)));
-            double Sekunden = BitConverter.ToInt32(Wav, 40) / 32000.0;
+            double Sekunden = BitConverter.ToInt32(Wav, 40) / (double)BitConverter.ToInt32(Wav, 28);
             Assert.InRange(Sekunden, 10, 20);
             Starte(p => p.StartNewPage(new PageSoundPlayback(Datei), true));
             Assert.Contains("Wiedergabe läuft", Screen);

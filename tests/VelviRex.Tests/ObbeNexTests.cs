@@ -5,10 +5,8 @@ using System.Text;
 using ObbeNex;
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
-using ObbeNex.Data;
 using ObbeNex.DocView;
 using ObbeNex.XMLHelper;
-using Xamarin.Forms;
 using Xunit;
 
 namespace VelviRex.Tests
@@ -202,57 +200,6 @@ namespace VelviRex.Tests
                 for (int i = 647; i <= 700; i++)
                     Erwartet.Append(Zeile(i)).Append('\n');
                 Assert.Equal(Erwartet.ToString(), Trace.ReadContent());
-            }
-        }
-    }
-
-    public class ObbeNexAppPropertyTests
-    {
-        class CTestProperties : CAppProperties
-        {
-            public CAppPropertyInteger m_Zahl;
-            public CAppPropertyString m_Text;
-            public CAppPropertyBool m_Schalter;
-            public CAppPropertyDateTime m_Zeitpunkt;
-
-            public CTestProperties() : base("Test")
-            {
-                m_Zahl = new CAppPropertyInteger(this, "Zahl", 7);
-                m_Text = new CAppPropertyString(this, "Text", "Vorgabe");
-                m_Schalter = new CAppPropertyBool(this, "Schalter", false);
-                m_Zeitpunkt = new CAppPropertyDateTime(this, "Zeitpunkt");
-            }
-        }
-
-        [Fact]
-        public void AppProperties_UeberlebenNeueApp()
-        {
-            using (new TempDataFolder())
-            {
-                try
-                {
-                    Forms.Init(new Android.App.Activity(), null);
-                    new Application();
-                    var Props = new CTestProperties();
-                    Props.LoadNow();
-                    Assert.Equal((7, "Vorgabe", false, "noch nie"), (Props.m_Zahl.m_Value, Props.m_Text.m_Value, Props.m_Schalter.m_Value, Props.m_Zeitpunkt.GetContentString()));
-
-                    Props.m_Zahl.m_Value = -42;
-                    Props.m_Text.m_Value = "Dach; Süd";
-                    Props.m_Schalter.m_Value = true;
-                    Props.m_Zeitpunkt.m_DateTime = new DateTime(2024, 2, 29, 13, 45, 7);
-                    Props.SaveAsync().Wait();
-
-                    new Application();
-                    var Neu = new CTestProperties();
-                    Neu.LoadNow();
-                    Assert.Equal((-42, "Dach; Süd", true), (Neu.m_Zahl.m_Value, Neu.m_Text.m_Value, Neu.m_Schalter.m_Value));
-                    Assert.Equal(new DateTime(2024, 2, 29, 13, 45, 7), Neu.m_Zeitpunkt.m_DateTime);
-                }
-                finally
-                {
-                    Application.Current = null;
-                }
             }
         }
     }

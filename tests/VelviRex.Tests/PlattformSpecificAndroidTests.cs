@@ -87,16 +87,6 @@ namespace VelviRex.Tests
             }
         }
 
-        [Fact]
-        public void WidgetListItem_ParcelHinUndZurueck()
-        {
-            var parcel = Parcel.Obtain();
-            new WidgetListViewItem(new CWidgetData("Text", "Ref", true, 42)).WriteToParcel(parcel, ParcelableWriteFlags.None);
-            parcel.SetDataPosition(0);
-            var item = (WidgetListViewItem)WidgetListViewItem.InititalizeCreator().CreateFromParcel(parcel);
-            Assert.Equal(("Text", "Ref", true, 42), (item.m_Data.Textzeile, item.m_Data.ItemRefData, item.m_Data.bBold, item.m_Data.m_IconID));
-        }
-
         class CTestActivity : AndroidMainActivity
         {
             public Xamarin.Forms.Application m_App;

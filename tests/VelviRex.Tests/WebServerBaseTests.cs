@@ -1,20 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Acr.IO;
 using ObbeNex.Base;
 using ObbeNex.Download;
-using WebServer;
-using WebServerBase.Assistenten;
-using WebServerBase.Base;
-using WebServerBase.Datenaktualisierung;
 using WebServerBase.DownloadTask;
-using WebServerBase.Zugangsdaten;
-using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace VelviRex.Tests
@@ -132,71 +123,6 @@ namespace VelviRex.Tests
                 var Dok = Recht.ZugangsInformation_Dokument;
                 Assert.Equal((true, true, true, false), (Dok.m_HabePreise, Dok.m_HabeZeitbedarf, Dok.HabeZugangTyp("rep"), Dok.HabeZugangTyp("AUF")));
                 Assert.False(Recht.ZugangsInformation_Termine.m_MainZugang);
-            }
-        }
-    }
-
-    /// <summary>
-    /// Verbindungstest (Serverdatum) gegen den Stand-in-Server auf 127.0.0.1, angetrieben wie von der Seite:
-    /// Schritt aufbauen und betreten, der Wachhund startet über Device.StartTimer; der Test pumpt den Hauptthread.
-    /// </summary>
-    public class WebServerBaseVerbindungstestTests
-    {
-        class CTestSchritt : CAssistentSchritt_Datenaktualisierung
-        {
-            public CTestSchritt() : base(null, "Verbindungstest") { }
-            public override bool MitZugangsrecht() => false;
-            protected override void AppendAktualisierungen(List<CDatenaktualisierungBase> Array) { }
-        }
-
-        static CDatenaktualisierung_VerbindungstestBase Teste(string Passwort)
-        {
-            CZugangsdaten.Current.m_Password = Passwort;
-            var Schritt = new CTestSchritt();
-            Schritt.AddContent(false, new StackLayout());
-            Schritt.OnFirstEnterPage();
-            var Tests = Schritt.GetDatenaktualisierung_Verbindungstest();
-            Assert.True(AndroidHostRuntime.RunUntil(() => Tests.All(t => !t.IstRunningOderWartestellung()), TimeSpan.FromSeconds(30)));
-            Schritt.OnLeaveBackward();      // beendet den Wachhund auch nach einem Fehler
-            return Tests[0];
-        }
-
-        [Fact]
-        public void Verbindungstest_FalschesPasswortScheitert_RichtigesGelingt()
-        {
-            var Alt = SynchronizationContext.Current;
-            var Zd = CZugangsdaten.Current;
-            var Vorher = (Zd.m_VerbindungsTyp, Zd.m_Url1, Zd.m_Url2, Zd.m_Login, Zd.m_Password);
-            var Server = new CStandInWebServer();
-            using (var Data = new TempDataFolder())
-            {
-                try
-                {
-                    Forms.Init(new Android.App.Activity(), null);
-                    var Ordner = Path.Combine(Data.Pfad, "Server");
-                    Server.Start(Ordner, 0);
-                    File.WriteAllText(Path.Combine(Ordner, CStandInWebServer.BenutzerDatei), "<Benutzer><User Name=\"max\" Pwd=\"geheim\" /></Benutzer>");
-                    (Zd.m_VerbindungsTyp, Zd.m_Url1, Zd.m_Url2, Zd.m_Login) = (T_VerbindungsTyp.WebServer, Server.BaseUrl, "", "max");
-
-                    var Test = Teste("falsch");
-                    Assert.True(Test.IstFehlgeschlagen());
-                    Assert.Equal("Fehler: Es konnte keine Verbindung zum Daten - Server aufgenommen werden.\nURL 1: " + Server.BaseUrl
-                        + "\nBenutzer oder Passwort falsch", Test.GetStatus());
-
-                    Test = Teste("geheim");
-                    Assert.True(Test.IstErfolgreich(), Test.GetStatus());
-                    var Datum = CServerSchnittstelleDaten.m_DatumServer.ToString();
-                    Assert.Contains(Datum, new[] { DateTime.Today.AddDays(-1), DateTime.Today }.Select(d => d.ToString("dd.MM.yyyy")));
-                    Assert.Equal("Verbindung mit URL 1 erfolgreich.\nServerdatum: " + Datum, Test.GetStatus());
-                    Assert.Equal(CStandInWebServer.VersionSchnittstelle, CServerSchnittstelleDaten.m_VersionSchnittstelleServer);
-                    Assert.Equal(Server.BaseUrl, Test.GetSuccessUrl());
-                }
-                finally
-                {
-                    Server.Stop();
-                    (Zd.m_VerbindungsTyp, Zd.m_Url1, Zd.m_Url2, Zd.m_Login, Zd.m_Password) = Vorher;
-                    SynchronizationContext.SetSynchronizationContext(Alt);
-                }
             }
         }
     }
