@@ -11,7 +11,7 @@ namespace ObbeNex.GalleryAccess
     /// <summary>
     /// Gallery item backed by a file already on the device, so no copy is needed to use it.
     /// </summary>
-    class CGalleryPictureItem_DirectFile : CGalleryPictureItemBase
+    public class CGalleryPictureItem_DirectFile : CGalleryPictureItemBase
     {
         IFile m_File;
         string m_KurzName;

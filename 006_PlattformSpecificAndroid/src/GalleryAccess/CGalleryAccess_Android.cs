@@ -41,7 +41,7 @@ namespace PlattformSpecific.Android.GalleryAccess
             {
                 string Ext = File.Extension.ToLowerInvariant();
                 if (Ext == ".jpg" || Ext == ".jpeg" || Ext == ".png")
-                    Item.Add(new CGalleryPictureItem_Android(File));
+                    Item.Add(new CGalleryPictureItem_Android(Acr.IO.FileSystem.Current.GetFile(File.FullName)));
             }
         }
     }

@@ -1,44 +1,35 @@
 using System;
 using System.IO;
-using PlattformSpecific.GalleryAccess;
+using Acr.IO;
+using ObbeNex.GalleryAccess;
 using SkiaSharp;
 
 namespace PlattformSpecific.Android.GalleryAccess
 {
     /// <summary>
-    /// Ein Bild der Geräte-Galerie; wird bei der Übernahme kopiert (WriteTo), das Vorschaubild
-    /// ist eine verkleinerte JPEG-Fassung.
+    /// Ein Bild der Geräte-Galerie (Name und Datum wie bei CGalleryPictureItem_DirectFile, m_Name ist der volle Pfad);
+    /// wird bei der Übernahme kopiert (WriteTo), das Vorschaubild ist eine verkleinerte JPEG-Fassung.
     /// </summary>
-    public class CGalleryPictureItem_Android : CGalleryPictureItemBase
+    public class CGalleryPictureItem_Android : CGalleryPictureItem_DirectFile
     {
         public const int ThumbnailGroesse = 128;
 
-        FileInfo m_File;
-        string m_KurzName;
-
-        public CGalleryPictureItem_Android(FileInfo _File)
+        public CGalleryPictureItem_Android(IFile _File) : base(_File)
         {
-            m_File = _File;
-            m_Name = m_File.FullName;
-            m_KurzName = m_File.Name;
-            m_Date = m_File.LastWriteTime;
         }
 
-        public override string GetNameShort()
+        // ein Bild der Galerie ist keine lokale Datei der App
+        public override bool IsAlreadyLokalFile(out string FullName)
         {
-            return m_KurzName;
-        }
-
-        public override void SetNewNameShort(string NewShortName)
-        {
-            m_KurzName = NewShortName;
+            FullName = null;
+            return false;
         }
 
         public override bool WriteTo(Stream outstream)
         {
             try
             {
-                using (var stream = m_File.OpenRead())
+                using (var stream = File.OpenRead(m_Name))
                     stream.CopyTo(outstream);
                 return true;
             }
@@ -54,7 +45,7 @@ namespace PlattformSpecific.Android.GalleryAccess
         /// </summary>
         protected override byte[] GetThumbnailData()
         {
-            using (var bitmap = SKBitmap.Decode(m_File.FullName))
+            using (var bitmap = SKBitmap.Decode(m_Name))
             {
                 if (bitmap == null)
                     return null;
