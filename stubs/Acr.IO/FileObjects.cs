@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Acr.IO
@@ -27,54 +26,11 @@ namespace Acr.IO
         public long Length => Info.Length;
         public bool Exists => Info.Exists;
         public IDirectory Directory => new CDirectory(m_Info.DirectoryName);
-        public DateTime LastAccessTime => Info.LastAccessTime;
         public DateTime LastWriteTime => Info.LastWriteTime;
-        public DateTime CreationTime => Info.CreationTime;
-
-        public string MimeType
-        {
-            get
-            {
-                switch (Extension.ToLowerInvariant())
-                {
-                    case ".jpg": case ".jpeg": return "image/jpeg";
-                    case ".png": return "image/png";
-                    case ".pdf": return "application/pdf";
-                    case ".xml": return "text/xml";
-                    case ".txt": return "text/plain";
-                    case ".htm": case ".html": return "text/html";
-                    default: return "application/octet-stream";
-                }
-            }
-        }
 
         void CreateDirectory()
         {
             System.IO.Directory.CreateDirectory(m_Info.DirectoryName);
-        }
-
-        public IFile CopyTo(string path)
-        {
-            return new CFile(Info.CopyTo(path).FullName);
-        }
-
-        public async Task<IFile> CopyToAsync(string path, bool overwrite = false, Action<FileCopyProgress> onProgress = null, CancellationToken cancelToken = default(CancellationToken))
-        {
-            long Total = Length;
-            long Copied = 0;
-            var Buffer = new byte[81920];
-            using (var Src = OpenRead())
-            using (var Dest = new System.IO.FileStream(path, overwrite ? System.IO.FileMode.Create : System.IO.FileMode.CreateNew))
-            {
-                int nRead;
-                while ((nRead = await Src.ReadAsync(Buffer, 0, Buffer.Length, cancelToken)) > 0)
-                {
-                    await Dest.WriteAsync(Buffer, 0, nRead, cancelToken);
-                    Copied += nRead;
-                    onProgress?.Invoke(new FileCopyProgress(Copied, Total));
-                }
-            }
-            return new CFile(path);
         }
 
         public System.IO.Stream Create()
@@ -91,11 +47,6 @@ namespace Acr.IO
         public void MoveTo(string path)
         {
             System.IO.File.Move(FullName, path);
-        }
-
-        public System.IO.Stream Open(FileMode mode)
-        {
-            return Open(mode, mode == FileMode.Append ? FileAccess.Write : FileAccess.ReadWrite);
         }
 
         public System.IO.Stream Open(FileMode mode, FileAccess access)

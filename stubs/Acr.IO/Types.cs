@@ -1,26 +1,18 @@
 // Stand-in for the Acr.IO package: interfaces, enums and helper types (values of the enums match System.IO).
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Acr.IO
 {
-    public enum FileMode { CreateNew = 1, Create = 2, Open = 3, OpenOrCreate = 4, Truncate = 5, Append = 6 }
-    public enum FileAccess { Read = 1, Write = 2, ReadWrite = 3 }
-    public enum FileShare { None = 0, Read = 1, Write = 2, ReadWrite = 3, Delete = 4 }
+    public enum FileMode { Create = 2, Open = 3, Truncate = 5, Append = 6 }
+    public enum FileAccess { Write = 2 }
+    public enum FileShare { None = 0, Read = 1 }
     public enum FsSearchOption { TopDirectoryOnly, AllDirectories }
 
+    // Only named in the signature of a copy method that 007's own IFile class declares; nothing reports progress.
     public class FileCopyProgress
     {
-        public FileCopyProgress(long BytesCopied, long TotalBytes)
-        {
-            this.BytesCopied = BytesCopied;
-            this.TotalBytes = TotalBytes;
-        }
-        public long BytesCopied { get; }
-        public long TotalBytes { get; }
-        public int PercentComplete => TotalBytes <= 0 ? 100 : (int)(BytesCopied * 100 / TotalBytes);
     }
 
     public interface IFileSystemObject
@@ -35,16 +27,10 @@ namespace Acr.IO
     {
         string Extension { get; }
         long Length { get; }
-        string MimeType { get; }
         IDirectory Directory { get; }
-        DateTime LastAccessTime { get; }
-        DateTime CreationTime { get; }
-        IFile CopyTo(string path);
-        Task<IFile> CopyToAsync(string path, bool overwrite = false, Action<FileCopyProgress> onProgress = null, CancellationToken cancelToken = default(CancellationToken));
         System.IO.Stream Create();
         void Delete();
         void MoveTo(string path);
-        System.IO.Stream Open(FileMode mode);
         System.IO.Stream Open(FileMode mode, FileAccess access);
         System.IO.Stream Open(FileMode mode, FileAccess access, FileShare share);
         System.IO.Stream OpenRead();

@@ -15,18 +15,14 @@ namespace Android.App
 {
     public enum Result
     {
-        Canceled = 0, FirstUser = 1, Ok = -1
+        Canceled = 0, Ok = -1
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public string Icon { get; set; }
-        public string RoundIcon { get; set; }
-        public string Theme { get; set; }
         public bool MainLauncher { get; set; }
-        public bool Exported { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
     }
 
@@ -46,8 +42,8 @@ namespace Android.App
     }
 
     /// <summary>
-    /// An activity. The host plays the framework: PerformCreate/Start/Resume/Pause/Stop/Destroy,
-    /// PerformNewIntent and PerformActivityResult call the protected On* methods, which must call their base.
+    /// An activity. The host plays the framework: PerformCreate/Start/Resume/Pause/Stop/Destroy
+    /// and PerformActivityResult call the protected On* methods, which must call their base.
     /// The thread calling them is the main thread.
     /// </summary>
     public class Activity : Context
@@ -56,7 +52,6 @@ namespace Android.App
         internal T_State m_State = T_State.Neu;
         bool m_CalledBase;
 
-        public Intent Intent { get; set; } = new Intent("android.intent.action.MAIN").AddCategory("android.intent.category.LAUNCHER");
         public bool IsFinishing { get; private set; }
         public bool IsResumed => m_State == T_State.Resumed;
 
@@ -66,7 +61,6 @@ namespace Android.App
         protected virtual void OnPause() { m_CalledBase = true; }
         protected virtual void OnStop() { m_CalledBase = true; }
         protected virtual void OnDestroy() { m_CalledBase = true; }
-        protected virtual void OnNewIntent(Intent intent) { m_CalledBase = true; }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { m_CalledBase = true; }
 
         void Perform(string name, T_State newState, Action call, bool checkBase = true)
@@ -94,13 +88,11 @@ namespace Android.App
         public void PerformPause() { if (m_State == T_State.Resumed) Perform("OnPause", T_State.Paused, OnPause); }
         public void PerformStop() { PerformPause(); if (m_State == T_State.Paused || m_State == T_State.Started) Perform("OnStop", T_State.Stopped, OnStop); }
         public void PerformDestroy() { PerformStop(); Perform("OnDestroy", T_State.Destroyed, OnDestroy); }
-        public void PerformNewIntent(Intent intent) { Intent = intent; Perform("OnNewIntent", T_State.Neu, () => OnNewIntent(intent), false); }
         public void PerformActivityResult(int requestCode, Result resultCode, Intent data)
             => Perform("OnActivityResult", T_State.Neu, () => OnActivityResult(requestCode, resultCode, data), false);
 
         /// <summary>Another activity (e.g. the speech recogniser) is asked for; the host answers it.</summary>
         public virtual void StartActivityForResult(Intent intent, int requestCode) => AndroidHostRuntime.AddActivityRequest(this, intent, requestCode);
-        public void StartActivity(Intent intent) => AndroidHostRuntime.AddActivityRequest(this, intent, -1);
         public virtual void Finish() { IsFinishing = true; }
         /// <summary>The back key (host: "back"); by default the activity finishes.</summary>
         public virtual void OnBackPressed() => Finish();
@@ -109,18 +101,14 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags
     {
-        Mutable = 33554432, Immutable = 67108864, UpdateCurrent = 134217728, CancelCurrent = 268435456,
-        NoCreate = 536870912, OneShot = 1073741824
+        Immutable = 67108864, UpdateCurrent = 134217728
     }
 
     public sealed class PendingIntent : Java.Lang.Object
     {
-        readonly bool m_IsBroadcast;
-        readonly Context m_Context;
-
-        PendingIntent(Context context, int requestCode, Intent intent, PendingIntentFlags flags, bool broadcast)
+        PendingIntent(int requestCode, Intent intent, PendingIntentFlags flags)
         {
-            m_Context = context; RequestCode = requestCode; Intent = new Intent(intent); Flags = flags; m_IsBroadcast = broadcast;
+            RequestCode = requestCode; Intent = new Intent(intent); Flags = flags;
         }
 
         public Intent Intent { get; }
@@ -128,26 +116,14 @@ namespace Android.App
         public PendingIntentFlags Flags { get; }
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-            => new PendingIntent(context, requestCode, intent, flags, false);
+            => new PendingIntent(requestCode, intent, flags);
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-            => new PendingIntent(context, requestCode, intent, flags, true);
-
-        /// <summary>Fires the intent, optionally filled in (a tapped widget row merges its fill-in intent's extras).</summary>
-        public void Send(Intent fillIn = null)
-        {
-            var intent = new Intent(Intent);
-            if (fillIn?.Extras != null)
-                intent.PutExtras(fillIn.Extras);
-            if (m_IsBroadcast)
-                m_Context.SendBroadcast(intent);
-            else
-                AndroidHostRuntime.AddActivityRequest(null, intent, -1);
-        }
+            => new PendingIntent(requestCode, intent, flags);
     }
 
     public enum DownloadVisibility
     {
-        Visible = 0, VisibleNotifyCompleted = 1, Hidden = 2, VisibleNotifyOnlyCompletion = 3
+        Visible = 0
     }
 
     /// <summary>The system download service: each request is fetched in the background into its file URI.</summary>

@@ -77,7 +77,7 @@ namespace Android.Content
 
     public enum IntentUriType
     {
-        None = 0, Scheme = 1, AndroidAppScheme = 2, AllowUnsafe = 4
+        None = 0, AndroidAppScheme = 2
     }
 
     public class Intent : Java.Lang.Object
@@ -100,7 +100,6 @@ namespace Android.Content
         public global::Android.Net.Uri Data { get; set; }
         public string Package { get; set; }
         public ComponentName Component { get; set; }
-        public Bundle Extras => m_Extras == null ? null : new Bundle(m_Extras);
 
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(global::Android.Net.Uri data) { Data = data; return this; }
@@ -162,8 +161,7 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges
     {
-        Locale = 4, Keyboard = 16, KeyboardHidden = 32, Orientation = 128, ScreenLayout = 256,
-        UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, Density = 4096
+        Orientation = 128, ScreenSize = 1024
     }
 }
 

@@ -15,7 +15,6 @@ namespace Android.Graphics
     {
         readonly uint m_Argb;
 
-        public Color(int argb) { m_Argb = unchecked((uint)argb); }
         public Color(int r, int g, int b, int a = 255) { m_Argb = (uint)((a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)); }
 
         public byte A => (byte)(m_Argb >> 24);
@@ -32,24 +31,20 @@ namespace Android.Graphics
 
     public enum TypefaceStyle
     {
-        Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3
+        BoldItalic = 3
     }
 
     public static class PorterDuff
     {
         public enum Mode
         {
-            Clear = 0, Src = 1, Dst = 2, SrcOver = 3, DstOver = 4, SrcIn = 5, DstIn = 6, Multiply = 13
+            SrcIn = 5
         }
     }
 
+    /// <summary>A clip rectangle; only passed on (as null) to PdfRenderer.Page.Render.</summary>
     public class Rect : Java.Lang.Object
     {
-        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-        public int Left { get; }
-        public int Top { get; }
-        public int Right { get; }
-        public int Bottom { get; }
     }
 
     /// <summary>A transformation; only passed on (as null) to PdfRenderer.Page.Render.</summary>
@@ -62,15 +57,11 @@ namespace Android.Graphics
     {
         const long MaxBytes = 100 * 1024 * 1024;
 
-        public enum Config { Alpha8, Rgb565, Argb4444, Argb8888 }
-        public enum CompressFormat { Jpeg, Png, Webp }
+        public enum Config { Argb8888 }
+        public enum CompressFormat { Png }
 
         internal SKBitmap m_Bitmap;
-        Bitmap(SKBitmap bitmap, Config config) { m_Bitmap = bitmap; BitmapConfig = config; }
-
-        public Config BitmapConfig { get; }
-        public int Width => m_Bitmap.Width;
-        public int Height => m_Bitmap.Height;
+        Bitmap(SKBitmap bitmap) { m_Bitmap = bitmap; }
 
         public static Bitmap CreateBitmap(int width, int height, Config config)
         {
@@ -78,21 +69,19 @@ namespace Android.Graphics
                 throw new ArgumentException("width and height must be > 0");
             if ((long)width * height * 4 > MaxBytes)
                 throw new OutOfMemoryException("Failed to allocate a " + (long)width * height * 4 + " byte allocation");
-            var colorType = config == Config.Alpha8 ? SKColorType.Alpha8 : config == Config.Rgb565 ? SKColorType.Rgb565 : SKImageInfo.PlatformColorType;
             var bmp = new SKBitmap();
-            if (!bmp.TryAllocPixels(new SKImageInfo(width, height, colorType, SKAlphaType.Premul)))
+            if (!bmp.TryAllocPixels(new SKImageInfo(width, height, SKImageInfo.PlatformColorType, SKAlphaType.Premul)))
                 throw new OutOfMemoryException("Failed to allocate a " + width + "x" + height + " bitmap");
             bmp.Erase(SKColors.Transparent);
-            return new Bitmap(bmp, config);
+            return new Bitmap(bmp);
         }
 
         public void EraseColor(int color) => m_Bitmap.Erase(new SKColor(unchecked((uint)color)));
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
-            var fmt = format == CompressFormat.Png ? SKEncodedImageFormat.Png : format == CompressFormat.Jpeg ? SKEncodedImageFormat.Jpeg : SKEncodedImageFormat.Webp;
             using (var image = SKImage.FromBitmap(m_Bitmap))
-            using (var data = image.Encode(fmt, quality))
+            using (var data = image.Encode(SKEncodedImageFormat.Png, quality))
             {
                 if (data == null)
                     return false;
@@ -129,7 +118,7 @@ namespace Android.Graphics.Pdf
 {
     public enum PdfRenderMode
     {
-        ForDisplay = 1, ForPrint = 2
+        ForDisplay = 1
     }
 
     /// <summary>Opens a PDF: pages are the objects with "/Type /Page", each sized by its /MediaBox (inherited from /Pages).</summary>
@@ -141,12 +130,10 @@ namespace Android.Graphics.Pdf
         static readonly Regex s_Box = new Regex(@"/MediaBox\s*\[\s*([-+\d.]+)\s+([-+\d.]+)\s+([-+\d.]+)\s+([-+\d.]+)\s*\]");
 
         readonly List<(int Width, int Height)> m_Pages = new List<(int, int)>();
-        ParcelFileDescriptor m_Input;
         internal Page m_OpenPage;
 
         public PdfRenderer(ParcelFileDescriptor input)
         {
-            m_Input = input;
             var ms = new MemoryStream();
             input.Stream.Seek(0, SeekOrigin.Begin);
             input.Stream.CopyTo(ms);
@@ -185,21 +172,11 @@ namespace Android.Graphics.Pdf
 
         public Page OpenPage(int index)
         {
-            if (m_Input == null)
-                throw new InvalidOperationException("Already closed");
             if (m_OpenPage != null)
                 throw new InvalidOperationException("Current page not closed");
             if (index < 0 || index >= m_Pages.Count)
                 throw new ArgumentException("Invalid page index");
             return m_OpenPage = new Page(this, index, m_Pages[index].Width, m_Pages[index].Height);
-        }
-
-        public void Close()
-        {
-            if (m_Input == null)
-                throw new InvalidOperationException("Already closed");
-            m_Input.Close();
-            m_Input = null;
         }
 
         public sealed class Page : Java.Lang.Object
@@ -212,17 +189,13 @@ namespace Android.Graphics.Pdf
             public int Width { get; }
             public int Height { get; }
 
-            /// <summary>Renders the page into the bitmap (or its clip rectangle): a blank white page.</summary>
+            /// <summary>Renders the page into the bitmap: a blank white page.</summary>
             public void Render(global::Android.Graphics.Bitmap destination, global::Android.Graphics.Rect destClip, global::Android.Graphics.Matrix transform, PdfRenderMode renderMode)
             {
                 if (m_Renderer == null)
                     throw new InvalidOperationException("Already closed");
-                if (destination.BitmapConfig != global::Android.Graphics.Bitmap.Config.Argb8888)
-                    throw new ArgumentException("Unsupported pixel format");
-                var clip = destClip == null ? new SKRectI(0, 0, destination.Width, destination.Height) : new SKRectI(destClip.Left, destClip.Top, destClip.Right, destClip.Bottom);
                 using (var canvas = new SKCanvas(destination.m_Bitmap))
-                using (var paint = new SKPaint { Color = SKColors.White })
-                    canvas.DrawRect(clip, paint);
+                    canvas.Clear(SKColors.White);
             }
 
             public void Close()

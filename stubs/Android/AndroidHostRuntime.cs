@@ -245,22 +245,6 @@ namespace Xamarin.Forms.Platform.Android
             RunPending();
         }
 
-        /// <summary>Runs until no timer is left, jumping the clock from timer to timer, at most maxTime ahead; true if idle.</summary>
-        public static bool WaitIdle(TimeSpan maxTime)
-        {
-            var end = Now + maxTime;
-            while (true)
-            {
-                RunPending();
-                var next = Looper.NextDue;
-                if (next == null)
-                    return true;
-                if (next > end)
-                    return false;
-                Looper.MoveClockTo(next.Value);
-            }
-        }
-
         /// <summary>
         /// Pumps in real time (the clock follows the wall clock; work posted by other threads runs as it arrives)
         /// until the condition holds or the timeout has passed; returns the condition.
@@ -285,8 +269,6 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         // ---------------- pages (the renderer's part) ----------------
-        /// <summary>The page on top (modal or MainPage) and the pages shown inside it, outermost first.</summary>
-        public static IReadOnlyList<Page> VisiblePages => s_VisibleChain;
         public static Page CurrentPage => s_VisibleChain.LastOrDefault();
 
         /// <summary>

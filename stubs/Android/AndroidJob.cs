@@ -53,7 +53,6 @@ namespace Android.App.Job
 
     public class JobScheduler : Java.Lang.Object
     {
-        public const int ResultFailure = 0;
         public const int ResultSuccess = 1;
 
         readonly Dictionary<int, JobInfo> m_Pending = new Dictionary<int, JobInfo>();

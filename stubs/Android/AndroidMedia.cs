@@ -9,9 +9,9 @@ using Xamarin.Forms.Platform.Android;
 
 namespace Android.Media
 {
-    public enum AudioSource { Default = 0, Mic = 1, VoiceCommunication = 7 }
-    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2, AacAdts = 6 }
-    public enum AudioEncoder { Default = 0, AmrNb = 1, Aac = 3 }
+    public enum AudioSource { Mic = 1 }
+    public enum OutputFormat { Mpeg4 = 2 }
+    public enum AudioEncoder { Aac = 3 }
 
     public class MediaRecorder : Java.Lang.Object
     {
@@ -93,7 +93,6 @@ namespace Android.Media
         public event EventHandler Completion;
 
         public int Duration { get; private set; }
-        public bool IsPlaying => m_State == T_State.Started;
 
         void Check(string call, params T_State[] allowed)
         {

@@ -3,7 +3,6 @@
 // manager's active list, which the host prints (AndroidHostRuntime.Notifications).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Service.Notification;
@@ -12,18 +11,18 @@ namespace Android.App
 {
     public enum NotificationImportance
     {
-        Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5
+        Low = 2, Default = 3
     }
 
     public enum NotificationPriority
     {
-        Min = -2, Low = -1, Default = 0, High = 1, Max = 2
+        Default = 0, High = 1
     }
 
     [Flags]
     public enum NotificationDefaults
     {
-        All = -1, Sound = 1, Vibrate = 2, Lights = 4
+        All = -1
     }
 
     public class NotificationChannel : Java.Lang.Object
@@ -77,13 +76,11 @@ namespace Android.App
 
         public class BigTextStyle : Style
         {
-            string m_Text, m_Title;
+            string m_Text;
             public BigTextStyle BigText(string text) { m_Text = text; return this; }
-            public BigTextStyle SetBigContentTitle(string title) { m_Title = title; return this; }
             internal override void Apply(Notification n)
             {
                 if (m_Text != null) n.Extras.PutString(ExtraBigText, m_Text);
-                if (m_Title != null) n.Extras.PutString(ExtraTitle, m_Title);
             }
         }
 

@@ -8,7 +8,7 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Lollipop = 21, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30
+        O = 26, R = 30
     }
 
     public static class Build
@@ -29,17 +29,14 @@ namespace Android.OS
         public Bundle(Bundle b) { if (b != null) PutAll(b); }
 
         public void PutString(string key, string value) => m_Values[key] = value;
-        public void PutInt(string key, int value) => m_Values[key] = value;
         public void PutAll(Bundle b) { foreach (var kv in b.m_Values) m_Values[kv.Key] = kv.Value; }
         public string GetString(string key) => m_Values.TryGetValue(key, out var v) ? v as string : null;
-        public int GetInt(string key, int defaultValue = 0) => m_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public object Get(string key) => m_Values.TryGetValue(key, out var v) ? v : null;
-        public bool ContainsKey(string key) => m_Values.ContainsKey(key);
     }
 
     public enum ParcelableWriteFlags
     {
-        None = 0, ReturnValue = 1
+        None = 0
     }
 
     /// <summary>Sequential value container; values are read back in the order they were written.</summary>
@@ -49,15 +46,7 @@ namespace Android.OS
         int m_Position;
 
         Parcel() { }
-        public static Parcel Obtain() => new Parcel();
 
-        public void SetDataPosition(int pos) => m_Position = pos;
-
-        void Write(object v)
-        {
-            if (m_Position < m_Values.Count) m_Values[m_Position] = v; else m_Values.Add(v);
-            m_Position++;
-        }
         object Read()
         {
             if (m_Position >= m_Values.Count)
@@ -65,22 +54,19 @@ namespace Android.OS
             return m_Values[m_Position++];
         }
 
-        public void WriteString(string val) => Write(val);
-        public void WriteInt(int val) => Write(val);
+        public void WriteString(string val) => m_Values.Add(val);
+        public void WriteInt(int val) => m_Values.Add(val);
         public string ReadString() => (string)Read();
         public int ReadInt() => (int)Read();
     }
 
+    // Android's runtime writes and reads a parcelable through these; nothing on the stand-in phone does.
     public interface IParcelable
     {
-        int DescribeContents();
-        void WriteToParcel(Parcel dest, ParcelableWriteFlags flags);
     }
 
     public interface IParcelableCreator
     {
-        Java.Lang.Object CreateFromParcel(Parcel source);
-        Java.Lang.Object[] NewArray(int size);
     }
 
     [Flags]

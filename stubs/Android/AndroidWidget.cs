@@ -61,8 +61,6 @@ namespace Android.Views
         public int GetPointerId(int pointerIndex) => m_PointerId;
         public float GetX(int pointerIndex) => m_X;
         public float GetY(int pointerIndex) => m_Y;
-        public float GetX() => m_X;
-        public float GetY() => m_Y;
         internal MotionEvent Offset(float dx, float dy) => new MotionEvent(ActionMasked, m_PointerId, m_X + dx, m_Y + dy);
     }
 
@@ -110,7 +108,6 @@ namespace Android.Widget
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
 
-        public void SetSelection(int index) => SetSelection(index, index);
         public void SetSelection(int start, int stop)
         {
             if (start < 0 || stop < 0 || start > m_Text.Length || stop > m_Text.Length)
@@ -132,8 +129,6 @@ namespace Android.Widget
         void Set(int viewId, string what, object value) => m_Values[(viewId, what)] = value;
         public object Get(int viewId, string what) => m_Values.TryGetValue((viewId, what), out var v) ? v : null;
         public string GetText(int viewId) => Get(viewId, "Text")?.ToString();
-        /// <summary>All texts set on views of this layout, in the order of their view ids.</summary>
-        public IEnumerable<string> Texts => m_Values.Where(kv => kv.Key.Item2 == "Text").OrderBy(kv => kv.Key.Item1).Select(kv => kv.Value?.ToString());
 
         public void SetTextViewText(int viewId, string text) => Set(viewId, "Text", text);
         public void SetTextViewText(int viewId, ICharSequence text) => Set(viewId, "Text", text);
@@ -155,14 +150,9 @@ namespace Android.Widget
         public interface IRemoteViewsFactory
         {
             int Count { get; }
-            bool HasStableIds { get; }
-            RemoteViews LoadingView { get; }
-            int ViewTypeCount { get; }
-            long GetItemId(int position);
             RemoteViews GetViewAt(int position);
             void OnCreate();
             void OnDataSetChanged();
-            void OnDestroy();
         }
     }
 }
@@ -275,7 +265,7 @@ namespace Android.Text
 {
     public enum SpanTypes
     {
-        InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveExclusive = 33, ExclusiveInclusive = 34
+        InclusiveExclusive = 17
     }
 
     public class SpannableString : Java.Lang.Object, ICharSequence

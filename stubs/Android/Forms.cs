@@ -3,7 +3,7 @@
 // and the pages' Appearing), the renderers 006 derives from (EntryRenderer, EditorRenderer on a FormsEditText),
 // ElementChangedEventArgs, Color.ToAndroid(), PlatformEffect and Platform (renderer lookup through the Registrar;
 // views with effects and no exported renderer get a DefaultRenderer, so their platform effects attach),
-// Context.FromPixels/ToPixels.
+// Context.FromPixels.
 using System;
 using System.ComponentModel;
 using Android.Content;
@@ -107,7 +107,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public interface IVisualElementRenderer : IRegisterable
     {
-        VisualElement Element { get; }
         void SetElement(VisualElement element);
     }
 
@@ -119,7 +118,6 @@ namespace Xamarin.Forms.Platform.Android
 
         public TView Element { get; private set; }
         public TNativeView Control { get; private set; }
-        VisualElement IVisualElementRenderer.Element => Element;
 
         public void SetElement(VisualElement element)
         {
@@ -162,7 +160,6 @@ namespace Xamarin.Forms.Platform.Android
     public static class ContextExtensions
     {
         public static double FromPixels(this Context self, double pixels) => pixels / Device.Info.ScalingFactor;
-        public static double ToPixels(this Context self, double dp) => dp * Device.Info.ScalingFactor;
     }
 
     public class FormsEditText : global::Android.Widget.EditText

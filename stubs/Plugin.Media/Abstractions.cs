@@ -1,6 +1,5 @@
 // Stand-in for Xam.Plugin.Media (namespace Plugin.Media.Abstractions): the media interface, options and MediaFile.
 using System;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -29,13 +28,6 @@ namespace Plugin.Media.Abstractions
         }
 
         public string Path { get; private set; }
-
-        public Stream GetStream()
-        {
-            if (Path == null)
-                throw new ObjectDisposedException(nameof(MediaFile));
-            return File.OpenRead(Path);
-        }
 
         public void Dispose()
         {

@@ -1,4 +1,4 @@
-// Stand-in for SkiaSharp.Views.Forms: color conversions (Extensions) and the Helpers namespace.
+// Stand-in for SkiaSharp.Views.Forms: the color conversion ToSKColor and the Helpers namespace.
 using Xamarin.Forms;
 
 namespace SkiaSharp.Views.Forms
@@ -9,22 +9,11 @@ namespace SkiaSharp.Views.Forms
         {
             return new SKColor((byte)(color.R * 255), (byte)(color.G * 255), (byte)(color.B * 255), (byte)(color.A * 255));
         }
-
-        public static Color ToFormsColor(this SKColor color)
-        {
-            return Color.FromRgba(color.Red, color.Green, color.Blue, color.Alpha);
-        }
     }
 }
 
 namespace SkiaSharp.Views.Forms.Helpers
 {
-    public static class PropertyConverters
-    {
-        // Farbe aus Text ("#RRGGBB", "#AARRGGBB")
-        public static SKColor ParseSKColor(string value)
-        {
-            return SKColor.Parse(value);
-        }
-    }
+    // Only named in "using static" lines of 003 (no member of it is used); the class makes them compile.
+    public static class PropertyConverters { }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials AppInfo, DeviceInfo, DeviceDisplay and Clipboard (headless phone:
-// Android, phone idiom, density 1.0; theme from <data>/theme.txt, default Light; clipboard in memory).
+// Android, phone idiom, 1080x1920 pixels at density 2.625 as stubs/Android's Device.Info; theme from
+// <data>/theme.txt, default Light; clipboard in memory).
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -42,7 +43,7 @@ namespace Xamarin.Essentials
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo(411, 731, 1.0);
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo(1080, 1920, 2.625);
     }
 
     public readonly struct DevicePlatform : IEquatable<DevicePlatform>
@@ -86,8 +87,6 @@ namespace Xamarin.Essentials
     public static class Clipboard
     {
         static string m_Text;
-
-        public static bool HasText => !String.IsNullOrEmpty(m_Text);
 
         public static Task SetTextAsync(string text)
         {

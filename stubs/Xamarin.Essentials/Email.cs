@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
-    public enum EmailBodyFormat { PlainText, Html }
+    public enum EmailBodyFormat { PlainText }
 
     public class EmailAttachment
     {

@@ -7,8 +7,8 @@ using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
-    public enum DistanceUnits { Kilometers, Miles }
-    public enum GeolocationAccuracy { Default, Lowest, Low, Medium, High, Best }
+    public enum DistanceUnits { Kilometers }
+    public enum GeolocationAccuracy { Medium }
 
     public class Location
     {
@@ -16,30 +16,21 @@ namespace Xamarin.Essentials
         {
             Latitude = latitude;
             Longitude = longitude;
-            Timestamp = DateTimeOffset.UtcNow;
         }
 
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public DateTimeOffset Timestamp { get; set; }
 
-        // Großkreisentfernung (Haversine, Erdradius 6371 km)
-        public static double CalculateDistance(double latitudeStart, double longitudeStart, double latitudeEnd, double longitudeEnd, DistanceUnits units)
+        // Großkreisentfernung in km (Haversine, Erdradius 6371 km)
+        public static double CalculateDistance(Location start, double latitudeEnd, double longitudeEnd, DistanceUnits units)
         {
             double Rad = Math.PI / 180;
-            double dLat = (latitudeEnd - latitudeStart) * Rad;
-            double dLon = (longitudeEnd - longitudeStart) * Rad;
+            double dLat = (latitudeEnd - start.Latitude) * Rad;
+            double dLon = (longitudeEnd - start.Longitude) * Rad;
             double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) +
-                Math.Cos(latitudeStart * Rad) * Math.Cos(latitudeEnd * Rad) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
-            double Km = 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
-            return units == DistanceUnits.Miles ? Km / 1.609344 : Km;
+                Math.Cos(start.Latitude * Rad) * Math.Cos(latitudeEnd * Rad) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+            return 6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
         }
-
-        public static double CalculateDistance(Location start, double latitudeEnd, double longitudeEnd, DistanceUnits units)
-            => CalculateDistance(start.Latitude, start.Longitude, latitudeEnd, longitudeEnd, units);
-
-        public static double CalculateDistance(Location start, Location end, DistanceUnits units)
-            => CalculateDistance(start.Latitude, start.Longitude, end.Latitude, end.Longitude, units);
 
         public override string ToString()
             => String.Format(CultureInfo.InvariantCulture, "Latitude: {0}, Longitude: {1}", Latitude, Longitude);
@@ -47,8 +38,6 @@ namespace Xamarin.Essentials
 
     public class GeolocationRequest
     {
-        public GeolocationRequest() { }
-        public GeolocationRequest(GeolocationAccuracy accuracy) { DesiredAccuracy = accuracy; }
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout) { DesiredAccuracy = accuracy; Timeout = timeout; }
         public GeolocationAccuracy DesiredAccuracy { get; set; }
         public TimeSpan Timeout { get; set; }
@@ -69,8 +58,6 @@ namespace Xamarin.Essentials
                 return null;
             return new Location(Lat, Lon);
         }
-
-        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(ReadLocation());
 
         public static Task<Location> GetLocationAsync(GeolocationRequest request = null, CancellationToken cancelToken = default(CancellationToken))
             => Task.FromResult(ReadLocation());

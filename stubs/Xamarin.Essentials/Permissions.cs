@@ -1,12 +1,11 @@
 // Stand-in for Xamarin.Essentials Permissions: every permission is granted unless its class name
 // (e.g. "Camera") stands as a line in <data>/denied-permissions.txt.
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
-    public enum PermissionStatus { Unknown, Denied, Disabled, Granted, Restricted }
+    public enum PermissionStatus { Denied, Granted }
 
     public static class Permissions
     {
