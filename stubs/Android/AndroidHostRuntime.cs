@@ -408,18 +408,5 @@ namespace Xamarin.Forms.Platform.Android
                 AnswerActivityRequest(request, Result.Ok, new Intent().PutStringArrayListExtra(RecognizerIntent.ExtraResults, new List<string> { text }));
             return true;
         }
-
-        // ---------------- home-screen widgets ----------------
-        /// <summary>Places a widget of the given AppWidgetProvider and sends it the update broadcast; returns its id.</summary>
-        public static int AddWidget(Type providerType)
-        {
-            var ctx = global::Android.App.Application.Context;
-            var provider = new ComponentName(ctx, providerType);
-            var manager = AppWidgetManager.GetInstance(ctx);
-            int id = manager.AddWidget(provider);
-            ctx.SendBroadcast(new Intent(ctx, providerType).SetAction(AppWidgetManager.ActionAppwidgetUpdate)
-                .PutExtra(AppWidgetManager.ExtraAppwidgetIds, manager.GetAppWidgetIds(provider)));
-            return id;
-        }
     }
 }

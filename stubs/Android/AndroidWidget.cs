@@ -176,7 +176,7 @@ namespace Android.Appwidget
         public virtual void OnUpdate(Context context, AppWidgetManager appWidgetManager, int[] appWidgetIds) { }
     }
 
-    /// <summary>The home screen's widgets: placed widgets (host: AndroidHostRuntime.AddWidget), their views and list rows.</summary>
+    /// <summary>The home screen's widgets: none is placed on this phone, so updates find no widget of a provider.</summary>
     public class AppWidgetManager : Java.Lang.Object
     {
         public const string ActionAppwidgetUpdate = "android.appwidget.action.APPWIDGET_UPDATE";
@@ -193,18 +193,8 @@ namespace Android.Appwidget
             public readonly Dictionary<int, List<global::Android.Widget.RemoteViews>> Rows = new Dictionary<int, List<global::Android.Widget.RemoteViews>>();
         }
         readonly Dictionary<int, CWidget> m_Widgets = new Dictionary<int, CWidget>();
-        int m_LastId;
 
         public static AppWidgetManager GetInstance(Context context) => s_Instance;
-
-        internal int AddWidget(ComponentName provider)
-        {
-            lock (m_Widgets)
-            {
-                m_Widgets[++m_LastId] = new CWidget { Provider = provider };
-                return m_LastId;
-            }
-        }
 
         public int[] GetAppWidgetIds(ComponentName provider)
         {
@@ -245,18 +235,6 @@ namespace Android.Appwidget
                 lock (m_Widgets)
                     w.Rows[viewId] = rows;
             }
-        }
-
-        public global::Android.Widget.RemoteViews GetAppWidgetViews(int appWidgetId)
-        {
-            lock (m_Widgets)
-                return m_Widgets.TryGetValue(appWidgetId, out var w) ? w.Views : null;
-        }
-
-        public IList<global::Android.Widget.RemoteViews> GetAppWidgetRows(int appWidgetId, int viewId)
-        {
-            lock (m_Widgets)
-                return m_Widgets.TryGetValue(appWidgetId, out var w) && w.Rows.TryGetValue(viewId, out var r) ? r : new List<global::Android.Widget.RemoteViews>();
         }
     }
 }
