@@ -312,7 +312,7 @@ namespace DalbeBex
 					// Waagerechte Fläche: keine Drehung nötig.
 					dNeigung = pOriginal.GetNeigung();
 				}
-				pObj.DachNeigung = dNeigung;
+				pObj.DachNeigung = GetEingegebeneDachneigung(dNeigung);
 
 				foreach (CPolygon pStreifen in Reihenhausabzug.Polygone)
 				{
@@ -337,6 +337,31 @@ namespace DalbeBex
 			}
 
 			PreinitNormdachtyp();
+		}
+
+		/// <summary>
+		/// Die eingegebenen Dachneigungen stehen an den Kanten des Grundrisses; jede Dachfläche ist
+		/// mit einer von ihnen gebaut. Die aus der Ebene gemessene Neigung weicht davon um
+		/// Rechenungenauigkeiten ab (9,999999999999977 statt 10°), daher gilt die eingegebene
+		/// Neigung, die ihr am nächsten liegt. Ohne eingegebene Neigung (Flachdach) bleibt die gemessene.
+		/// </summary>
+		private double GetEingegebeneDachneigung(double GemesseneNeigung)
+		{
+			double dNeigung = GemesseneNeigung;
+			double MinAbstand = double.MaxValue;
+			foreach (CEdge pEdge in m_PolygonSet.Edges)
+			{
+				foreach (var Eigenschaft in CEigenschaftenNamen.GetDachneigungEigenschaften(pEdge))
+				{
+					double Abstand = Math.Abs(Math.Abs(Eigenschaft.Neigung) - GemesseneNeigung);
+					if (Eigenschaft.bDachflaeche && Abstand < MinAbstand)
+					{
+						MinAbstand = Abstand;
+						dNeigung = Math.Abs(Eigenschaft.Neigung);
+					}
+				}
+			}
+			return dNeigung;
 		}
 
 		/// <summary>
@@ -1849,7 +1874,7 @@ namespace DalbeBex
 			
 			public CPolygonSetMitBereichsInfo(CBaseWindsogDocument _Doc)
 			{
-				m_PageZusatzInfo = new CBaseWindsogView.CGetObjectInfoPagePolygonSet(_Doc);
+				m_PageZusatzInfo = new CBaseWindsogView.CGetObjectInfoPagePolygonSet(_Doc, this);
 			}
 		}
 	}

@@ -96,7 +96,7 @@ namespace DalbeBex
                     string sUeberschriftDach = m_Doc.GetUeberschriftTeilflaeche(item, dDachNeigung);
                     CPolygonSet polySetTeilflaeche = new CPolygonSet();
                     polySetTeilflaeche.Add(item.PolygonSetBemassung);
-                    CGetObjectInfoPagePolygonSet addData = new CGetObjectInfoPagePolygonSet(m_Doc);
+                    CGetObjectInfoPagePolygonSet addData = new CGetObjectInfoPagePolygonSet(m_Doc, polySetTeilflaeche);
                     foreach (var itemBereich in item.BereichArray)
                     {
                         // AddTo may append more than one polygon, so every polygon from countOld
@@ -166,12 +166,14 @@ namespace DalbeBex
         public class CGetObjectInfoPagePolygonSet : IGetObjectInfoPagePolygonSet
         {
             CBaseWindsogDocument m_Doc;
+            CPolygonSet m_PolygonSet;
 
             public Dictionary<CPolygon, CBerechnungsObjectBereich> MapPolygonBereich = new Dictionary<CPolygon, CBerechnungsObjectBereich>();
 
-            public CGetObjectInfoPagePolygonSet(CBaseWindsogDocument _Doc)
+            public CGetObjectInfoPagePolygonSet(CBaseWindsogDocument _Doc, CPolygonSet _PolygonSet)
             {
                 m_Doc = _Doc;
+                m_PolygonSet = _PolygonSet;
             }
 
             /// <summary>
@@ -228,7 +230,16 @@ namespace DalbeBex
                 });
 
                 var sBuilder = new System.Text.StringBuilder();
-                CCommon.AppendText(sBuilder, string.Format("gewählte Teilfläche = {0:0.00} m²", p.GetFlaeche()), "\n");
+                // GetFlaeche is the signed area of the polygon's own ring; its holes are the
+                // polygons of the drawn set that are subtracted from it, as in the table.
+                List<CPolygon> Loecher = new List<CPolygon>();
+                m_PolygonSet.GetAbzugsflaechen(p, Loecher);
+                double Flaeche = System.Math.Abs(p.GetFlaeche());
+                foreach (CPolygon pLoch in Loecher)
+                {
+                    Flaeche -= System.Math.Abs(pLoch.GetFlaeche());
+                }
+                CCommon.AppendText(sBuilder, string.Format("gewählte Teilfläche = {0:0.00} m²", Flaeche), "\n");
 
                 // Columns 0 to 2 are skipped, and rows 0 and 1 of each column serve as the two
                 // header lines; columns shorter than the found row are left out.

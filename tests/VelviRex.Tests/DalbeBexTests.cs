@@ -6,9 +6,12 @@ using DalbeBex.Berechnung;
 using DalbeBex.Berechnung.Eurocode2005;
 using DalbeBex.Types;
 using FenbeVan.BasePolygon;
+using FenbeVan.DachTypen;
 using FenbeVan.Dachtypen;
 using ObbeNex.AssistentBase;
+using ObbeNex.Base;
 using ObbeNex.DocView;
+using Xamarin.Forms;
 using Xunit;
 
 namespace VelviRex.Tests
@@ -134,6 +137,82 @@ namespace VelviRex.Tests
                 Func<string, string> Zeile1 = Kopf => Doc.Tabelle_Oben.First(s => s.m_Zeilen[0].m_Text == Kopf).m_Zeilen[2].m_Text;
                 Assert.Equal("B1", Doc.Tabelle_Oben[0].m_Zeilen[2].m_Text);
                 Assert.Equal(("1,036", "-2,011", "-3,126"), (Zeile1("Staudruck"), Zeile1("cpe"), Zeile1("res. Last")));
+            }
+        }
+
+        // Dach 10 × 8 m mit der Neigung genau auf der Grenze: Satteldach 10° nach Fachregel (Ziegel, erst ab 10° berechenbar,
+        // darunter Flachdach) und Pultdach 5° nach Eurocode (Metalldeckung, unter 5° Flachdach). Die aus der 3D-Ebene
+        // zurückgemessene Neigung (9,999999999999977° bzw. 4,999999999999992°) darf die Grenze nicht kippen.
+        [Theory]
+        [InlineData(typeof(CSteildach_Satteldach), 10.0, T_WindsogSteildach_Windsognorm.FachRegel_2009, T_WindsogSteildachBefestigungsArt.Ziegel, typeof(CNormDachtypSatteldach))]
+        [InlineData(typeof(CSteildach_Pultdach), 5.0, T_WindsogSteildach_Windsognorm.EUROCODE2005, T_WindsogSteildachBefestigungsArt.Metalldeckung, typeof(CNormDachtypPultdach))]
+        public void Dachneigung_AufDerGrenze_GiltWieEingegeben(Type Dachtyp, double Neigung, T_WindsogSteildach_Windsognorm Norm, T_WindsogSteildachBefestigungsArt Befestigung, Type Normdachtyp)
+        {
+            using (new TempDataFolder())
+            {
+                var Doc = new CTestWindsogDokument();
+                var Dach = (CBaseSteildachFlaechenTyp)Activator.CreateInstance(Dachtyp);
+                Dach.SimuliereRechteckGrundrissEingabe(10, 8);
+                Dach.SetDachneigung(0, Neigung);
+                Assert.True(CSuccessResult.Success(Doc.SetDachTyp(Dach)));
+                var D = Doc.m_BaseWindsogDaten;
+                D.m_TraufHoehe = 6;
+                D.m_Steildach_Windsognorm = Norm;
+                D.m_BefestigungsArt = Befestigung;
+                D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter;
+
+                Doc.Berechne();
+
+                Assert.True(Doc.KannBerechnen(out var Grund), Grund);
+                // Alle Kanten werden nach dem geneigten Dach berechnet, keine als Flachdach.
+                Assert.Equal(new[] { Normdachtyp }, Doc.BerechnungsObjectArray.SelectMany(b => b.EdgesKantenBerechnungArray)
+                    .SelectMany(a => a).Select(k => k.pNormDachtyp.GetType()).Distinct());
+            }
+        }
+
+        // Flachdach 30 × 20 m, Traufhöhe 6 m: e = min(b, 2h) = 12, Randbereiche F/G e/10 = 1,2 m breit, I ab e/2 = 6 m vom
+        // Rand (18 × 8 = 144 m²). Der Ring H (außen 27,6 × 17,6 = 485,76 m²) hat I als Loch; die Zoneninfo beim Antippen
+        // nennt wie die Tabelle 485,76 − 144 = 341,76 m².
+        [Fact]
+        public void Zoneninfo_RingMitLoch_NenntFlaecheOhneLoch()
+        {
+            using (new TempDataFolder())
+            {
+                try
+                {
+                    Forms.Init(new Android.App.Activity(), null);
+                    var Doc = new CTestWindsogDokument();
+                    var Dach = new CFlachdach_Rechteck();
+                    Dach.SimuliereRechteckGrundrissEingabe(30, 20);
+                    Assert.True(CSuccessResult.Success(Doc.SetDachTyp(Dach)));
+                    var D = Doc.m_BaseWindsogDaten;
+                    D.m_TraufHoehe = 6;
+                    D.m_Steildach_Windsognorm = T_WindsogSteildach_Windsognorm.EUROCODE2005;
+                    D.m_BefestigungsArt = T_WindsogSteildachBefestigungsArt.Schiefer;
+                    D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter;
+                    D.m_Windzone = T_WindsogSteildachWindzone.Windzone2;
+                    D.m_Gelaendekategorie = T_WindsogSteildachGelaendekategorieDatenTyp.Binnenland;
+                    D.m_OffenArt = T_WindsogSteildachGebaeudeOffenTyp.Geschlossen;
+
+                    Doc.Berechne();
+                    Doc.BaueInformation();
+
+                    var Zeichnung = Doc.m_3DBereichePolygonSet;
+                    var Ring = Zeichnung.m_PageZusatzInfo.MapPolygonBereich.Keys.Single(p =>
+                    {
+                        var Loecher = new List<CPolygon>();
+                        Zeichnung.GetAbzugsflaechen(p, Loecher);
+                        return Loecher.Count > 0;
+                    });
+                    var Dialog = new CDialogBaseCtrl("Information");
+                    Assert.True(Zeichnung.m_PageZusatzInfo.BuildObjectInfos(Dialog, new List<CBaseGrafikObject> { Ring }));
+                    Assert.Contains(Dialog.GetMainContent().Children.OfType<Label>(), l => l.Text.StartsWith("gewählte Teilfläche = 341.76 m²\n"));
+                    Assert.Contains("341,76", Doc.Tabelle_Unten[2].m_Zeilen.Select(z => z.m_Text.Trim()));
+                }
+                finally
+                {
+                    Application.Current = null;
+                }
             }
         }
     }
