@@ -5,8 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using Android.App;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
@@ -33,6 +35,7 @@ namespace AndroidHost
         readonly List<SKCanvasView> m_Canvases = new List<SKCanvasView>();
         TapGestureRecognizer m_LastTap;
         int m_TapCount;
+        int m_ShownUris = AndroidHostRuntime.OpenedUris.Count;
 
         public Activity Activity { get; private set; }
 
@@ -45,7 +48,7 @@ namespace AndroidHost
             get { lock (AndroidHostRuntime.OpenDialogs) return AndroidHostRuntime.OpenDialogs.LastOrDefault(); }
         }
 
-        /// <summary>Toasts shown since the last screen, as the phone showed them.</summary>
+        /// <summary>Toasts shown since the last printed screen, as the phone showed them.</summary>
         public List<string> Toasts { get; } = new List<string>();
 
         public Phone(string dataFolder = null)
@@ -95,8 +98,11 @@ namespace AndroidHost
             return AndroidHostRuntime.RunUntil(condition, TimeSpan.FromSeconds(seconds));
         }
 
-        /// <summary>The visible page (or the open dialog) as text; numbers the entries, list rows and canvases.</summary>
-        public string Screen()
+        /// <summary>
+        /// The visible page (or the open dialog) as text; numbers the entries, list rows and canvases. Toasts and links that
+        /// the app opened show until a printed screen (printed false: only looking, as a tap does before it lands).
+        /// </summary>
+        public string Screen(bool printed = true)
         {
             // A test runner may have put its own context around the test: what the user does runs on the main loop.
             AndroidHostRuntime.EnterMainThread();
@@ -119,10 +125,19 @@ namespace AndroidHost
             Toasts.AddRange(AndroidHostRuntime.TakeToasts());
             foreach (var toast in Toasts)
                 sb.AppendLine("(toast) " + toast.Replace("\n", " / "));
-            Toasts.Clear();
+            if (printed)
+                Toasts.Clear();
             // the status bar: posted notifications stay until cancelled
             foreach (var n in AndroidHostRuntime.Notifications)
                 sb.AppendLine("(notification) " + n.Notification.Extras.GetString(Notification.ExtraTitle) + " / " + n.Notification.Extras.GetString(Notification.ExtraText));
+            // what the phone opened for the app (dialler, browser, map), once each
+            lock (AndroidHostRuntime.OpenedUris)
+            {
+                foreach (var uri in AndroidHostRuntime.OpenedUris.Skip(m_ShownUris))
+                    sb.AppendLine("(opened) " + uri.OriginalString);
+                if (printed)
+                    m_ShownUris = AndroidHostRuntime.OpenedUris.Count;
+            }
             return sb.ToString();
         }
 
@@ -140,7 +155,12 @@ namespace AndroidHost
                     case Label label:
                         var text = label.Text ?? label.FormattedText?.ToString();
                         if (string.IsNullOrWhiteSpace(text))
+                        {
+                            // a tappable label without text (e.g. an empty name) is tapped as "(empty)"
+                            if (Unnamed(tap, v))
+                                AddGesture(sb, "(empty)", tap, v);
                             break;
+                        }
                         if (tap != null)
                             AddGesture(sb, text, tap, v);
                         else
@@ -173,9 +193,16 @@ namespace AndroidHost
                     case SKCanvasView canvas:
                         m_Canvases.Add(canvas);
                         sb.AppendLine("<canvas " + m_Canvases.Count + " " + Math.Round(canvas.Width) + "x" + Math.Round(canvas.Height) + ">");
-                        // A drawing with its own tap recognizer (an image button) is tapped as "canvas n".
-                        if (own != null)
-                            AddGesture(sb, "canvas " + m_Canvases.Count, own, v);
+                        // A drawing with a tap recognizer (its own, an image button, or a tappable frame's) is tapped as "canvas n".
+                        if (Unnamed(tap, v))
+                            AddGesture(sb, "canvas " + m_Canvases.Count, tap, v);
+                        break;
+                    case WebView web:
+                        // the text of the HTML page it shows
+                        if (web.Source is HtmlWebViewSource html)
+                            foreach (var line in WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "(?s)<head.*?</head>", ""), "<[^>]*>", " ")).Split('\n'))
+                                if (!string.IsNullOrWhiteSpace(line))
+                                    sb.AppendLine(line.Trim());
                         break;
                     case ListView list:
                         WalkList(list, sb);
@@ -202,6 +229,9 @@ namespace AndroidHost
                 m_Rows.Add(() => list.NotifyRowTapped(index, cells[index]));
                 m_RowCells.Add(cell);
                 sb.AppendLine("row " + m_Rows.Count + ": " + string.Join(" | ", parts.Where(p => !string.IsNullOrWhiteSpace(p))));
+                // its long-press menu
+                if (cell.ContextActions.Count > 0)
+                    sb.AppendLine("  (hold) " + string.Join(" | ", cell.ContextActions.Select(m => m.Text)));
                 // What can be used inside the row (text and image buttons, entries, drawings) shows indented under it.
                 var inner = new StringBuilder();
                 if (cell is ViewCell vcInner && vcInner.View != null)
@@ -224,13 +254,21 @@ namespace AndroidHost
 
         void AddGesture(StringBuilder sb, string text, TapGestureRecognizer tap, View view)
         {
-            // The recognizer sits on the view itself or on the nearest ancestor that has one.
+            m_Tappables.Add(new CTappable { Text = text, View = Owner(tap, view) as View ?? view, Recognizer = tap });
+            sb.AppendLine("[" + text + "]");
+        }
+
+        /// <summary>The recognizer sits on the view itself or on the nearest ancestor that has one.</summary>
+        static Element Owner(TapGestureRecognizer tap, View view)
+        {
             Element owner = view;
             while (owner is View ov && !ov.GestureRecognizers.Contains(tap))
                 owner = owner.Parent;
-            m_Tappables.Add(new CTappable { Text = text, View = owner as View ?? view, Recognizer = tap });
-            sb.AppendLine("[" + text + "]");
+            return owner;
         }
+
+        /// <summary>A drawing or an empty label is offered for a tap when no text shows on what carries the recognizer.</summary>
+        static bool Unnamed(TapGestureRecognizer tap, View view) => tap != null && Texts(Owner(tap, view)).All(string.IsNullOrWhiteSpace);
 
         static string ImageName(Image image)
         {
@@ -261,10 +299,15 @@ namespace AndroidHost
             return hit != null && Press(hit);
         }
 
-        /// <summary>Looks at the screen until what is sought shows (a page may still be loading), at most 5 s.</summary>
+        /// <summary>
+        /// Looks at the screen until what is sought shows (a page may still be loading), at most 5 s; finds nothing under an
+        /// open dialog, which is modal.
+        /// </summary>
         bool Look(Func<bool> found)
         {
-            return WaitFor(() => { Screen(); return found(); }, 5);
+            if (Dialog != null)
+                return false;
+            return WaitFor(() => { Screen(false); return found(); }, 5);
         }
 
         /// <summary>Taps the n-th (1-based, screen order) of the things that show exactly this text.</summary>

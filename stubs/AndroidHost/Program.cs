@@ -1,6 +1,7 @@
 // Stand-in for the phone (console program): starts the app and reads the user's touches as text commands from
 // standard input; prints the visible page after each one.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -8,7 +9,8 @@ namespace AndroidHost
 {
     public static class Program
     {
-        const string Hilfe = "tap <text> | type <entry number> <text> | row <n> | answer <choice> | back | snap | quit";
+        const string Hilfe = "tap <text> | nth <n> <text> | type <entry number> <text> | row <n> | hold <row n> <action>"
+            + " | touch <canvas n> <x> <y> | answer <choice> | back | snap | quit";
 
         public static int Main(string[] args)
         {
@@ -20,7 +22,13 @@ namespace AndroidHost
             Console.WriteLine("data folder: " + phone.DataFolder);
             Console.WriteLine(Hilfe);
             phone.Start();
-            Console.Write(phone.Screen());
+            // a page that still loads ("Bitte warten...") is shown once it has loaded
+            void Zeige()
+            {
+                phone.WaitFor(() => !phone.Screen(false).Contains("Bitte warten..."), 30);
+                Console.Write(phone.Screen());
+            }
+            Zeige();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -35,11 +43,24 @@ namespace AndroidHost
                     switch (cmd[0])
                     {
                         case "tap": ok = phone.Tap(arg); break;
+                        case "nth":
+                            var nth = arg.Split(' ', 2);
+                            ok = nth.Length > 1 && int.TryParse(nth[0], out int k) && phone.Tap(nth[1], k);
+                            break;
                         case "type":
                             var parts = arg.Split(' ', 2);
                             ok = int.TryParse(parts[0], out int n) && phone.Type(n, parts.Length > 1 ? parts[1] : "");
                             break;
                         case "row": ok = int.TryParse(arg, out int r) && phone.Row(r); break;
+                        case "hold":
+                            var hold = arg.Split(' ', 2);
+                            ok = hold.Length > 1 && int.TryParse(hold[0], out int h) && phone.RowAction(h, hold[1]);
+                            break;
+                        case "touch":
+                            var at = arg.Split(' ');
+                            ok = at.Length == 3 && int.TryParse(at[0], out int c)
+                                && phone.Touch(c, double.Parse(at[1], CultureInfo.InvariantCulture), double.Parse(at[2], CultureInfo.InvariantCulture));
+                            break;
                         case "answer": ok = phone.Answer(arg); break;
                         case "back": phone.Back(); break;
                         case "snap":
@@ -65,7 +86,7 @@ namespace AndroidHost
                     Console.WriteLine("(app closed)");
                     return 0;
                 }
-                Console.Write(phone.Screen());
+                Zeige();
             }
             phone.Stop();
             return 0;
