@@ -27,13 +27,12 @@ namespace VelviRex.Tests
             m_Daten.Dispose();
         }
 
-        /// <summary>What a restarted process does not keep: the settings loaded once per process.</summary>
-        static void NeuerProzess()
+        /// <summary>What a restarted process does not keep: settings of type T, loaded once per process (its lazy Current).</summary>
+        internal static void NeuerProzess<T>()
         {
-            var Typ = typeof(CProgrammKonfigurationBase);
-            var Create = Typ.GetMethod("CreateCurrent", BindingFlags.NonPublic | BindingFlags.Static);
-            Typ.GetField("_Current", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new Lazy<CProgrammKonfigurationBase>(() => (CProgrammKonfigurationBase)Create.Invoke(null, null)));
+            var Create = typeof(T).GetMethod("CreateCurrent", BindingFlags.NonPublic | BindingFlags.Static);
+            typeof(T).GetField("_Current", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Lazy<T>(() => (T)Create.Invoke(null, null)));
         }
 
         [Fact]
@@ -83,7 +82,7 @@ namespace VelviRex.Tests
             Assert.Contains(" 150%", m_Phone.Screen());
 
             m_Phone.Stop();
-            NeuerProzess();
+            NeuerProzess<CProgrammKonfigurationBase>();
             m_Phone.Start();
             Assert.True(m_Phone.Tap("Konfiguration"));
             Assert.Contains(" 150%", m_Phone.Screen());

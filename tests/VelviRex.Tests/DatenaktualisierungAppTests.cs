@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using AndroidHost;
 using VelviRex.Droid;
 using WebServer;
@@ -38,7 +37,7 @@ namespace VelviRex.Tests
             File.WriteAllText(Path.Combine(m_ServerOrdner, "Elemente", "Windsog.XELEM"), "<Server/>");
             File.WriteAllText(Path.Combine(m_ServerOrdner, "Dokumente", "Plan.pdf"), "%PDF-1.4\n");
             m_Server.Start(m_ServerOrdner, 0);
-            NeuerProzess();
+            AppStartTests.NeuerProzess<CInfoUeberDatenstand>();
             m_Phone = new Phone(m_Daten.Pfad);
             m_Phone.Start();
         }
@@ -53,14 +52,6 @@ namespace VelviRex.Tests
         }
 
         string Lokal(string Name) => Path.Combine(m_Daten.Pfad, "AppData", "Elemente", Name);
-
-        /// <summary>Was ein neuer Prozess nicht behält: den einmal geladenen Datenstand.</summary>
-        static void NeuerProzess()
-        {
-            var Create = typeof(CInfoUeberDatenstand).GetMethod("CreateCurrent", BindingFlags.NonPublic | BindingFlags.Static);
-            typeof(CInfoUeberDatenstand).GetField("_Current", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new Lazy<CInfoUeberDatenstand>(() => (CInfoUeberDatenstand)Create.Invoke(null, null)));
-        }
 
         static string Gespeichert(string Key) => Application.Current.Properties.TryGetValue(Key, out var Wert) ? (string)Wert : null;
 
@@ -183,7 +174,7 @@ namespace VelviRex.Tests
             Assert.Contains("Letzte Aktualisierung: " + Heute, Aktualisieren());
 
             m_Phone.Stop();
-            NeuerProzess();
+            AppStartTests.NeuerProzess<CInfoUeberDatenstand>();
             m_Phone.Start();
             Assert.Contains("Stand: " + Heute, m_Phone.Screen());
             // ein früherer Stand, dann schlägt die Aktualisierung fehl (Server aus): der Stand bleibt
