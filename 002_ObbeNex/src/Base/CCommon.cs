@@ -321,7 +321,7 @@ namespace ObbeNex.Base {
         /// </summary>
         public static double strtodGlobal(string Val, out Boolean Fehler) {
             double v;
-            Fehler = GetValueFromString(Val, out v);
+            Fehler = !GetValueFromString(Val, out v);
             return v;
         }
         public static double strtodGlobal(string Val) {
@@ -515,9 +515,9 @@ namespace ObbeNex.Base {
         }
         public static string FormatLocale_OhneNullenAmEnde(double Value, int AnzahlNachkommastellen, bool TausenderGruppierung = true) {
             string ret = FormatLocale(Value, AnzahlNachkommastellen, TausenderGruppierung);
-            // Without any separator there is nothing fractional to trim, so "100" keeps its zeros
+            // Without a decimal separator there is nothing fractional to trim, so "100" keeps its zeros
             // instead of becoming "1".
-            if (ret.IndexOfAny(new char[] { '.', ',' }) < 0) {
+            if (ret.IndexOf(',') < 0) {
                 return ret;
             }
             // Trailing zeros go first, then a separator left at the end: "2,500" becomes "2,5" and
@@ -676,8 +676,8 @@ namespace ObbeNex.Base {
         public static void SetNewLineText(System.Text.StringBuilder Text, string NL) {
             // "\r\n" is replaced first so a Windows line break counts as one break, not as "\r"
             // followed by "\n".
-            Text.Replace("\r\n", NL);
-            Text.Replace("\r", NL);
+            Text.Replace("\r\n", "\n");
+            Text.Replace("\r", "\n");
             Text.Replace("\n", NL);
         }
 
