@@ -74,6 +74,10 @@ namespace ObbeNex.Base
         public static async Task<string> DisplayActionSheet(PageBaseWithProgress Parent, List<View> Zusatz, string title, string cancel, string destruction, params string[] buttons)
         {
             CDisplayActionSheetReplacementDialog Dlg = new CDisplayActionSheetReplacementDialog(Parent, Zusatz, title, cancel, buttons);
+            if (!string.IsNullOrEmpty(destruction))
+            {
+                Dlg.AddButton(destruction);
+            }
 
             // The dialog has to be shown on the UI thread, whereas the wait below runs on a pool
             // thread so the UI thread is not blocked.
