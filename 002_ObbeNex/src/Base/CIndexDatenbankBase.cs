@@ -100,7 +100,7 @@ namespace ObbeNex.Base
             };
             Parent.CanClosePageHandler.Add(e);
             // Blocks the calling thread until read, update and save have finished.
-            InitDatenbank(Parent, CancelTokenSource).Wait();
+            Task.Run(() => InitDatenbank(Parent, CancelTokenSource)).Wait();
 
             // The handler is removed again so a later close does not cancel a finished token
             // source.
