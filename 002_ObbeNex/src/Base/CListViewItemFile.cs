@@ -207,9 +207,8 @@ namespace ObbeNex.Base
                 throw new InvalidOperationException("internal error: GetRenamedDirName called from File and not Directory");
 
             string strParentDirName = GetParentDirName();
-            // No separator is inserted between parent and new name, so NewName must begin with one
-            // for the result to be a sibling path.
-            return strParentDirName + NewName;
+            // Parent and new name are joined with a separator, so the result is a sibling path.
+            return Path.Combine(strParentDirName, NewName);
 
         }
 
@@ -217,10 +216,8 @@ namespace ObbeNex.Base
         {
             if (m_File != null)
             {
-                // The target file is created in the same directory first so that its full path can
-                // be passed to MoveTo.
-                Acr.IO.IFile newFile = m_File.Directory.CreateFile(NewName);
-                m_File.MoveTo(newFile.FullName);
+                // The target path lies in the same directory and is passed to MoveTo.
+                m_File.MoveTo(Path.Combine(m_File.Directory.FullName, NewName));
             }
             else
             {
