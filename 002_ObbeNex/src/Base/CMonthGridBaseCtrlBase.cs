@@ -237,7 +237,7 @@ namespace ObbeNex.Base
                 m_SelectionEnde.IncrementUntilSunday();
             }
             // Tapping a grey day of a neighbouring month switches the view to that month.
-            if (curDatum.Monat != m_CurrentDatum.Monat)
+            if (!bIsKW && curDatum.Monat != m_CurrentDatum.Monat)
                 m_CurrentDatum = new T_Datum(curDatum);
 
             UpdateMonthGridCtrl();
@@ -376,7 +376,6 @@ namespace ObbeNex.Base
 
                     }
                     break;
-                case TouchActionType.Cancelled:
                 case TouchActionType.Released:
                     // A tap is only taken when there was no swipe or pan since the finger went
                     // down, and it is located at the press position, not at the release position.
@@ -404,6 +403,7 @@ namespace ObbeNex.Base
                     ResetTouchAction();
                     InvalidateSurface();
                     break;
+                case TouchActionType.Cancelled:
                 case TouchActionType.Exited:
                     ResetTouchAction();
                     InvalidateSurface();
