@@ -45,7 +45,6 @@ namespace ObbeNex.Base
 
         private static string CreateFileFromImageResource(string strResIcon)
         {
-            IFile nfile = FileSystem.Current.AppData.CreateSubdirectory("TempImgIcons").CreateFile(strResIcon);
             CTypeHelper arbitraryTypeInYourAssembly = new CTypeHelper();
             // The helper type only locates this assembly so its embedded resources can be read.
             Assembly assembly = arbitraryTypeInYourAssembly.GetType().GetTypeInfo().Assembly;
@@ -54,11 +53,18 @@ namespace ObbeNex.Base
             // Resource names are "ObbeNex.Images." plus the given name, which also becomes the
             // file name under AppData/TempImgIcons.
             using (var stream = assembly.GetManifestResourceStream("ObbeNex.Images." + strResIcon))
-            using (var outputStream = nfile.OpenWrite())
             {
-                stream.CopyTo(outputStream);
-                stream.Flush();
-                return nfile.FullName;
+                if (stream == null)
+                {
+                    return null;
+                }
+                IFile nfile = FileSystem.Current.AppData.CreateSubdirectory("TempImgIcons").CreateFile(strResIcon);
+                using (var outputStream = nfile.OpenWrite())
+                {
+                    stream.CopyTo(outputStream);
+                    stream.Flush();
+                    return nfile.FullName;
+                }
             }
         }
     }
