@@ -26,9 +26,9 @@ namespace ObbeNex.Base
                 }
                 T item = Val[N];
                 string strVal = ConvFct(item);
-                // Only values that contain the separator or quote get quoted; backslashes are
+                // Only values that contain the separator, quote or backslash get quoted; backslashes are
                 // doubled first so the later quote escaping is not doubled again.
-                if (strVal.IndexOfAny(new char[] { m_Separator,m_Quote}) >= 0){
+                if (strVal.IndexOfAny(new char[] { m_Separator,m_Quote,'\\'}) >= 0){
                     StringBuilder sb2 = new StringBuilder(strVal);
                     sb2.Replace("\\", "\\\\");
                     sb2.Replace(m_strQuote, m_WithBackspaceQuote);
