@@ -46,9 +46,9 @@ public class CStrukturbaumItem
 
     public void Add(int Level, List<String> TextArray, bool bSorted, ref int LfdNr)
         {
-        // Once Level reaches the path length, TextArray[Level] is out of range and throws. So as
-        // written, the recursion ends in an exception.
-        if (Level >= TextArray.Count)
+        // Once Level reaches the last path element, that element is added as a leaf and the
+        // recursion ends.
+        if (Level >= TextArray.Count - 1)
             {//Element einsortieren
             ObbeNex.Base.CStrukturbaumItem TreeElement = this;
             var Text = TextArray[Level];
@@ -164,6 +164,8 @@ public class CStrukturbaumItem
             {
             // For example, level 2 gives 4*1*2 = 8 spaces.
             int iLen = 4 * (v.m_Level - 1) * 2;
+
+            builder.Append(v.GetAsText());
 
             v.GetAsOneStringWithLinebreaks(builder, ref iFilterCntid, bWithLineBreaks);
 
