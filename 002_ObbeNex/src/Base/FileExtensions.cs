@@ -4,15 +4,15 @@ using System;
 namespace ObbeNex.Base {
     public static class FileExtensions {
         /// <summary>
-        /// Overloads are chosen by the static type. IFile values are converted to UTC, while the
-        /// IFileSystemObject version returns LastWriteTime unchanged.
+        /// Overloads are chosen by the static type. Both the IFile and the IFileSystemObject
+        /// versions convert LastWriteTime to UTC.
         /// </summary>
         public static DateTime GetLastWriteTimeUTC(this IFile value) {
             return value.LastWriteTime.ToUniversalTime();
         }
 
         public static DateTime GetLastWriteTimeUTC(this IFileSystemObject value) {
-            return value.LastWriteTime;
+            return value.LastWriteTime.ToUniversalTime();
         }
     }
 }
