@@ -141,9 +141,9 @@ namespace ObbeNex
                     string S2 = "";
                     if (BaseFormel_FormelText_Index < BaseFormel_FormelText_Laenge)
                     {
-                        // Comma and dot both act as decimal separators; 'h' or 'H' makes the
-                        // number an hour-minute value.
-                        if ((BaseFormel_FormelText[BaseFormel_FormelText_Index] == ',')
+                        // Dot acts as decimal separator, and comma too outside function arguments;
+                        // 'h' or 'H' makes the number an hour-minute value.
+                        if ((BaseFormel_FormelText[BaseFormel_FormelText_Index] == ',' && !InFCTArgumenten.GetFlag())
                                 ||
                             (BaseFormel_FormelText[BaseFormel_FormelText_Index] == '.')
                             ||
@@ -572,9 +572,9 @@ namespace ObbeNex
                                 {
                                     get_token();
                                     double div1 = prim_or_pow();
-                                    // Exact zero divisors are rejected; very small nonzero ones
-                                    // still divide.
-                                    if (div1 == 0.0)
+                                    // Exact zero divisors are rejected unless only variables are
+                                    // collected; very small nonzero ones still divide.
+                                    if (div1 == 0.0 && !BaseFormel_ForVariablesOnly)
                                     {
                                         return error("Division durch Null");
                                     }
@@ -736,7 +736,7 @@ namespace ObbeNex
                             case token_value._NAME:
                                 // ForVariablesOnly was cleared above, so this lookup never adds a
                                 // name to the table.
-                                if (look(name_string) != null)
+                                if (look(name_string) != null && !Variablen.Exists(v => CCompare.CompareNoCase(v, name_string) == 0))
                                 {
                                     FRet += name_string;
                                 }
