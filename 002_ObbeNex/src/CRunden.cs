@@ -145,7 +145,7 @@ namespace ObbeNex
             var abwMinus1 = Math.Abs(Wert - FaktorMinus1 * Basis);
             var abwPlus1 = Math.Abs(Wert - FaktorPlus1 * Basis);
 
-            if (abw0 < abwMinus1 && abw0 < abwPlus1)
+            if (abw0 <= abwMinus1 && abw0 < abwPlus1)
             {
                 Faktor = Faktor0;
                 return Faktor0 * Basis;
