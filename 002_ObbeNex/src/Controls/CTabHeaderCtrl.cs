@@ -201,15 +201,19 @@ namespace ObbeNex.Controls
 
             if (bFirstEnterPageAlreadySet)
             {
-                // Exceptions from the first data load are swallowed so the tab is still shown and
-                // focused.
+                // Exceptions from the first data load are caught and reported so the tab is still
+                // shown and focused.
                 try
                 {
                     await UpdateCurrentSchrittData();
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
-                    
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        ShowData();
+                    });
+                    await CSuccessResult.ShowFehlermeldung(CSuccessResult.Fehler(ex.Message), m_Parent);
                 }
             }
             else
