@@ -157,7 +157,7 @@ namespace ObbeNex.Controls
 
       // Data is fetched only while ItemsSource is null; OnReload and UpdateListView clear it to
       // force a refill.
-      if (m_ListView.ItemsSource == null)
+      if (m_ListView != null && m_ListView.ItemsSource == null)
       {
         SetItemSource();
         bool habe_Daten = m_ListView.HabeDaten();
