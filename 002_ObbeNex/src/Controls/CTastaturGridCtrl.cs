@@ -146,8 +146,8 @@ namespace ObbeNex.Controls
                 return PosKomma < 0;
 			}
 
-			// No comma, or one at the very start, puts no limit on further digits.
-			if (PosKomma <= 0)
+			// No comma puts no limit on further digits.
+			if (PosKomma < 0)
 			{
 				return true;
 			}
