@@ -351,11 +351,15 @@ namespace ObbeNex.Controls
                         m_TranslateY = -Dir * m_ComponentHeight / (4 - j);
                     }
 
-                    // Runs after Task.Delay and may continue off the UI thread, so the redraw goes
-                    // through the main thread.
+                    // Runs after Task.Delay and may continue off the UI thread, so the redraw and
+                    // the index change go through the main thread.
+                    int Index = m_nCurIndex;
+                    bool bNeuerIndex = j == 3;
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         InvalidateSurface();
+                        if (bNeuerIndex)
+                            OnChangedIndex?.Invoke(this, Index);
                     });
 
                     await Task.Delay(CyclTime);
