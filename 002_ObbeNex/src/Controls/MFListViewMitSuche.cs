@@ -127,6 +127,7 @@ namespace ObbeNex.Controls
             cancelTokenSource?.Cancel();
 
             cancelTokenSource = new CancellationTokenSource();
+            CancellationToken token = cancelTokenSource.Token;
 
             // The list is emptied and the selection dropped before filtering, so old rows are not
             // shown during the search.
@@ -143,9 +144,11 @@ namespace ObbeNex.Controls
 
             try
             {
-                // After a cancellation or failure the list stays null for this call. The progress
-                // view is still swapped back below.
-                SetCurrentArray(await GetFilteredList(cancelTokenSource.Token, Suchbegriff));
+                // After a failure the list stays null for this call. The progress view is still
+                // swapped back below. A cancelled call leaves both to the newer call.
+                List<T> result = await GetFilteredList(token, Suchbegriff);
+                if (token.IsCancellationRequested) return;
+                SetCurrentArray(result);
             }
             catch (OperationCanceledException)
             {
@@ -156,6 +159,7 @@ namespace ObbeNex.Controls
 
             }
 
+            if (token.IsCancellationRequested) return;
             Device.BeginInvokeOnMainThread(() =>
             {
                 ShowListView();
