@@ -12,7 +12,7 @@ namespace ObbeNex.DocView
         string m_DestName;
         string m_TempDir;
         public string m_RelAppDataFileName => m_TempDir + "/" + m_DestName;
-        public string m_FullFileName => m_RootDir.FullName + m_TempDir + "/" + m_DestName;
+        public string m_FullFileName => Path.Combine(m_RootDir.FullName, m_TempDir ?? "", m_DestName);
 
         public CBaseCopyFileFromResource(string _TempDir, string _DestName)
         {
