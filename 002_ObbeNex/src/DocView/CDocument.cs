@@ -102,6 +102,7 @@ namespace ObbeNex.DocView
 			if (existingDataFile != null)
 			{
 				existingDataFile.DeleteIfExists();
+				FileSystem.Current.GetFile(destFile).DeleteIfExists();
 			}
 			else
 			{
