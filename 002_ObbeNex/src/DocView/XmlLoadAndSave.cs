@@ -90,6 +90,12 @@ namespace ObbeNex.DocView
                 using (Stream stream = OpenStreamForRead(_Filename))
                 {
                     Result = ReadFromStream(stream);
+                    if (!CSuccessResult.Success(Result))
+                    {
+                        var F = GetFile(_Filename);
+                        if (F != null && F.Exists && F.Length == 0)
+                            return CSuccessResult.OK();
+                    }
                 }
             }
             catch (Exception EStream)
