@@ -142,15 +142,17 @@ namespace ObbeNex.Tabelle
                     {
                         for (int i = 1; i < ColSpan; i++)
                         {
+                            // The merged cell takes the width of each spanned column, also where
+                            // a shorter column has no cell in this row.
+                            Item.m_CellWidth += m_Tabelle[Col + i].m_MaxTextWidth + ZusatzBreite;
                             CTabelleItem SpannedItem = m_Tabelle.GetItem(Row, Col + i);
+                            if (SpannedItem == null)
+                                continue;
                             // Each spanned cell is moved to its own right edge and given zero
-                            // width, so DrawTabelle skips it. The last one's position then marks
-                            // where the merged cell ends.
+                            // width, so DrawTabelle skips it.
                             SpannedItem.m_XCellPos += SpannedItem.m_CellWidth;
                             SpannedItem.m_CellWidth = 0f;
                         }
-                        CTabelleItem LastItem = m_Tabelle.GetItem(Row, Col + ColSpan - 1);
-                        Item.m_CellWidth = LastItem.m_XCellPos - Item.m_XCellPos;
                         // Jumps over the cells just merged so they are not treated as span starts
                         // themselves.
                         Col += ColSpan - 1;
