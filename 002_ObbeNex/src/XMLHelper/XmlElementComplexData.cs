@@ -59,6 +59,7 @@ namespace ObbeNex.XMLHelper
             catch (Exception x)
             {
                 CObject.TraceDebug(x.StackTrace);
+                return CSuccessResult.Fehler("Speichern fehlgeschlagen:", x);
             }
             return CSuccessResult.OK();
         }
