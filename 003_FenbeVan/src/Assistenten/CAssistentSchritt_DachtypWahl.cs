@@ -48,11 +48,11 @@ namespace FenbeVan.Assistenten
             Flachdach_Komplex               = (1 << 6),
         }
 
-        public const DachtypArt All_Steildach   = ~DachtypArt.None;
-        public const DachtypArt All_Flachdach   = ~DachtypArt.None;
+        public const DachtypArt All_Steildach   = DachtypArt.Steildach_Simple | DachtypArt.Steildach_Komplex | DachtypArt.Steildach_Reihenhausabschnitt | DachtypArt.Steildach_HausReihen;
+        public const DachtypArt All_Flachdach   = DachtypArt.Flachdach_Simple | DachtypArt.Flachdach_Komplex;
         /// <summary>
-        /// All three constants equal ~None, so each has every bit set and makes HasFlag true for
-        /// every DachtypArt value; none of them narrows to one category.
+        /// All_Dachtypen equals ~None, so it has every bit set and makes HasFlag true for
+        /// every DachtypArt value; All_Steildach and All_Flachdach each cover one category.
         /// </summary>
         public const DachtypArt All_Dachtypen   = ~DachtypArt.None;
 
