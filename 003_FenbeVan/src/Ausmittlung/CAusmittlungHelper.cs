@@ -1045,6 +1045,12 @@ namespace FenbeVan.Ausmittlung
 										{
 											pPolygonSet.Polygone.RemoveAt(j);
 											PlaneArray.RemoveAt(j);
+
+											if (j < i)
+											{
+												i--;
+											}
+
 											j--;
 										}
 									}
@@ -1647,7 +1653,7 @@ namespace FenbeVan.Ausmittlung
 											// A failed merge is retried once and no separate face
 											// is built afterwards, because MauerWerkInHoehe stays
 											// false only if both attempts fail.
-											VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
+											MauerWerkInHoehe = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
 											break;
 										}
 									}
@@ -3093,11 +3099,11 @@ namespace FenbeVan.Ausmittlung
 			}
 			else
 			{
-				d = r2;
+				d = r1;
 				Art = 1;
 			}
 
-			if (d < r1)
+			if (r2 < d)
 			{
 				d = r2;
 				Art = 2;
