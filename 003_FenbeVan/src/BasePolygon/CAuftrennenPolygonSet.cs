@@ -187,10 +187,13 @@ namespace FenbeVan.BasePolygon
             foreach(CPolygon pPolygon in m_PolygonSet.Polygone)
             {
                 int Index = pPolygon.Edges.IndexOf(pEdge);
-                // Every face that uses the split edge gets the new half right after it, so the
-                // edge order around each face stays continuous.
+                // Every face that uses the split edge gets the new half next to it, after it or
+                // before it depending on the face's direction, so the edge order stays continuous.
                 if (Index >= 0)
-                    pPolygon.Edges.Insert(Index+1, pNewEdge);
+                {
+                    CEdge pNext = pPolygon.Edges[(Index+1) % pPolygon.Edges.Count];
+                    pPolygon.Edges.Insert(pNext.GehoertZuEdge(pNewEdge.p2) ? Index+1 : Index, pNewEdge);
+                }
             }
         }
 
