@@ -154,7 +154,7 @@ namespace FenbeVan.BasePolygon
             }
 
             // A negative index also lands here and returns Val 0 with true.
-            if (Index < _EigenschaftenValue.Count)
+            if (Index >= 0  &&  Index < _EigenschaftenValue.Count)
                 Val = _EigenschaftenValue[Index];
             else
                 Val = 0;
