@@ -53,6 +53,7 @@ namespace FenbeVan.BasePolygon
             AbstandInFontHoehe    = Other.AbstandInFontHoehe;
             AbstandInMeter        = Other.AbstandInMeter;
             ZusatzText            = Other.ZusatzText;
+            m_FesterMassText      = Other.m_FesterMassText;
             CopyEigenschaftenFrom(Other);
         }
 
@@ -219,6 +220,8 @@ namespace FenbeVan.BasePolygon
         {
             CBemassung pNew = new CBemassung();
             pNew.CopyEigenschaftenFrom(this);
+            pNew.ZusatzText       = ZusatzText;
+            pNew.m_FesterMassText = m_FesterMassText;
             Dest.Bemassung.Add(pNew);
 
             int Index = Src.Edges.IndexOf(m_Edge);
