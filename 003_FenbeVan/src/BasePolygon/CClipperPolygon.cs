@@ -403,8 +403,8 @@ namespace FenbeVan.BasePolygon
 
         /// <summary>
         /// Indices run over the contour twice so that spikes across the wrap-around are found. A
-        /// point equal to the one two steps later marks a spike going out and back; the later index
-        /// is removed first so the earlier index stays valid. Only one spike is removed per call.
+        /// point equal to the one two steps later marks a spike going out and back; the higher index
+        /// is removed first so the lower index stays valid. Only one spike is removed per call.
         /// </summary>
         private bool EntferneLeerePolygonSpitzen(List<IntPoint> contour)
         {
@@ -421,8 +421,8 @@ namespace FenbeVan.BasePolygon
             {
                 if (VerticesIdentisch(contour[Indices[i]], contour[Indices[i + 2]]))
                 {
-                    RemoveVertex(contour, Indices[i + 2]);
-                    RemoveVertex(contour, Indices[i + 1]);
+                    RemoveVertex(contour, Math.Max(Indices[i + 1], Indices[i + 2]));
+                    RemoveVertex(contour, Math.Min(Indices[i + 1], Indices[i + 2]));
                     return true;
                 }
             }
