@@ -46,10 +46,10 @@ namespace FenbeVan.BasePolygon
                 var EdH = new CEdge(v2B, v2C);
 
                 var vS = EdA.Schnittpunkt(EdH, true);
-                // Parallel neighbours have no intersection, so the original corner is used instead
-                // of the shifted one.
+                // Parallel neighbours have no intersection, so the corner shifted along the
+                // current edge is used instead.
                 if (vS == null)
-                    vS = new CVertex(v2A);
+                    vS = v2C;
                 PolSet2.Vertices.Add(vS);
             }
             CPolygon Ergebnis = new CPolygon();
