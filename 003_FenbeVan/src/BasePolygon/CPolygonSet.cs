@@ -379,7 +379,7 @@ namespace FenbeVan.BasePolygon
                 Index2 = Vertices.IndexOf(v1);
                 Vertices.RemoveAt(Index2);
             }
-            if (GibtReferenz(Edges, v2) == false)
+            if (v2 != v1 && GibtReferenz(Edges, v2) == false)
             {
                 Index2 = Vertices.IndexOf(v2);
                 Vertices.RemoveAt(Index2);
@@ -559,10 +559,13 @@ namespace FenbeVan.BasePolygon
             List<T> OldObjects ,
             string Text)  where T :CBaseGrafikObject
         {
+            var Belegt = new List<T>(OldObjects);
             for (int i = 0; i < NewObjects.Count; i++)
             {
                 var v = NewObjects[i];
-                SetzeNeuenNamen<T>(i, v, OldObjects , Text);
+                // Belegt grows by one per named object, so the first number tried stays i + OldObjects.Count + 1.
+                SetzeNeuenNamen<T>(i + OldObjects.Count - Belegt.Count, v, Belegt , Text);
+                Belegt.Add(v);
             }
         }
         /// <summary>
