@@ -115,10 +115,16 @@ namespace FenbeVan.BasePolygon
             {
                 // Sortierung hat nicht geklappt!
                 // Wir suchen an der falschen Stelle!
+                // Neuer Start am erreichten Ende der Kette.
+                CVertex EndPoint = _OrigEdges[0].p1;
+                foreach (var e in InEdges)
+                {
+                    EndPoint = GetNextCurrentVertex(EndPoint, e);
+                }
 
                 InEdges.Clear();
                 InEdges.AddRange(_OrigEdges);
-                SortiereEdgesFuerPolygonzug(InEdges, null);
+                SortiereEdgesFuerPolygonzug(InEdges, EndPoint);
             }
 
             CEdge Edge1 = InEdges[0];
