@@ -131,8 +131,8 @@ namespace FenbeVan.BasePolygon
         }
 
         /// <summary>
-        /// A 90 degree turn maps (x, y) to (-y, x). GetObjectCoordX/Y reuse this same mapping after
-        /// undoing scale and translation.
+        /// A 90 degree turn maps (x, y) to (-y, x). GetObjectCoordX/Y apply the inverse mapping
+        /// after undoing scale and translation.
         /// </summary>
         private double GetCoordX(double x, double y)
         {
@@ -178,13 +178,13 @@ namespace FenbeVan.BasePolygon
         {
             double objx = GetObjectCoord(x, EinpassenValues.GetTranslationX(), EinpassenValues.GetScale());
             double objy = GetObjectCoord(y, EinpassenValues.GetTranslationY(), EinpassenValues.GetScale());
-            return GetCoordX(objx, objy);
+            return m_bDrehe90Grad ? objy : objx;
         }
         public double GetObjectCoordY(double x, double y, CEinpassenValues EinpassenValues)
         {
             double objx = GetObjectCoord(x, EinpassenValues.GetTranslationX(), EinpassenValues.GetScale());
             double objy = GetObjectCoord(y, EinpassenValues.GetTranslationY(), EinpassenValues.GetScale());
-            return GetCoordY(objx, objy);
+            return m_bDrehe90Grad ? -objx : objy;
         }
         public double GetObjectCoordX(Point p, CEinpassenValues EinpassenValues)
         {
