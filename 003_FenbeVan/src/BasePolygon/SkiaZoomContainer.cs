@@ -107,6 +107,7 @@ namespace FenbeVan.BasePolygon
 				xEV.m_ZoomTranslationX = 0;
 				xEV.m_ZoomTranslationY = 0;
 				xEV.m_Zoom = 1.0;
+				Scale = 1.0;
 				m_Skia.InvalidateSurface();								// neu darstellen lassen 
 			}
 
