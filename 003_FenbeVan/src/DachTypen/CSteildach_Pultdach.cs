@@ -46,8 +46,11 @@ namespace FenbeVan.DachTypen
             CEdge pEdge;
 
             pEdge = Edges[0]; //  Traufe
-            // The edge lists are only appended to, never cleared; calling this more than once
-            // keeps earlier edges.
+            // The edge lists are cleared first, so calling this more than once keeps only the
+            // current edges.
+            pEdgeArrayTraufe.Clear();
+            pEdgeArrayPultFirst.Clear();
+            pEdgeArrayOrtgang.Clear();
             pEdgeArrayTraufe.Add(pEdge);
             CAusmittlungHelper.SetDachneigung(pEdge, dachneigung1);
             CAusmittlungHelper.SetTraufueberstand(pEdge, m_UeberstandTraufe);
