@@ -34,6 +34,7 @@ namespace FenbeVan.Dialoge
         /// relayout.
         /// </summary>
         T_UpdateDataStatus m_UpdateDataStatus;
+        volatile int m_LoadGeneration;
         public CAuswahlDialogCanvas(CAuswahlDialogAnhandPolygonVorschau ParentDialog)
         {
             m_ParentDialog = ParentDialog;
@@ -83,6 +84,7 @@ namespace FenbeVan.Dialoge
             {
                 InitDrawRectArray();
                 m_UpdateDataStatus = T_UpdateDataStatus.NoImages;
+                m_LoadGeneration++;
                 m_LastDrawWidth = info.Width;
                 m_LastDrawHeight = info.Height;
             }
@@ -93,16 +95,18 @@ namespace FenbeVan.Dialoge
                         // Set before starting the task so repaints during loading don't start a
                         // second load.
                         m_UpdateDataStatus = T_UpdateDataStatus.LoadingImages;
+                        int generation = m_LoadGeneration;
+                        var drawRects = new List<CAuswahlDialogDrawRect>(m_DrawRectArray);
                         Task.Run(() =>
                         {
-                            foreach (var Cur in m_DrawRectArray)
+                            foreach (var Cur in drawRects)
                             {
                                 string sError;
                                 SKImage image = CreateSKImage(Cur, out sError);
                                 Cur.SetData(sError, image);
                             }
 
-                            int anz = m_DrawRectArray.Count;
+                            int anz = drawRects.Count;
                             int bestColCount = anz;
                             double bestFlaeche = 0;
                             // Tries every column count and keeps the one whose cells show the most
@@ -110,15 +114,15 @@ namespace FenbeVan.Dialoge
                             // 5 images in 2 columns give 3 rows.
                             for (int iColCount = anz; iColCount >= 1; iColCount--)
                             {
-                                int RowCount = m_DrawRectArray.Count / iColCount;
-                                if (RowCount * iColCount < m_DrawRectArray.Count)
+                                int RowCount = drawRects.Count / iColCount;
+                                if (RowCount * iColCount < drawRects.Count)
                                     RowCount++;
                                 // Integer division: with width 1000 and 3 columns each cell is 333
                                 // wide.
                                 float w = info.Width / iColCount;
                                 float h = info.Height / RowCount;
                                 double flaeche = 0;
-                                foreach (var Cur in m_DrawRectArray)
+                                foreach (var Cur in drawRects)
                                 {
                                     string sError;
                                     SKImage image;
@@ -136,9 +140,11 @@ namespace FenbeVan.Dialoge
                                 bestColCount = iColCount;
                             }
                             anz = bestColCount;
+                            if (generation != m_LoadGeneration)
+                                return;
                             {
-                                int RowCount = m_DrawRectArray.Count / anz;
-                                if (RowCount * anz < m_DrawRectArray.Count)
+                                int RowCount = drawRects.Count / anz;
+                                if (RowCount * anz < drawRects.Count)
                                     RowCount++;
                                 float w = info.Width / anz;
                                 float h = info.Height / RowCount;
@@ -148,17 +154,20 @@ namespace FenbeVan.Dialoge
                                         // Cells fill row by row; with 3 columns index 4 is row 1,
                                         // column 1.
                                         int iIndex = iRow * anz + iCol;
-                                        if (iIndex >= 0 && iIndex < m_DrawRectArray.Count)
+                                        if (iIndex >= 0 && iIndex < drawRects.Count)
                                         {
-                                            m_DrawRectArray[iIndex].m_DrawRect = new SKRect(iCol * w, iRow * h, (iCol + 1) * w, (iRow + 1) * h);
+                                            drawRects[iIndex].m_DrawRect = new SKRect(iCol * w, iRow * h, (iCol + 1) * w, (iRow + 1) * h);
                                         }
                                     }
                             }
                             // Status and redraw go back to the UI thread.
                             Device.BeginInvokeOnMainThread(() => 
                             {
-                                m_UpdateDataStatus = T_UpdateDataStatus.LoadedImages;
-                                InvalidateSurface();
+                                if (generation == m_LoadGeneration)
+                                {
+                                    m_UpdateDataStatus = T_UpdateDataStatus.LoadedImages;
+                                    InvalidateSurface();
+                                }
                             } );
                         }
                         );
