@@ -1263,6 +1263,7 @@ namespace DalbeBex.Berechnung
         /// </summary>
         protected static CEdge FindeOtherEdge(List<CEdge> Array, CEdge pEdge)
         {
+            if (pEdge == null) return null;
             foreach (CEdge pEdge2 in Array)
             {
                 if (HabenGemeinsamenPunkt(pEdge, pEdge2)) return pEdge2;
