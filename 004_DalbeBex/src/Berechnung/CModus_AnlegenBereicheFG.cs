@@ -216,12 +216,11 @@ namespace DalbeBex.Berechnung
             }
             if (!string.IsNullOrEmpty(Laengen.G.Name))
             {
-                // G is not clamped at zero, so a short norm edge can make it negative and make the
-                // rest larger.
-                Laengen.G.Laenge = Math.Min(
+                // G is never less than zero, even when the norm edge is short.
+                Laengen.G.Laenge = Math.Max(0, Math.Min(
                     nLaengeRest,
                     Laengen.LaengeNormDachtypEdge - Laengen.CountCountFBereicheMinName() * Laengen.e4
-                    );
+                    ));
                 nLaengeRest -= Laengen.G.Laenge;
                 Laengen.G.bMitMass_Breite = true;
                 Laengen.G.bMitMass_Laenge = true;
@@ -246,10 +245,10 @@ namespace DalbeBex.Berechnung
             }
             if (!string.IsNullOrEmpty(Laengen.G.Name))
             {
-                Laengen.G.Laenge = Math.Min(
+                Laengen.G.Laenge = Math.Max(0, Math.Min(
                     nLaengeRest,
                     Laengen.LaengeNormDachtypEdge - Laengen.CountCountFBereicheMinName() * Laengen.e4
-                    );
+                    ));
                 nLaengeRest -= Laengen.G.Laenge;
                 Laengen.G.bMitMass_Breite = true;
                 Laengen.G.bMitMass_Laenge = true;
