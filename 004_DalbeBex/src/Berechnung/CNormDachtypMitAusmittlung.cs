@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ObbeNex;
 using FenbeVan.BasePolygon;
 using FenbeVan.Ausmittlung;
@@ -147,6 +148,7 @@ namespace DalbeBex.Berechnung
             pPolygon = CMakePolygon.MakePolygon3(pPolygonSet, Mitte, pDurchstossPunkt3, pDurchstossPunkt4, true);
 
             pPolygon._ForegroundColor = Color.FromRgb(140, 190, 180);
+            pPolygonSet.Polygone.Add(pPolygon);
             }
 
         static void MarkiereTraufe(CPolygonSet pPolygonSet, CPolygon pPolygon)
@@ -179,7 +181,7 @@ namespace DalbeBex.Berechnung
 
             pPolygonSet.Add(AusmittlungDoc.pAusmittlungPolygonSet);
 
-            foreach (CPolygon Polygon in pPolygonSet.Polygone)
+            foreach (CPolygon Polygon in pPolygonSet.Polygone.ToList())
                 {
                 if (!CEigenschaftenNamen.IstDachflaeche(Polygon))
                     {
