@@ -118,8 +118,8 @@ namespace DalbeBex.Berechnung
 
 		/// <summary>
 		/// Tries each edge as the rectangle's base over the vertices of all polygons and keeps the
-		/// largest result by Compare. The same NewR instance is reinitialised on each pass, so once
-		/// Merker is assigned it tracks whatever the last Init produced, not a frozen copy. With no
+		/// largest result by Compare. A new NewR instance is created on each pass, so Merker keeps
+		/// the largest rectangle found so far. With no
 		/// edges, the empty default rectangle is returned, and callers test HabeDaten.
 		/// </summary>
 		public static CGroesstesUmschliessendeRechteck GetGroesstesUmschliessendeRechteck(List<CEdge> Edges, List<CPolygon> PolygonArray)
@@ -139,6 +139,7 @@ namespace DalbeBex.Berechnung
 			{
 				CEdge pEdge = Edges[i];
 
+                NewR = new CGroesstesUmschliessendeRechteck();
                 NewR.Init(pEdge, Punkte);
 
 
@@ -320,33 +321,20 @@ namespace DalbeBex.Berechnung
 			}
 		}
 
-		private static int CompareFct_EdgesNachHoehe(CEdge pEdge1, CEdge pEdge2)
-		{
-			return CCompare.Compare(GetMinZ(pEdge1), GetMinZ(pEdge2), 0.001);
-		}
-
 		/// <summary>
-		/// Sorts by the working edges, then reads OriginalOrtgaenge at the same index. The pairing
-		/// therefore holds only while the sort leaves the order unchanged. The first edge's height
-		/// is the reference; higher edges are high, the rest are low.
+		/// Verges whose original edge lies higher than the lowest original verge (beyond 0.001)
+		/// count as high; all others count as low. The lists are index-aligned.
 		/// </summary>
 		private static void KlassifiziereOrtgaenge(List<CEdge> Ortgaenge, List<CEdge> OriginalOrtgaenge, List<CEdge> NiedrigeOrtgaenge, List<CEdge> HoheOrtgaenge)
 		{
-			double MinZ = 0;
-
-			Ortgaenge.Sort(CompareFct_EdgesNachHoehe);
+			CEdge pNiedrigsteEdge = GetNiedrigsteEdge(OriginalOrtgaenge);
 
 			for (int i = 0; i < Ortgaenge.Count; i++)
 			{
 				CEdge pEdge = Ortgaenge[i];
 				CEdge pOriginalEdge = OriginalOrtgaenge[i];
 
-				if (i == 0)
-				{
-					MinZ = GetMinZ(pOriginalEdge);
-				}
-
-				if (CCompare.Compare(GetMinZ(pOriginalEdge), MinZ, 0.001) > 0)
+				if (CCompare.Compare(GetMinZ(pOriginalEdge), GetMinZ(pNiedrigsteEdge), 0.001) > 0)
 				{
 					HoheOrtgaenge.Add(pEdge);
 				}
