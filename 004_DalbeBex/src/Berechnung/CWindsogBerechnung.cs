@@ -256,7 +256,7 @@ namespace DalbeBex.Berechnung
         {
             if (m_Tragdecke == T_WindsogSteildachTragdeckeArt.Trapezblech)
             {
-                return m_ObergurtAbstand;
+                return m_ObergurtAbstand > 0 ? m_ObergurtAbstand : 250;
             }
             else
             {
@@ -268,7 +268,7 @@ namespace DalbeBex.Berechnung
         {
             if (m_Tragdecke == T_WindsogSteildachTragdeckeArt.Trapezblech)
             {
-                return m_ObergurtAbstand;
+                return m_ObergurtAbstand > 0 ? m_ObergurtAbstand : 250;
             }
             else
             {
@@ -338,8 +338,8 @@ namespace DalbeBex.Berechnung
 
             // On trapezoidal steel the spacing is cut down to a whole multiple of the top-flange
             // spacing, using 250 mm when none is set. This is integer division: 480 / 250 gives
-            // factor 1, so the spacing becomes 250. A spacing below one flange spacing gives
-            // factor 0 and so spacing 0.
+            // factor 1, so the spacing becomes 250. The spacing is never below one flange spacing,
+            // its lower limit above.
             if (m_Tragdecke == T_WindsogSteildachTragdeckeArt.Trapezblech)
             {
                 int Obergruntabstand = m_ObergurtAbstand;
@@ -363,14 +363,14 @@ namespace DalbeBex.Berechnung
                 Schema.Fehler_FaktorMittenbefestigung = true;
             }
 
-            // MindestBefInNaht was divided by 1000 into metres, yet it is compared here with a
-            // width in metres and, just below, with a spacing in mm.
+            // MindestBefInNaht was divided by 1000 into metres and is compared here with a
+            // width in metres; the spacing just below is compared with the value in mm.
             if (BahnBreite < MindestBefInNaht)
             {
                 Schema.Fehler_FaktorMittenbefestigung = true;
             }
 
-            if (Schema.BefestAbstand < MindestBefInNaht)
+            if (Schema.BefestAbstand < m_BahnBef.m_Befestiger.m_MindestBefInNaht)
             {
                 Schema.Fehler_FaktorMittenbefestigung = true;
             }
@@ -805,7 +805,7 @@ namespace DalbeBex.Berechnung
                 double gegenLuv = (m_GebaeudeoeffnungGesamt - m_GebaeudeoeffnungLuv) / m_GebaeudeoeffnungGesamt;
 
                 // Piecewise in the non-windward share: 0.8 up to 0.1, then down to 0.2 by 0.47,
-                // flat until 0.78, then from -0.3 to -0.5 by 0.9. Above 0.9 the value is 0.5.
+                // flat until 0.78, then from -0.3 to -0.5 by 0.9. Above 0.9 the value is -0.5.
                 // Between 0.78 and 0.9 the curve does not join the flat 0.2 part.
                 if (gegenLuv <= 0.1)
                 {
@@ -825,7 +825,7 @@ namespace DalbeBex.Berechnung
                 }
                 else
                 {
-                    pBereich.LastUndBeiwerte.cpi = 0.5;
+                    pBereich.LastUndBeiwerte.cpi = -0.5;
                 }
             }
 
