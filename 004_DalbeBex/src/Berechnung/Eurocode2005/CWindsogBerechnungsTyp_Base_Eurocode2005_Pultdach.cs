@@ -167,8 +167,8 @@ namespace DalbeBex.Berechnung.Eurocode2005
         public static void InitTabellenCPEWertArray_H0(CTabellenCPEWertArray Array)
         {
             Array.Clear();
-            // This table differs from InitTabellenCPEWertArray_H0_Satteldach only at 10, where the
-            // second coefficient is -0.7 here and -0.4 there.
+            // These rows are identical to InitTabellenCPEWertArray_H0_Satteldach. The two are
+            // separate copies.
             Array.Add(new CTabellenCPEWert(5d, -0.6d, -1.2d));
             Array.Add(new CTabellenCPEWert(10d, -0.4d, -0.7d));
             Array.Add(new CTabellenCPEWert(15d, -0.3d, -0.3d));

@@ -210,10 +210,10 @@ namespace DalbeBex.Berechnung.Eurocode2005
         public static void InitTabellenCPEWertArray_H0_Satteldach(CTabellenCPEWertArray Array)
         {
             Array.Clear();
-            // At 10, the second coefficient here is -0.4, while the Pultdach H0 table has -0.7.
-            // Keep this in mind before merging the two copies.
+            // These rows are identical to InitTabellenCPEWertArray_H0 in the Pultdach class. The
+            // two are separate copies.
             Array.Add(new CTabellenCPEWert(5d, -0.6d, -1.2d));
-            Array.Add(new CTabellenCPEWert(10d, -0.4d, -0.4d));
+            Array.Add(new CTabellenCPEWert(10d, -0.4d, -0.7d));
             Array.Add(new CTabellenCPEWert(15d, -0.3d, -0.3d));
             Array.Add(new CTabellenCPEWert(30d, -0.2d, -0.2d));
             Array.Add(new CTabellenCPEWert(45d, 0d, 0d));
