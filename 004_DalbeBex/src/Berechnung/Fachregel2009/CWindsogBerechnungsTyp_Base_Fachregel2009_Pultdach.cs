@@ -91,7 +91,7 @@ namespace DalbeBex.Berechnung.Fachregel2009
          Array.Add(new CTabellenCPE1Wert(45, -1.2));
          Array.Add(new CTabellenCPE1Wert(60, -1.2));
          // Für über 60 Grad gleichen Streifen wie bei 60 Grad
-         Array.Add(new CTabellenCPE1Wert(65, -0.5));
+         Array.Add(new CTabellenCPE1Wert(65, -1.2));
       }
    }
 }
