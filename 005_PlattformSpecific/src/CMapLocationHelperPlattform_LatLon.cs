@@ -17,8 +17,8 @@ namespace PlattformSpecific
         private string DoubleToString(double Value)
         {
             // Always uses the decimal point and no grouping, whatever the device culture; with the
-            // default two digits, 1234.5 gives "1234.50".
-            return String.Format(numberFormatInfo_Punkt, "{0:N}", Value);
+            // full precision and no trailing zeros, 1234.5 gives "1234.5".
+            return String.Format(numberFormatInfo_Punkt, "{0:0.###############}", Value);
         }
 
         /// <summary>kann dann direkt fuer den Intent / die Url bei Google Maps verwendet werden</summary>
