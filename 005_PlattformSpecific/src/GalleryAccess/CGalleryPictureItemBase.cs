@@ -71,7 +71,7 @@ namespace PlattformSpecific.GalleryAccess
                 if (diff != 0) return -diff;
             }
             // Dateinamenvergleichung
-            return base.CompareTo(Other);
+            return base.CompareTo(_Other);
         }
     }
 }
