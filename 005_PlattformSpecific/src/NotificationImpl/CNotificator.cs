@@ -56,7 +56,7 @@ namespace PlattformSpecific.NotificationImpl
 
         public Task<IList<INotificationData>> GetDeliveredNotifications()
         {
-            return m_Impl?.GetDeliveredNotifications();
+            return m_Impl?.GetDeliveredNotifications() ?? Task.FromResult<IList<INotificationData>>(new List<INotificationData>());
         }
 
         public void CancelAllDelivered()
