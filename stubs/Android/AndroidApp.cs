@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.App core types used by 006 and the app head: Activity (lifecycle driven
 // by the host through the Perform* calls, like the Android framework), Application, Service, Result,
-// [Activity], PendingIntent and the system DownloadManager (downloads over HttpClient into a file URI).
+// [Activity], PendingIntent and the system DownloadManager (downloads over HttpClient into the data folder).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -126,7 +126,7 @@ namespace Android.App
         Visible = 0
     }
 
-    /// <summary>The system download service: each request is fetched in the background into its file URI.</summary>
+    /// <summary>The system download service: each request is fetched in the background into its destination file.</summary>
     public class DownloadManager : Java.Lang.Object
     {
         long m_LastId;
@@ -142,25 +142,23 @@ namespace Android.App
             }
 
             public global::Android.Net.Uri Uri { get; }
-            public global::Android.Net.Uri DestinationUri { get; private set; }
+            public string DestinationPath { get; private set; }
             public DownloadVisibility NotificationVisibility { get; private set; }
 
-            public Request SetDestinationUri(global::Android.Net.Uri uri) { DestinationUri = uri; return this; }
+            /// <summary>The app's external files folder of the phone is ExternalFiles/ in the data folder.</summary>
+            public Request SetDestinationInExternalFilesDir(Context context, string dirType, string subPath)
+            {
+                DestinationPath = Path.Combine(AndroidHostRuntime.DataFolder, "ExternalFiles", dirType ?? "", subPath);
+                return this;
+            }
+
             public Request SetNotificationVisibility(DownloadVisibility visibility) { NotificationVisibility = visibility; return this; }
         }
 
-        /// <summary>Starts the download and returns its id; the destination must be a file:// URI.</summary>
+        /// <summary>Starts the download into the request's destination file and returns its id.</summary>
         public long Enqueue(Request request)
         {
-            string target;
-            if (request.DestinationUri != null)
-            {
-                if (request.DestinationUri.Scheme != "file")
-                    throw new ArgumentException("Not a file URI: " + request.DestinationUri);
-                target = request.DestinationUri.Path;
-            }
-            else
-                target = Path.Combine(AndroidHostRuntime.DataFolder, "Download", Path.GetFileName(request.Uri.Path));
+            string target = request.DestinationPath;
 
             long id = Interlocked.Increment(ref m_LastId);
             Task.Run(async () =>

@@ -20,10 +20,6 @@ namespace PlattformSpecific.Android.Download
         {
             var request = new global::Android.App.DownloadManager.Request(global::Android.Net.Uri.Parse(uri));
 
-            //Speicherort
-            var destinationUri = global::Android.Net.Uri.Parse(RelAppDataSubDir + "/" + filename);
-            request.SetDestinationUri(destinationUri);
-
             //Notification während der Downloads
             //Wann soll die Notification angezeigt werden?
             //Wenn mit DownloadVisibility.VisibleNotifyCompleted gearbeitet werden soll, muss erst die Berechtigung im Manifest erteilt werden
@@ -39,6 +35,8 @@ namespace PlattformSpecific.Android.Download
             Context ctx = CGlobalContextVerwaltung_Android.GetLastContext();
             if (ctx != null)
             {
+                //Speicherort
+                request.SetDestinationInExternalFilesDir(ctx, RelAppDataSubDir, filename);
                 downloadManager = (global::Android.App.DownloadManager)ctx.GetSystemService(Context.DownloadService);
             }
 
