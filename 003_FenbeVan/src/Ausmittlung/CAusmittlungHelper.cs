@@ -636,8 +636,8 @@ namespace FenbeVan.Ausmittlung
 
 		/// <summary>
 		/// Splits pEdge where pVertex projects onto it, if that lies between 1 and 99 percent; the
-		/// new piece is inserted right after the old one in the set and in every polygon that uses
-		/// it, so edge order stays a closed loop.
+		/// new piece is inserted right after the old one in the set, and next to it in every polygon
+		/// that uses it, after or before it by the polygon's direction, so edge order stays a closed loop.
 		/// </summary>
 		public static void Aufspalten(CVertex pVertex, CEdge pEdge, CPolygonSet pPolygonSet)
 		{
@@ -662,7 +662,8 @@ namespace FenbeVan.Ausmittlung
 
 					if (pos >= 0)
 					{
-						pPolygon.Edges.Insert(pos + 1, pNewEdge);
+						CEdge pNext = pPolygon.Edges[(pos + 1) % pPolygon.Edges.Count];
+						pPolygon.Edges.Insert(pNext.GehoertZuEdge(p2) ? pos + 1 : pos, pNewEdge);
 					}
 				}
 			}
@@ -3210,8 +3211,8 @@ namespace FenbeVan.Ausmittlung
 		}
 
 		/// <summary>
-		/// Splits pEdge at pVertex: the new part p1 to pVertex is inserted before pEdge in each
-		/// polygon, keeping edge order.
+		/// Splits pEdge at pVertex: the new part p1 to pVertex is inserted next to pEdge in each
+		/// polygon, before or after it by the polygon's direction, keeping edge order.
 		/// </summary>
 		public static void AuftrennenEdge(CPolygonSet pPolygonSet, CEdge pEdge, CVertex pVertex)
 		{
@@ -3232,7 +3233,8 @@ namespace FenbeVan.Ausmittlung
 
 				if (Pos >= 0)
 				{
-					pPolygon.Edges.Insert(Pos, pNewEdge);
+					CEdge pNext = pPolygon.Edges[(Pos + 1) % pPolygon.Edges.Count];
+					pPolygon.Edges.Insert(pNext.GehoertZuEdge(p1) ? Pos + 1 : Pos, pNewEdge);
 				}
 			}
 		}
