@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using DalbeBex;
+using DalbeBex.Base;
 using DalbeBex.Berechnung;
 using DalbeBex.Berechnung.Eurocode2005;
+using DalbeBex.Berechnung.Fachregel2009;
+using DalbeBex.Stammdaten;
 using DalbeBex.Types;
 using FenbeVan.BasePolygon;
 using FenbeVan.DachTypen;
@@ -31,6 +35,8 @@ namespace VelviRex.Tests
         {
             ["Sattel F0"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Satteldach.InitTabellenCPEWertArray_F0_Satteldach,
             ["Sattel G0"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Satteldach.InitTabellenCPEWertArray_G0_Satteldach,
+            ["Sattel H0"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Satteldach.InitTabellenCPEWertArray_H0_Satteldach,
+            ["FR Pult Innen90"] = CWindsogBerechnungsTyp_Base_Fachregel2009_Pultdach.InitTabellenCPEWertArray_Innen90,
             ["Walm H"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Walmdach.InitTabellenCPEWertArray_H_Walmdach,
             ["Walm J"] = CWindsogBerechnungsTyp_Base_Eurocode2005_Walmdach.InitTabellenCPEWertArray_J_Walmdach,
         };
@@ -46,6 +52,10 @@ namespace VelviRex.Tests
         [InlineData("Sattel F0", 20.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 25.0, -0.766667)]
         // G genau auf der Tabellenzeile 30° (-0,5 / -1,5), A = 2 m²: -1,5 + 1,0·log10(2)
         [InlineData("Sattel G0", 30.0, T_WindsogSteildachLastEinzugsflaeche.Manuell, 2.0, -1.198970)]
+        // Satteldach H bei 10°: Tab. 7.4a gibt cpe,1 = -0,7 (wie beim Pultdach)
+        [InlineData("Sattel H0", 10.0, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -0.7)]
+        // Fachregel Pultdach innen, Wind 90°: über 60° gilt der Wert von 60° (-1,2) weiter
+        [InlineData("FR Pult Innen90", 62.5, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -1.2)]
         // Walmdach H: 5° (-0,6 / -1,2) .. 15° (-0,3 / -0,3), Mitte 10°
         [InlineData("Walm H", 10.0, T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter, 0.0, -0.75)]
         [InlineData("Walm H", 10.0, T_WindsogSteildachLastEinzugsflaeche.ZehnQuadratmeter, 0.0, -0.45)]
@@ -117,24 +127,97 @@ namespace VelviRex.Tests
         {
             using (new TempDataFolder())
             {
-                var Doc = new CTestWindsogDokument();
-                var Dach = (CBaseSteildachFlaechenTyp)Activator.CreateInstance(Dachtyp);
-                Dach.SimuliereRechteckGrundrissEingabe(10, 8);
-                Dach.SetDachneigung(0, Neigung);
-                Assert.True(CSuccessResult.Success(Doc.SetDachTyp(Dach)));
-                var D = Doc.m_BaseWindsogDaten;
-                D.m_TraufHoehe = 6;
-                D.m_Steildach_Windsognorm = Norm;
-                D.m_BefestigungsArt = Befestigung;
-                D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter;
-
-                Doc.Berechne();
+                var Doc = Berechnet(Dachtyp, Neigung, Norm, Befestigung);
 
                 Assert.True(Doc.KannBerechnen(out var Grund), Grund);
                 // Alle Kanten werden nach dem geneigten Dach berechnet, keine als Flachdach.
                 Assert.Equal(new[] { Normdachtyp }, Doc.BerechnungsObjectArray.SelectMany(b => b.EdgesKantenBerechnungArray)
                     .SelectMany(a => a).Select(k => k.pNormDachtyp.GetType()).Distinct());
             }
+        }
+
+        /// <summary>Dach 10 × 8 m, Traufhöhe 6 m, Lasteinzugsfläche 1 m², mit Weitere gesetzten Daten berechnet.</summary>
+        static CTestWindsogDokument Berechnet(Type Dachtyp, double Neigung, T_WindsogSteildach_Windsognorm Norm, T_WindsogSteildachBefestigungsArt Befestigung, Action<CBaseWindsogDaten> Weitere = null)
+        {
+            var Doc = new CTestWindsogDokument();
+            var Dach = (CBaseSteildachFlaechenTyp)Activator.CreateInstance(Dachtyp);
+            Dach.SimuliereRechteckGrundrissEingabe(10, 8);
+            Dach.SetDachneigung(0, Neigung);
+            Assert.True(CSuccessResult.Success(Doc.SetDachTyp(Dach)));
+            var D = Doc.m_BaseWindsogDaten;
+            D.m_TraufHoehe = 6;
+            D.m_Steildach_Windsognorm = Norm;
+            D.m_BefestigungsArt = Befestigung;
+            D.m_LasteinzugArt = T_WindsogSteildachLastEinzugsflaeche.EinQuadratmeter;
+            Weitere?.Invoke(D);
+
+            Doc.Berechne();
+            return Doc;
+        }
+
+        // Fachregel, offene Deckunterlage, offenes Gebäude mit 10 m² Öffnungen, davon 0,5 m² im Luv: 95 % liegen nicht
+        // im Luv, über 90 % gilt cpi = -0,5 (Sog innen) in allen Bereichen.
+        [Fact]
+        public void Innendruck_OeffnungenUeberwiegendNichtImLuv_IstSog()
+        {
+            using (new TempDataFolder())
+            {
+                var Doc = Berechnet(typeof(CSteildach_Satteldach), 35, T_WindsogSteildach_Windsognorm.FachRegel_2009, T_WindsogSteildachBefestigungsArt.Ziegel, D =>
+                {
+                    D.m_DeckunterlageTyp = T_WindsogSteildachDeckunterlageTyp.Offen;
+                    D.m_OffenArt = T_WindsogSteildachGebaeudeOffenTyp.Offen;
+                    D.m_GebaeudeoeffnungGesamt = 10;
+                    D.m_GebaeudeoeffnungLuv = 0.5;
+                });
+                Assert.Equal(new[] { -0.5 }, Doc.BerechnungsObjectArray.SelectMany(b => b.BereichArray).Select(p => p.LastUndBeiwerte.cpi).Distinct());
+            }
+        }
+
+        // Bahn 1,05 m mit 10 cm Überdeckung auf Trapezblech, Soll 5,73 Befestiger je m². Ohne eingegebenen Obergurtabstand
+        // gelten 250 mm: in der Naht mit zwei Reihen 1000 / (0,475 m · 250 mm) = 8,43 je m², in Linien 1000 / (0,25 m ·
+        // 5,73) = 698 mm Linienabstand und 5,74 je m². Mit 100 mm Obergurtabstand liegt die Naht unter ihrem Mindestabstand
+        // von 150 mm: Fehler.
+        [Theory]
+        [InlineData(0, 0, 250, 8.43, false)]
+        [InlineData(1, 0, 250, 5.74, false)]
+        [InlineData(0, 100, 100, 10.53, true)]
+        public void Befestigung_AufTrapezblech_AbstandUndFehler(int Schema, int Obergurtabstand, int Abstand, double JeQM, bool Fehler)
+        {
+            var Doc = new CTestWindsogDokument();
+            var D = Doc.m_BaseWindsogDaten;
+            D.m_BahnBef.m_Value.ReadFrom(1, XElement.Parse($"<IT><U>10</U><BITAR><BIT><A>A</A><B>1.05</B></BIT></BITAR><BBIT><S>{Schema}</S><L>0.4</L><MN>150</MN><ML>150</ML><MA>500</MA><MB>200</MB><MF>500</MF></BBIT></IT>"));
+            D.m_Tragdecke = T_WindsogSteildachTragdeckeArt.Trapezblech;
+            D.m_Obergurtabstand = Obergurtabstand;
+            var S = new CWindsogSteildachBahnBefestigerBefestigungsschema();
+            new CWindsogBerechnung(Doc).GetBefestigungsSchema(new CBerechnungsObjectBereich("F", null) { BefestigerJeQM_Soll = 5.73 }, S);
+            Assert.Equal((Abstand, JeQM, Fehler), (S.BefestAbstand, S.BefJeQM, S.Fehler_FaktorMittenbefestigung || S.Fehler_AbstandLinien));
+        }
+
+        // Traufkante 10 m, Normdachkante 4 m, e/4 = 3 m: für G blieben 4 - 2 · 3 = -2 m; G bleibt 0, F1 und F2 teilen sich
+        // die 10 m, gleich ob der Rest vorne oder hinten liegt.
+        [Theory]
+        [InlineData(T_Modus_AnlegenBereicheFG.F1_G_Rest)]
+        [InlineData(T_Modus_AnlegenBereicheFG.Rest_G_F2)]
+        public void BereicheFG_KurzeNormdachkante_GNieNegativ(T_Modus_AnlegenBereicheFG Modus)
+        {
+            var a = new CVertex(0, 0);
+            var L = new CModus_AnlegenBereiche_FGF_Laengen(new CEdge(a, new CVertex(10, 0)), new CEdge(a, new CVertex(4, 0)), 3, "F1", "G", "F2");
+            new CModus_AnlegenBereicheFG { Modus = Modus }.InitLaengen(L);
+            Assert.Equal(0, L.G.Laenge);
+            Assert.Equal(10, L.F1.Laenge + L.F2.Laenge, 6);
+        }
+
+        // Über ein Rechteck 10 × 4 m umschließt das an der Diagonale ausgerichtete Rechteck mehr (√116 × 80/√116 m) als das
+        // an der Grundseite (10 × 4); es wird genommen, auch wenn die Grundseite zuletzt geprüft wird.
+        [Fact]
+        public void GroesstesUmschliessendesRechteck_UeberAlleKanten()
+        {
+            CVertex a = new CVertex(0, 0), b = new CVertex(10, 0), c = new CVertex(10, 4), d = new CVertex(0, 4);
+            var p = new CPolygon();
+            p.Edges.AddRange(new[] { new CEdge(a, b), new CEdge(b, c), new CEdge(c, d), new CEdge(d, a) });
+            var R = CPreinitNormdachtyp.GetGroesstesUmschliessendeRechteck(new List<CEdge> { new CEdge(a, c), p.Edges[0] }, new List<CPolygon> { p });
+            // auf cm aufgerundet
+            Assert.Equal((10.78, 7.43), (R.Laenge, R.Breite));
         }
 
         // Flachdach 30 × 20 m, Traufhöhe 6 m: e = min(b, 2h) = 12, Randbereiche F/G e/10 = 1,2 m breit, I ab e/2 = 6 m vom

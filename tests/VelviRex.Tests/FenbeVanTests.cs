@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FenbeVan.Ausmittlung;
 using FenbeVan.BasePolygon;
 using FenbeVan.DachTypen;
 using FenbeVan.Dachtypen;
@@ -153,16 +154,119 @@ namespace VelviRex.Tests
             Assert.Equal("UNDEF", Art(5, 8));
         }
 
-        // 2D-Vorschau (Aufsicht) des Walmdachs über PolygonSetCanvas: eingepasst, Umriss, First und Grate sichtbar.
+        // Spitze über die Umlaufgrenze: der vorletzte Punkt gleicht dem ersten, die Spitze (-3,14) hängt am Ende und
+        // fällt weg; übrig bleibt das Quadrat 10 × 10.
         [Fact]
-        public void Vorschau_Walmdach_AlsPng()
+        public void ClipperPolygon_SpitzeUeberUmlaufgrenze_FaelltWeg()
+        {
+            var c = new CClipperPolygon(new[] { new CVertex(0, 10), new CVertex(0, 0), new CVertex(10, 0), new CVertex(10, 10), new CVertex(0, 10), new CVertex(-3, 14) }, T_Create_HoleOption.NoChange);
+            c.VereinfacheGPCVertexStruktur();
+            Assert.Equal(4, Assert.Single(c.m_Paths).Count);
+            Assert.Equal(100, Math.Abs(c.GetFlaeche()), 6);
+        }
+
+        // Überstand 1 m ringsum um 10 × 6 mit einem Zwischenpunkt (5,0) auf der geraden Kante: 12 × 8, der
+        // Zwischenpunkt wandert mit nach (5,-1).
+        [Fact]
+        public void NeuerUmriss_PunktAufGeraderKante_WirdMitVerschoben()
+        {
+            var Umriss = CNeuerUmriss.NeuerUmriss(new CPolygonSet(), Polygon(0, 0, 5, 0, 10, 0, 10, 6, 0, 6), e => 1.0, true);
+            Assert.Equal(96, Math.Abs(Umriss.GetFlaeche()), 6);
+            Assert.Contains(Umriss.GetVertices(), v => Math.Abs(v.x - 5) < 1e-9 && Math.Abs(v.y + 1) < 1e-9);
+        }
+
+        // Zwei Flächen teilen die Kante (4,2)-(0,2) und laufen sie gegenläufig; nach dem Auftrennen bei (2,2) bleibt
+        // in beiden die Kantenfolge geschlossen, über jeden der drei Wege, die eine Kante auftrennen.
+        [Theory]
+        [InlineData("Aufspalten")]
+        [InlineData("AuftrennenEdge")]
+        [InlineData("CAuftrennenPolygonSet")]
+        public void KanteAuftrennen_GegenlaeufigeNachbarflaeche_BleibtGeschlossen(string Weg)
+        {
+            var ps = new CPolygonSet();
+            var v = new[] { new CVertex(0, 0), new CVertex(4, 0), new CVertex(4, 2), new CVertex(0, 2), new CVertex(4, 4), new CVertex(0, 4) };
+            ps.Vertices.AddRange(v);
+            CEdge Kante(int a, int b) { var e = new CEdge(v[a], v[b]); ps.Edges.Add(e); return e; }
+            var s = Kante(2, 3);
+            var Unten = new CPolygon(); Unten.Edges.AddRange(new[] { Kante(0, 1), Kante(1, 2), s, Kante(3, 0) });
+            var Oben = new CPolygon(); Oben.Edges.AddRange(new[] { s, Kante(2, 4), Kante(4, 5), Kante(5, 3) });
+            ps.Polygone.Add(Unten);
+            ps.Polygone.Add(Oben);
+            var Mitte = new CVertex(2, 2);
+            if (Weg == "Aufspalten")
+                CAusmittlungHelper.Aufspalten(Mitte, s, ps);
+            else if (Weg == "AuftrennenEdge")
+                CAusmittlungHelper.AuftrennenEdge(ps, s, Mitte);
+            else
+            {
+                var Ende = s.p2;
+                s.p2 = Mitte;
+                typeof(CAuftrennenPolygonSet).GetMethod("EinfuegenEdgeInPolygonNachTrennung", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(new CAuftrennenPolygonSet(ps), new object[] { s, new CEdge(Mitte, Ende) });
+            }
+            foreach (var p in ps.Polygone)
+            {
+                Assert.Equal(5, p.Edges.Count);
+                for (int i = 0; i < p.Edges.Count; i++)
+                {
+                    CEdge e = p.Edges[i], f = p.Edges[(i + 1) % p.Edges.Count];
+                    Assert.True(e.p1 == f.p1 || e.p1 == f.p2 || e.p2 == f.p1 || e.p2 == f.p2, $"Lücke nach Kante {i}");
+                }
+            }
+        }
+
+        // Ein offener Zug, dessen erste Kante in der Mitte liegt, wird vollständig und durchgehend sortiert; eine
+        // Kante von einem Punkt auf sich selbst lässt sich mit ihrem Punkt entfernen.
+        [Fact]
+        public void PolygonZug_OffenAbMitte_UndPunktkanteEntfernen()
+        {
+            CVertex a = new CVertex(0, 0), b = new CVertex(1, 0), c = new CVertex(2, 0), d = new CVertex(3, 0);
+            var Zug = CPolygonZug.GetPolygonZug(new List<CEdge> { new CEdge(b, c), new CEdge(a, b), new CEdge(c, d) });
+            Assert.Equal(3, Zug.Count);
+            for (int i = 1; i < Zug.Count; i++)
+                Assert.Same(Zug[i - 1].p2, Zug[i].p1);
+
+            var ps = new CPolygonSet();
+            var Kante = new CEdge(a, a);
+            ps.Vertices.Add(a);
+            ps.Edges.Add(Kante);
+            ps.KanteVonPolygonenUndKreissegmentenEntfernen(Kante);
+            Assert.Empty(ps.Edges);
+            Assert.Empty(ps.Vertices);
+        }
+
+        /// <summary>Aufsicht eines Walmdachs 10 × 6 m, 30°.</summary>
+        static CPolygonSet WalmdachAufsicht()
         {
             var Typ = new CSteildach_Walmdach();
             Typ.SimuliereRechteckGrundrissEingabe(10, 6);
             Typ.SetDachneigung(0, 30);
             var ps = new CPolygonSet();
             Typ.Add(ps, out _);
-            var Canvas = new PolygonSetCanvas(T_ShowBemassung.AutoPos, null) { m_PolygonSet = CCreateAufsichtPolygonSet.Create(ps, false, false, 0, 0, 1) };
+            return CCreateAufsichtPolygonSet.Create(ps, false, false, 0, 0, 1);
+        }
+
+        // Auf einer Hochkant-Fläche wird die querliegende Aufsicht um 90° gedreht, (x, y) zu (-y, x), eingepasst: die
+        // Ecke (10,6) ist dort gezeichnet, und ein Tippen auf diese Stelle trifft im Objekt wieder (10,6).
+        [Fact]
+        public void Vorschau_Gedreht_TippenTrifftDenGezeichnetenPunkt()
+        {
+            var Canvas = new PolygonSetCanvas(T_ShowBemassung.Ohne, null) { m_PolygonSet = WalmdachAufsicht(), m_bDarfPolygonSetDrehenZumEinpassen = true };
+            using (var Bild = SKBitmap.Decode(Canvas.SnapshotPng(300, 400)))
+            {
+                var Ev = Canvas.GetEinpassenValues(Canvas);
+                double x = Ev.GetScale() * -6 + Ev.GetTranslationX(), y = Ev.GetScale() * 10 + Ev.GetTranslationY();
+                Assert.Contains(Enumerable.Range(-1, 3), d => Bild.GetPixel((int)x + d, (int)y + d).Red < 128);
+                Assert.Equal(10, Canvas.GetObjectCoordX(x, y, Ev), 6);
+                Assert.Equal(6, Canvas.GetObjectCoordY(x, y, Ev), 6);
+            }
+        }
+
+        // 2D-Vorschau (Aufsicht) des Walmdachs über PolygonSetCanvas: eingepasst, Umriss, First und Grate sichtbar.
+        [Fact]
+        public void Vorschau_Walmdach_AlsPng()
+        {
+            var Canvas = new PolygonSetCanvas(T_ShowBemassung.AutoPos, null) { m_PolygonSet = WalmdachAufsicht() };
 
             using (var Bild = SKBitmap.Decode(Canvas.SnapshotPng(400, 300)))
             {

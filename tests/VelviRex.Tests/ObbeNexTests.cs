@@ -87,6 +87,8 @@ namespace VelviRex.Tests
         [InlineData("1,5 + 2h30 + 3² + 2³", 21.0, null)]
         [InlineData("sin 30° + sqrt(16) + abs(-3) + ln(e) + log(1000)", 11.5, null)]
         [InlineData("max(2.5,4) + min(2.5,4) + 2*pi ; Kommentar", 12.783185307, null)]
+        // in den Argumenten von max/min trennt das Komma die Argumente
+        [InlineData("max(2,4) + min(2,4)", 6.0, null)]
         // so baut 004 (CWindsogBerechnung) die Auflast-Formel:
         [InlineData("0,9 * cos(30°) * 45,00  * 9,81  / 1000,0", 0.344076223, null)]
         [InlineData("Aufrunden(2.3) * 10 + Aufrunden(2.0005)", 32.0, null)]
@@ -111,10 +113,23 @@ namespace VelviRex.Tests
         }
     }
 
+    public class ObbeNexZahlTextTests
+    {
+        // Nur Nachkommanullen fallen weg, Tausenderpunkte bleiben stehen.
+        [Theory]
+        [InlineData(1000.0, 0, "1.000")]
+        [InlineData(1234.5, 3, "1.234,5")]
+        public void Zahl_OhneNullenAmEnde(double Wert, int Nachkommastellen, string Erwartet)
+        {
+            Assert.Equal(Erwartet, CCommon.FormatLocale_OhneNullenAmEnde(Wert, Nachkommastellen));
+        }
+    }
+
     public class ObbeNexDokumentTests
     {
         class CTestDokument : CDocument
         {
+            public bool m_bSchreibfehler;
             public XmlElementDataValueString m_Name = new XmlElementDataValueString("Name");
             public XmlElementDataValueDouble m_Wert = new XmlElementDataValueDouble("Wert");
             public XmlElementDataValueDatum m_Datum = new XmlElementDataValueDatum("Datum");
@@ -128,6 +143,8 @@ namespace VelviRex.Tests
 
             protected override void UpdateComponentsForLoadOrSave(bool bSave, int Version)
             {
+                if (bSave && m_bSchreibfehler)
+                    throw new IOException("Schreibfehler");
                 AddXmlElement(m_Name);
                 AddXmlElement(m_Wert);
                 AddXmlElement(m_Datum);
@@ -171,6 +188,28 @@ namespace VelviRex.Tests
                 }
                 Assert.True(CSuccessResult.Success(new CTestDokument().OnOpenDocumentNow("Haus.xml")));
                 Assert.False(CSuccessResult.Success(new CTestDokument().OnOpenDocumentNow("Fehlt.xml")));
+            }
+        }
+
+        // Ein Fehler beim Schreiben meldet das Speichern als fehlgeschlagen, und die Datei behält den alten Stand;
+        // eine leere Dokumentdatei öffnet sich ohne Daten.
+        [Fact]
+        public void Dokument_Schreibfehler_BehaeltAltenStand_LeereDateiOeffnetSich()
+        {
+            using (var Data = new TempDataFolder())
+            {
+                var Doc = new CTestDokument();
+                Doc.m_Name.Value = "Alt";
+                Assert.True(CSuccessResult.Success(Doc.OnSaveDocumentNow("Haus.xml")));
+                Doc.m_Name.Value = "Neu";
+                Doc.m_bSchreibfehler = true;
+                Assert.False(CSuccessResult.Success(Doc.OnSaveDocumentNow("Haus.xml")));
+                var Geladen = new CTestDokument();
+                Assert.True(CSuccessResult.Success(Geladen.OnOpenDocumentNow("Haus.xml")));
+                Assert.Equal("Alt", Geladen.m_Name.Value);
+
+                File.WriteAllBytes(Path.Combine(Data.Pfad, "AppData", "Dokumente", "Leer.xml"), new byte[0]);
+                Assert.True(CSuccessResult.Success(new CTestDokument().OnOpenDocumentNow("Leer.xml")));
             }
         }
     }

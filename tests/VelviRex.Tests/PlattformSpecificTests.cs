@@ -25,6 +25,7 @@ namespace VelviRex.Tests
                 Assert.True(CreateFresh<CDownloadManager>().IsCurrentNetworkMetered());
                 var result = await CreateFresh<CNotificator>().Notify(new NotificationOptions { Title = "T", Description = "D" });
                 Assert.Equal(NotificationAction.Failed, result.Action);
+                Assert.Empty(await CreateFresh<CNotificator>().GetDeliveredNotifications());
             }
             finally
             {
