@@ -1,222 +1,187 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace ObbeNex.Base
 {
-/// <summary>
-/// Node of the text tree. Children are kept in insertion order, or sorted by ordinal string
-/// comparison when sorting is requested.
-/// </summary>
-public class CStrukturbaumItem
+	/// <summary>
+	/// Node of a category tree; each node owns its children, and m_LfdNr is its bit position in
+	/// CBitArray filters.
+	/// </summary>
+	public class CStrukturbaumItem : CListViewItem
     {
-    public CStrukturbaumItem Parent;
+        static public char Trenner = '\\';
+        private CStrukturbaumItem m_Parent;
+        private int m_Stufe;
 
-    public List<CStrukturbaumItem> m_Childs;
-    private string Text;
-    private int m_Level;
-    private int m_LfdNr;
+        private List<CStrukturbaumItem> m_Children = new List<CStrukturbaumItem>();
 
-    public CStrukturbaumItem(CStrukturbaumItem _Parent, int _Level, string _Text, int _LfdNr)
+        public int m_LfdNr;
+        public string m_Bezeichnung;
+        /// <summary>
+        /// Indents three dots per level, e.g. level 2 "Obst" shows as "......Obst".
+        /// </summary>
+        public string m_ListItem { get { return new string('.', 3 * m_Stufe) + m_Bezeichnung; } }
+
+        public CStrukturbaumItem(CStrukturbaumItem _Parent, int _Stufe, string _Bezeichnung, int _LfdNr)
         {
-        Parent = _Parent;
-        Text = _Text;
-        m_Level = _Level;
-        m_LfdNr = _LfdNr;
-        m_Childs = new List<CStrukturbaumItem>();
+            m_Bezeichnung = _Bezeichnung;
+            m_Parent = _Parent;
+            m_Stufe = _Stufe;
+            m_LfdNr = _LfdNr;
         }
 
-    public virtual string GetAsText()
+        private int Compare(CStrukturbaumItem rhs)
         {
-        return Text;
+            return CCompare.CompareNoCase(m_Bezeichnung, rhs.m_Bezeichnung);
         }
 
-    public virtual bool IstGesamtliste()
+        /// <summary>
+        /// bSorted is not used here; the search is always linear and case-insensitive, so the first
+        /// equal name wins.
+        /// </summary>
+        private CStrukturbaumItem Find(string Text, bool bSorted)
         {
-        return false;
-        }
-
-    public void RemoveLineBreaks()
-        {
-        bool bMarkExt = LineBreakHelper.ContainsMarker(Text);
-
-        if (bMarkExt)
-            LineBreakHelper.RemoveLineBreaks(ref Text);
-        }
-
-    public void Add(int Level, List<String> TextArray, bool bSorted, ref int LfdNr)
-        {
-        // Once Level reaches the last path element, that element is added as a leaf and the
-        // recursion ends.
-        if (Level >= TextArray.Count - 1)
-            {//Element einsortieren
-            ObbeNex.Base.CStrukturbaumItem TreeElement = this;
-            var Text = TextArray[Level];
-
-            LfdNr++;
-            AddOneElement(Text, TreeElement, bSorted, LfdNr);
-
-            return;
-            }
-
-        var Str = TextArray[Level];
-
-        CStrukturbaumItem LastItem = null;
-
-        // This is a linear search for an existing child with the same text, which makes the path
-        // reuse that node.
-        foreach (var t in m_Childs)
+            foreach (CStrukturbaumItem curChild in m_Children)
             {
-            if (t.Text.CompareTo(Str) == 0)
+                if (CCompare.CompareNoCase(Text, curChild.m_Bezeichnung) == 0)
                 {
-                LastItem = t;
-                break;
+                    return curChild;
                 }
             }
-
-        if (LastItem == null)
-            {
-            LfdNr++;
-            LastItem = AddOneElement(Str, this, bSorted, LfdNr);
-            }
-
-        //es geht in der Ausprägung eine Ebene weiter
-
-        LastItem.Add(Level + 1, TextArray, bSorted, ref LfdNr);
+            return null;
         }
 
-
-    public void GetAsLinearArray(List<CStrukturbaumItem> Array)
+        /// <summary>
+        /// NextLfdNr advances only when a new node is created, so an existing name keeps its
+        /// number.
+        /// </summary>
+        protected CStrukturbaumItem AddOrCreate(string Text, bool bSorted, ref int NextLfdNr)
         {
-        Array.Add(this);
-
-        foreach (var v in m_Childs)
-            v.GetAsLinearArray(Array);
+            CStrukturbaumItem Result = Find(Text, bSorted);
+            if (Result == null)
+            {
+                Result = new CStrukturbaumItem(this, m_Stufe + 1, Text, NextLfdNr++);
+                Insert(Result, bSorted);
+            }
+            return Result;
         }
 
-    /// <summary>
-    /// Sorts the whole subtree bottom-up. If any child text contains the slash character, all
-    /// children are compared from that character on. Otherwise, if any child has the customer
-    /// marker, they are compared from that marker on.
-    /// </summary>
-    public void Sort()
+        /// <summary>
+        /// Sorted insert goes before the first larger sibling; equal names land after existing
+        /// ones, and an unsorted insert always appends.
+        /// </summary>
+        private void Insert(CStrukturbaumItem NewItem, bool bSorted)
         {
-        bool bCompareCreator = false;
-        bool bCompareCustomer = false;
-
-        foreach (var v in m_Childs)
+            if (bSorted)
             {
-            v.Sort();
-
-            if (v.Text.Contains("" + CLanguageHelper.c_SchraegerStrich))
-                bCompareCreator = true;
-            else if (v.Text.Contains("" + CLanguageHelper.c_BinnenZeichen_Min + CLanguageHelper.c_BinnenZeichen_Doubledot))
-                bCompareCustomer = true;
-            }
-
-        if (bCompareCreator)
-            m_Childs.Sort((a, b) => { return CreatorCompare(a.Text, b.Text); });
-        else if (bCompareCustomer)
-            m_Childs.Sort((a, b) => { return CustomerCompare(a.Text, b.Text); });
-        else
-            m_Childs.Sort((a, b) => { return a.Text.CompareTo(b.Text); });
-        }
-
-    public static int CreatorCompare(String a, String b)
-        {
-        // Text without the separator is compared in full, so it can sort among the suffixes in an
-        // unexpected way.
-        var Pos = a.IndexOf("" + CLanguageHelper.c_SchraegerStrich);
-        if (Pos >= 0)
-            {
-            a = a.Substring(Pos);
-            }
-
-        Pos = b.IndexOf("" + CLanguageHelper.c_SchraegerStrich);
-        if (Pos >= 0)
-            {
-            b = b.Substring(Pos);
-            }
-
-        return a.CompareTo(b);
-        }
-
-    public static int CustomerCompare(String a, String b)
-        {
-        var Pos = a.IndexOf(CLanguageHelper.c_BinnenZeichen_Min + CLanguageHelper.c_BinnenZeichen_Doubledot);
-        if (Pos >= 0)
-            {
-            a = a.Substring(Pos);
-            }
-
-        Pos = b.IndexOf(CLanguageHelper.c_BinnenZeichen_Min + CLanguageHelper.c_BinnenZeichen_Doubledot);
-        if (Pos >= 0)
-            {
-            b = b.Substring(Pos);
-            }
-
-        return a.CompareTo(b);
-        }
-
-    public void GetAsOneStringWithLinebreaks(StringBuilder builder, ref int iFilterCntid, bool bWithLineBreaks)
-        {
-        foreach (var v in m_Childs)
-            {
-            // For example, level 2 gives 4*1*2 = 8 spaces.
-            int iLen = 4 * (v.m_Level - 1) * 2;
-
-            builder.Append(v.GetAsText());
-
-            v.GetAsOneStringWithLinebreaks(builder, ref iFilterCntid, bWithLineBreaks);
-
-            // Only leaves get a hide marker with a running id, and a negative id turns the markers
-            // off.
-            if (v.m_Childs.Count == 0 && iFilterCntid >= 0)
+                for (int N = 0; N < m_Children.Count; N++)
                 {
-                builder.Append(CMeta.c_MetaHideEntryMarker_Start + iFilterCntid + CMeta.c_MetaHideEntryMarker_End);
-                iFilterCntid++;
-                }
-
-            if (bWithLineBreaks)
-                {
-                for (int i = 0; i < iLen; i++)
-                    builder.Append(' ');
+                    CStrukturbaumItem Item = m_Children[N];
+                    if (NewItem.Compare(Item) < 0)
+                    {
+                        m_Children.Insert(N, NewItem);
+                        return;
+                    }
                 }
             }
+            m_Children.Add(NewItem);
         }
-
-    /// <summary>
-    /// The insert position is searched in this node's children, but the item is inserted into
-    /// Parent's children. Every caller passes this as Parent.
-    /// </summary>
-    private CStrukturbaumItem AddOneElement(string NewText, CStrukturbaumItem Parent, bool bSorted, int LfdNr = -1)
+        /// <summary>
+        /// Adds the path TextArray[CurIndex..] below this node, one level per element; an empty
+        /// remainder stops the recursion.
+        /// </summary>
+        public void Add(int CurIndex, List<string> TextArray, bool bSorted, ref int NextLfdNr)
         {
-        var Pos = 0;
-
-        if (bSorted)
+            if (CurIndex >= TextArray.Count)
             {
-            while (Pos < m_Childs.Count)
+                return;
+            }
+            CStrukturbaumItem Item = AddOrCreate(TextArray[CurIndex], bSorted, ref NextLfdNr);
+            Item.Add(CurIndex + 1, TextArray, bSorted, ref NextLfdNr);
+        }
+        /// <summary>
+        /// Joins names from the top down with Trenner; a node whose prefix is empty adds no leading
+        /// separator.
+        /// </summary>
+        public virtual string GetAsText()
+        {
+            string Result = "";
+            if (m_Parent != null)
+            {
+                Result = m_Parent.GetAsText();
+                if (Result.Length > 0)
                 {
-                // Strict less-than puts a new text after existing equal texts, so equal entries
-                // keep their insertion order.
-                if (NewText.CompareTo(m_Childs[Pos].Text) < 0)
-                    break;
-                Pos++;
+                    Result += Trenner;
                 }
             }
-        else
-            Pos = m_Childs.Count;
-
-
-        var Item = new CStrukturbaumItem(Parent, Parent.m_Level + 1, NewText, LfdNr);
-
-        Parent.m_Childs.Insert(Pos, Item);
-
-        return Item;
+            return Result + m_Bezeichnung;
         }
+        /// <summary>
+        /// Pre-order walk: a parent always precedes its children, matching the indented list order.
+        /// </summary>
+        public void GetAsLinearArray(List<CStrukturbaumItem> Array)
+        {
+            Array.Add(this);
+            foreach (CStrukturbaumItem curChild in m_Children)
+            {
+                curChild.GetAsLinearArray(Array);
+            }
+        }
+        public virtual bool IstGesamtliste()
+        {
+            return false;
+        }
+        /// <summary>
+        /// Sets the bit of this node and all its descendants, so selecting a node also selects its
+        /// subtree.
+        /// </summary>
+        public void InitBitArray(CBitArray ResultBitArray)
+        {
+            ResultBitArray.SetBit(m_LfdNr, true);
+            foreach (CStrukturbaumItem curChild in m_Children)
+            {
+                curChild.InitBitArray(ResultBitArray);
+            }
+        }
+        /// <summary>
+        /// An item with its own bit array is matched by AND with the selection; otherwise its path
+        /// texts are compared upward from this node's level.
+        /// </summary>
+        public bool Match(IItemMitStrukturbaum Item, CBitArray SelStrukturbaumBitArray)
+        {
+            if (IstGesamtliste())
+            {
+                return true;
+            }
+            CBitArray ItemStrukturbaumBitArray = Item.GetBitArray();
+            if (ItemStrukturbaumBitArray != null)
+            {
+                return ItemStrukturbaumBitArray.AND(SelStrukturbaumBitArray);
+            }
+            List<string> ItemStrukturbaumText = new List<string>();
+            Item.GetStrukturbaumZuordnung(ItemStrukturbaumText);
+            // An item path shorter than this node's level cannot contain it.
+            if (m_Stufe > ItemStrukturbaumText.Count)
+            {
+                return false;
+            }
+            CStrukturbaumItem curSelItem = this;
+            for(int N = m_Stufe - 1; N >= 0; N--)
+            {
+                if (curSelItem==null)
+                {
+                    return false;
+                }
+                if (CCompare.CompareNoCase(curSelItem.m_Bezeichnung, ItemStrukturbaumText[N]) != 0)
+                {
+                    return false;
+                }
+                curSelItem = curSelItem.m_Parent;
+            }
+            // Matches only if walking m_Stufe parents reaches a whole-list node, meaning the path
+            // prefix agrees completely.
+            return curSelItem.IstGesamtliste();
 
-
+        }
     }
-
-
 }
