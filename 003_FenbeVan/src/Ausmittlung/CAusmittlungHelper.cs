@@ -636,8 +636,8 @@ namespace FenbeVan.Ausmittlung
 
 		/// <summary>
 		/// Splits pEdge where pVertex projects onto it, if that lies between 1 and 99 percent; the
-		/// new piece is inserted right after the old one in the set and in every polygon that uses
-		/// it, so edge order stays a closed loop.
+		/// new piece is inserted right after the old one in the set, and next to it in every polygon
+		/// that uses it, after or before it by the polygon's direction, so edge order stays a closed loop.
 		/// </summary>
 		public static void Aufspalten(CVertex pVertex, CEdge pEdge, CPolygonSet pPolygonSet)
 		{
@@ -662,7 +662,8 @@ namespace FenbeVan.Ausmittlung
 
 					if (pos >= 0)
 					{
-						pPolygon.Edges.Insert(pos + 1, pNewEdge);
+						CEdge pNext = pPolygon.Edges[(pos + 1) % pPolygon.Edges.Count];
+						pPolygon.Edges.Insert(pNext.GehoertZuEdge(p2) ? pos + 1 : pos, pNewEdge);
 					}
 				}
 			}
@@ -1045,6 +1046,12 @@ namespace FenbeVan.Ausmittlung
 										{
 											pPolygonSet.Polygone.RemoveAt(j);
 											PlaneArray.RemoveAt(j);
+
+											if (j < i)
+											{
+												i--;
+											}
+
 											j--;
 										}
 									}
@@ -1647,7 +1654,7 @@ namespace FenbeVan.Ausmittlung
 											// A failed merge is retried once and no separate face
 											// is built afterwards, because MauerWerkInHoehe stays
 											// false only if both attempts fail.
-											VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
+											MauerWerkInHoehe = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
 											break;
 										}
 									}
@@ -3093,11 +3100,11 @@ namespace FenbeVan.Ausmittlung
 			}
 			else
 			{
-				d = r2;
+				d = r1;
 				Art = 1;
 			}
 
-			if (d < r1)
+			if (r2 < d)
 			{
 				d = r2;
 				Art = 2;
@@ -3204,8 +3211,8 @@ namespace FenbeVan.Ausmittlung
 		}
 
 		/// <summary>
-		/// Splits pEdge at pVertex: the new part p1 to pVertex is inserted before pEdge in each
-		/// polygon, keeping edge order.
+		/// Splits pEdge at pVertex: the new part p1 to pVertex is inserted next to pEdge in each
+		/// polygon, before or after it by the polygon's direction, keeping edge order.
 		/// </summary>
 		public static void AuftrennenEdge(CPolygonSet pPolygonSet, CEdge pEdge, CVertex pVertex)
 		{
@@ -3226,7 +3233,8 @@ namespace FenbeVan.Ausmittlung
 
 				if (Pos >= 0)
 				{
-					pPolygon.Edges.Insert(Pos, pNewEdge);
+					CEdge pNext = pPolygon.Edges[(Pos + 1) % pPolygon.Edges.Count];
+					pPolygon.Edges.Insert(pNext.GehoertZuEdge(p1) ? Pos + 1 : Pos, pNewEdge);
 				}
 			}
 		}
