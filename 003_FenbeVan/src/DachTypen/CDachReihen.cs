@@ -158,8 +158,9 @@ namespace FenbeVan.DachTypen
             }
         }
         /// <summary>
-        /// Saddle roof row: inner copies rename eave and ridge edges; the isolated copies rename
-        /// them back, giving two edge naming variants.
+        /// Saddle roof row: inner copies rename eave and ridge edges to low and high eave; the
+        /// isolated copies swap them, the low eave becoming ridge and the high one eave, so the
+        /// inner valley faces count as trough faces.
         /// </summary>
         private static void PrepareHaeuserInReihe_SattelReihe(int AnzahlDaecherInReihe,CPolygon pSattelBasePolygon1, CPolygon pSattelBasePolygon2, CPolygonSet TempPolygonSet, List<int> AnzahlDachflaechen, List<int> RelIndexDachInReihe)
         {
@@ -168,8 +169,6 @@ namespace FenbeVan.DachTypen
             CPolygon pSattelPolygonInnen1 = pSattelBasePolygon1.CreateCopy(SattelPolygonSet);
             CPolygon pSattelPolygonInnen2 = pSattelBasePolygon2.CreateCopy(SattelPolygonSet);
 
-            // Renaming order matters: "Traufe" must become "niedrige Traufe" before "First"
-            // becomes "hohe Traufe", and the reverse order is used at 155.
             ReplaceAusmittlungsname(pSattelPolygonInnen1, "Traufe", "niedrige Traufe");
             ReplaceAusmittlungsname(pSattelPolygonInnen1, "First", "hohe Traufe");
             ReplaceAusmittlungsname(pSattelPolygonInnen2, "Traufe", "niedrige Traufe");
