@@ -107,7 +107,7 @@ namespace WebServerBase.Datenaktualisierung
 		InitHttpPostData(
 			ObbeNex.Download.CHttpPostDataEntityArray HttpPostDataEntityArray)
 		{
-			((PlattformSpecific.Download.CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData(
+			HttpPostDataEntityArray.AddPostData(
 				"subdir", this.GetHttpEntitySubDir());
 			// 0 is sent as the default hint, both when the flag is set and when the override
 			// returns 0.

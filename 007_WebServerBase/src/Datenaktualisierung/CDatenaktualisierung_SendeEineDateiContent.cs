@@ -136,7 +136,7 @@ namespace WebServerBase.Datenaktualisierung
 			// With no content both "content" and "fsize" are left out; the server gets neither.
 			if (base64FileContent != null)
 			{
-				((PlattformSpecific.Download.CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData(
+				HttpPostDataEntityArray.AddPostData(
 					"content", base64FileContent);
 				HttpPostDataEntityArray.AddPostData(
 					"fsize", FileSize);

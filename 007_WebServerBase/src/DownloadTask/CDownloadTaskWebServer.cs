@@ -2,8 +2,6 @@ using ObbeNex.Download;
 
 using ObbeNex.Base;
 
-using PlattformSpecific.Download;
-
 namespace WebServerBase.DownloadTask
 {
     /// <summary>
@@ -37,12 +35,11 @@ namespace WebServerBase.DownloadTask
 
         protected override void InitHttpPostData(CHttpPostDataEntityArray HttpPostDataEntityArray)
         {
-            // Base fields go first; the casts assume every array handed in is the
-            // platform-specific type, otherwise they throw.
+            // Base fields go first.
             base.InitHttpPostData(HttpPostDataEntityArray);
-            ((CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData("cmd", GetCommand());
-            ((CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData("user", GetLogin());
-            ((CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData("pwd", GetPassword());
+            HttpPostDataEntityArray.AddPostData("cmd", GetCommand());
+            HttpPostDataEntityArray.AddPostData("user", GetLogin());
+            HttpPostDataEntityArray.AddPostData("pwd", GetPassword());
             // Version 1 unless a subclass overrides it, letting the server tell protocol variants
             // apart.
             HttpPostDataEntityArray.AddPostData("version", GetVersionSchnittstelle());

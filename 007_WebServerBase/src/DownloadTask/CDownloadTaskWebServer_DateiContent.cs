@@ -4,8 +4,6 @@ using WebServerBase.WebServerDataXml;
 
 using ObbeNex.Download;
 
-using PlattformSpecific.Download;
-
 namespace WebServerBase.DownloadTask
 {
     /// <summary>
@@ -60,7 +58,7 @@ namespace WebServerBase.DownloadTask
         protected override void InitHttpPostData(CHttpPostDataEntityArray HttpPostDataEntityArray)
         {
             base.InitHttpPostData(HttpPostDataEntityArray);
-            ((CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData("fname", m_FName);
+            HttpPostDataEntityArray.AddPostData("fname", m_FName);
             // Always sent, even when false, so the server receives the flag on every request.
             HttpPostDataEntityArray.AddPostData("DokAnhang", m_bFromDokumentenAnhang);
             if (m_Datenaktualisierung != null)

@@ -2,7 +2,6 @@ using WebServerBase.WebServerDataXml;
 
 using ObbeNex.Download;
 
-using CHttpPostDataEntityArray_HH = PlattformSpecific.Download.CHttpPostDataEntityArray_PlattformSpecific;
 
 namespace WebServerBase.DownloadTask
 {
@@ -37,7 +36,7 @@ namespace WebServerBase.DownloadTask
             // empty.
             if (!string.IsNullOrEmpty(m_Dokument))
             {
-                ((CHttpPostDataEntityArray_HH)HttpPostDataEntityArray).AddPostData("doc", m_Dokument);
+                HttpPostDataEntityArray.AddPostData("doc", m_Dokument);
             }
 		}
 	}

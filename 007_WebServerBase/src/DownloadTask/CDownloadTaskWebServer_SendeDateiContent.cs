@@ -4,8 +4,6 @@ using WebServerBase.WebServerDataXml;
 
 using ObbeNex.Download;
 
-using PlattformSpecific.Download;
-
 namespace WebServerBase.DownloadTask
 {
     /// <summary>
@@ -46,7 +44,7 @@ namespace WebServerBase.DownloadTask
         protected override void InitHttpPostData(CHttpPostDataEntityArray HttpPostDataEntityArray)
         {
             base.InitHttpPostData(HttpPostDataEntityArray);
-            ((CHttpPostDataEntityArray_PlattformSpecific)HttpPostDataEntityArray).AddPostData("fname", m_FName);
+            HttpPostDataEntityArray.AddPostData("fname", m_FName);
             if (m_Datenaktualisierung != null)
             {
                 // Upload-specific fields come from the refresh object and are added after fname.
