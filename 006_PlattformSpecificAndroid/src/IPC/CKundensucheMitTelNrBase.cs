@@ -14,9 +14,6 @@ namespace PlattformSpecific.Android.IPC
     {
         public const string StarteKundeMitTelNr = "de.belnera.MFMobil.StarteKundeMitTelNr";
 
-        /// <summary>
-        /// GetContentUri repeats this authority as a literal, so both must change together.
-        /// </summary>
         public const String AUTHORITY = "de.belnera.MFMobil.Kundensuche";
         public const string Column_Fehlermeldung = "_error";
         public const string Column_KundenNamen = "_kndnamen";
@@ -24,7 +21,7 @@ namespace PlattformSpecific.Android.IPC
         //--------EXBase--------------
         public static string GetContentUri()
         {
-            return "content://de.belnera.MFMobil.Kundensuche/";
+            return "content://" + AUTHORITY + "/";
         }
     }
 

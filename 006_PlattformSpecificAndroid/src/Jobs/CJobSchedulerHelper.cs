@@ -14,13 +14,7 @@ namespace PlattformSpecific.Android.Jobs
         /// </summary>
         public static JobScheduler GetJobScheduler(Context context)
         {
-            Java.Lang.Object objectOfJobSchedulerService;
-            objectOfJobSchedulerService = context.GetSystemService("jobscheduler");
-            if (!(objectOfJobSchedulerService is JobScheduler))
-            {
-                return null;
-            }
-            return objectOfJobSchedulerService as JobScheduler;
+            return context.GetSystemService(Context.JobSchedulerService) as JobScheduler;
         }
 
     }

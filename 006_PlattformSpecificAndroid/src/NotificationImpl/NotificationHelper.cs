@@ -28,10 +28,8 @@ namespace PlattformSpecific.Android.NotificationImpl
         {
             if (Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O)
             {
-                // Cast to NotificationImportance; the loud channel uses a higher value than the
-                // silent one (3 vs 2).
-                int importance = 3;
-                NotificationChannel channel = new NotificationChannel(LOUD_NOTIFICATION_CHANNEL_ID, LOUD_NOTIFICATION_CHANNEL_NAME, (NotificationImportance)importance);
+                // The loud channel uses a higher importance than the silent one (Default vs Low).
+                NotificationChannel channel = new NotificationChannel(LOUD_NOTIFICATION_CHANNEL_ID, LOUD_NOTIFICATION_CHANNEL_NAME, NotificationImportance.Default);
                 channel.EnableLights(true);
                 channel.LightColor = global::Android.Graphics.Color.Blue;
                 channel.EnableVibration(true);
@@ -58,8 +56,7 @@ namespace PlattformSpecific.Android.NotificationImpl
             Notification.Builder notiBuilder;
             if (Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.O)
             {
-                int importance = 2;
-                NotificationChannel channel = new NotificationChannel(SILENT_NOTIFICATION_CHANNEL_ID, SILENT_NOTIFICATION_CHANNEL_NAME, (NotificationImportance)importance);
+                NotificationChannel channel = new NotificationChannel(SILENT_NOTIFICATION_CHANNEL_ID, SILENT_NOTIFICATION_CHANNEL_NAME, NotificationImportance.Low);
                 channel.EnableLights(false);
                 channel.EnableVibration(false);
                 NotificationManager manager = (NotificationManager)ctx.GetSystemService(Context.NotificationService);

@@ -43,8 +43,8 @@ namespace PlattformSpecific.Android.Widgets
             var ids = mgr.GetAppWidgetIds(cn);
             
             var intent = new Intent(context, Class);
-            intent.SetAction("android.appwidget.action.APPWIDGET_UPDATE");
-            intent.PutExtra("appWidgetIds", ids);
+            intent.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
+            intent.PutExtra(AppWidgetManager.ExtraAppwidgetIds, ids);
 
             context.SendBroadcast(intent);
         } 

@@ -118,8 +118,8 @@ namespace WebServerBase.Zugriffsrechte
 			// Other needs at least as many tuples, or indexing throws.
 			for (System.Int32 index = 0; index < m_TupelArray.Count; index++)
 			{
-				CZugangsInformationTupelBase ThisTupel = (CZugangsInformationTupelBase)m_TupelArray [index];
-				CZugangsInformationTupelBase OtherTupel = (CZugangsInformationTupelBase)Other.m_TupelArray [index];
+				CZugangsInformationTupelBase ThisTupel = m_TupelArray [index];
+				CZugangsInformationTupelBase OtherTupel = Other.m_TupelArray [index];
 				// A pair of tuples whose types differ is skipped silently by the typed InitFrom.
 				ThisTupel.InitFrom (OtherTupel);
 			}
