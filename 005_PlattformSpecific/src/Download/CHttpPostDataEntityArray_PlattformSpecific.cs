@@ -12,18 +12,18 @@ namespace PlattformSpecific.Download
             // Uri.EscapeDataString rejects overly long input on older frameworks, so the value is
             // escaped in slices of 2000 characters; 4500 characters give slices 0-1999, 2000-3999
             // and 4000-4499.
-            int iStringPos = 2000;
+            int iAbschnittLaenge = 2000;
             StringBuilder sb = new StringBuilder();
 
             // When the length is an exact multiple of 2000 the last pass takes an empty tail,
             // which escapes to nothing.
-            int iSize = Value.Length / iStringPos;
+            int iVolleAbschnitte = Value.Length / iAbschnittLaenge;
 
-            for (int iEntry = 0; iEntry <= iSize; iEntry++)
-                if (iEntry < iSize)
-                    sb.Append(Uri.EscapeDataString(Value.Substring(iStringPos * iEntry, iStringPos)));
+            for (int iEntry = 0; iEntry <= iVolleAbschnitte; iEntry++)
+                if (iEntry < iVolleAbschnitte)
+                    sb.Append(Uri.EscapeDataString(Value.Substring(iAbschnittLaenge * iEntry, iAbschnittLaenge)));
                 else
-                    sb.Append(Uri.EscapeDataString(Value.Substring(iStringPos * iEntry)));
+                    sb.Append(Uri.EscapeDataString(Value.Substring(iAbschnittLaenge * iEntry)));
 
             return sb.ToString();
         }

@@ -125,9 +125,9 @@ namespace PlattformSpecific.GalleryAccess
         {
             try
             {
-                var sAssemblyName = typeof(CGalleryDirectoryItemBase).GetTypeInfo().Assembly;
+                var Assembly = typeof(CGalleryDirectoryItemBase).GetTypeInfo().Assembly;
                 byte[] Data = null;
-                using (Stream resFilestream = sAssemblyName.GetManifestResourceStream("PlattformSpecific.Images.directory.png"))
+                using (Stream resFilestream = Assembly.GetManifestResourceStream("PlattformSpecific.Images.directory.png"))
                 if (resFilestream != null)
                 {
                     using (MemoryStream ms = new MemoryStream()) 

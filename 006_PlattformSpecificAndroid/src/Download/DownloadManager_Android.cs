@@ -64,8 +64,7 @@ namespace PlattformSpecific.Android.Download
             }
             else
             {
-                bool mb = connMgr.IsActiveNetworkMetered;
-                return mb;
+                return connMgr.IsActiveNetworkMetered;
             }
         }
 

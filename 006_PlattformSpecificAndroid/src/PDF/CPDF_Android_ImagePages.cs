@@ -38,9 +38,8 @@ namespace PlattformSpecific.Android.PDF
                 // it was.
                 m_PdfRenderer = new PdfRenderer(ParcelFileDescriptor.Open(file, ParcelFileMode.ReadOnly));
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                var strError = e.Message;
                 return Task.FromResult(false);
             }
             return Task.FromResult(true);
@@ -59,15 +58,15 @@ namespace PlattformSpecific.Android.PDF
             if (cxSoll == 0 || cySoll == 0)
                 return;
 
-            double eps = cxSoll / cySoll;
+            double Faktor = cxSoll / cySoll;
             cyResult = cyMax;
-            cxResult = cyMax * eps;
+            cxResult = cyMax * Faktor;
 
             if (cxResult > cxMax)
             {
-                eps = cxMax / cxResult;
-                cxResult = cxResult * eps;
-                cyResult = cyResult * eps;
+                Faktor = cxMax / cxResult;
+                cxResult = cxResult * Faktor;
+                cyResult = cyResult * Faktor;
             }
         }
 

@@ -112,8 +112,7 @@ namespace PlattformSpecific.Android.Widgets
         
         protected virtual RemoteViews GetRemoteViews()
         {
-            var iID = this.GetRemoteViewsID();
-            return new RemoteViews(context.PackageName, iID);
+            return new RemoteViews(context.PackageName, this.GetRemoteViewsID());
         }
 
         public RemoteViews GetViewAt(int position) 

@@ -68,8 +68,7 @@ namespace PlattformSpecific.Android.Widgets
 
             public Java.Lang.Object[] NewArray(int size)
             {
-                var result = new WidgetListViewItem[size];
-                return result;
+                return new WidgetListViewItem[size];
             }
         }
     }

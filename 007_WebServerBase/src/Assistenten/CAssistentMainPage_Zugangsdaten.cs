@@ -45,7 +45,7 @@ namespace WebServerBase.Assistenten
         /// Returns null to allow the chosen connection type; a non-null string is meant as the
         /// reason it cannot be chosen. Derived pages override this.
         /// </summary>
-        public virtual Task<string> KannWaehlenVerbindungstyp(T_VerbindungsTyp m_Typ)
+        public virtual Task<string> KannWaehlenVerbindungstyp(T_VerbindungsTyp Typ)
         {
             return Task.FromResult<string>(null);
         }

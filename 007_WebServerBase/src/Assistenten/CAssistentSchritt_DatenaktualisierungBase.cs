@@ -576,10 +576,10 @@ namespace WebServerBase.Assistenten
             if (!bListViewIsVisible)
             {
                 // Demnächst sichtbar gesetzt -> ItemSource bereits jetzt setzen -> sonst zeigt die ListView nichts an.
-                var ListView1 = new List<CAktualisierungInfoZeile>();
-                AddInfoZeilen(ListView1);
-                m_InfoZeilen = ListView1;
-                m_ListView.ItemsSource = ListView1;
+                var InfoZeilen = new List<CAktualisierungInfoZeile>();
+                AddInfoZeilen(InfoZeilen);
+                m_InfoZeilen = InfoZeilen;
+                m_ListView.ItemsSource = InfoZeilen;
             }
             m_ListView.IsVisible = !bListViewIsVisible;
             // The button text shows the action of the next click, so it is the reverse of the new

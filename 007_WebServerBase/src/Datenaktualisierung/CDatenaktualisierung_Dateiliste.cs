@@ -111,12 +111,12 @@ namespace WebServerBase.Datenaktualisierung
 				"subdir", this.GetHttpEntitySubDir());
 			// 0 is sent as the default hint, both when the flag is set and when the override
 			// returns 0.
-			int pos = (m_bIgnoreHintNurDateienJuengerInTagen)
+			int HintTage = (m_bIgnoreHintNurDateienJuengerInTagen)
 				? (0)
 				: (this.GetHttpEntityHintNurDateienJuengerAlsTage());
 
 			HttpPostDataEntityArray.AddPostData(
-				"HintNurDateienJuengerInTagen", pos);
+				"HintNurDateienJuengerInTagen", HintTage);
 			HttpPostDataEntityArray.AddPostData(
 				"recursive", this.GetHttpEntityRecursive());
 		} //InitHttpPostData
