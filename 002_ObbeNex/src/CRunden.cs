@@ -29,15 +29,15 @@ namespace ObbeNex
             // the excess is under 0.0001, so it stays 1.23; 1.231 becomes 1.24.
             const int AnzahlParasitaererHerRundung = 2;
             Double Faktor = Math.Pow(10, AnzahlNachkommastellen);
-            Double EinsBis = 1 / (Double) Math.Pow(10, AnzahlNachkommastellen);
-            Double ParasitaererMehrWert = 1 / (Double) Math.Pow(10, AnzahlNachkommastellen + AnzahlParasitaererHerRundung);
+            Double EinsBis = 1 / Math.Pow(10, AnzahlNachkommastellen);
+            Double ParasitaererMehrWert = 1 / Math.Pow(10, AnzahlNachkommastellen + AnzahlParasitaererHerRundung);
             Double OriZahl = Math.Abs(Zahl);
             // Works on the magnitude and restores the sign, so negative values round away from
             // zero.
             int Vorzeichen = Math.Sign(Zahl);
 
             Zahl = Math.Abs(Zahl);
-            Zahl = (Double) (Math.Floor(Zahl * Faktor) / Faktor);
+            Zahl = Math.Floor(Zahl * Faktor) / Faktor;
             if (OriZahl > Zahl + ParasitaererMehrWert)
             {
                 Zahl = Zahl + EinsBis;

@@ -28,8 +28,8 @@ namespace ObbeNex.Base
 			if ( sVorher == null )
 				sVorher = "n.v.";
 
-			int iBackgroundOff, iCostlyNetwork, iDownloadOff;
-			m_AktualisierungDirect.GetCount( out iBackgroundOff, out iCostlyNetwork, out iDownloadOff );
+			int iGesamt, iCostlyNetwork, iDownloadOff;
+			m_AktualisierungDirect.GetCount( out iGesamt, out iCostlyNetwork, out iDownloadOff );
 
 			List<string> arrNote = new List<string>();
 			if ( iDownloadOff > 0 )
@@ -90,8 +90,8 @@ namespace ObbeNex.Base
 		{
 			// The dialog is closed before the refresh starts.
 			m_Parent.CloseDialog( true );
-			bool bNurBeiOkayG = true;
-			m_Parent.DoAktualisierungDirect( bResetAll, bNurBeiOkayG );
+			bool bIgnoreMeteredOderAusgeschaltet = true;
+			m_Parent.DoAktualisierungDirect( bResetAll, bIgnoreMeteredOderAusgeschaltet );
 		}
 
 	}

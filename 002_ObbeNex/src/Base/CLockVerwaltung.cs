@@ -111,9 +111,8 @@ namespace ObbeNex.Base
                 GetSemaphore(Key).Release();
                 RemoveSemaphore(Key);
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                var t = e.Message;
             }
         }
     }

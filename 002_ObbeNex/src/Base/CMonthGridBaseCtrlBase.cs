@@ -200,10 +200,10 @@ namespace ObbeNex.Base
             m_Tabelle.SetText(Row, Col, String.Format("{0:00}", nLabel));
             int nWochenTag = Datum.GetWochenTag();
             bool bIstSamstagOderPartiellerFeiertag = IstSamstagOderPartiellerFeiertag(nWochenTag, Datum);
-            bool bIstSonntagIngOderFeiertag = IstSonntagOderFeiertag(nWochenTag, Datum);
+            bool bIstSonntagOderFeiertag = IstSonntagOderFeiertag(nWochenTag, Datum);
             // The selection is inclusive at both ends.
             bool bIstSelektiert = Datum.Compare(m_SelectionStart) >= 0 && Datum.Compare(m_SelectionEnde) <= 0;
-            bool bIstSelectiert = bIstKW || bIstSelektiert;
+            bool bIstKWOderSelektiert = bIstKW || bIstSelektiert;
 
             if (bIstKW || bIstSelektiert)
                 SetItemSelected(Row, Col, true);
@@ -214,7 +214,7 @@ namespace ObbeNex.Base
                 // Days outside the current month are greyed out even when they fall on holidays.
                 if (Datum.Monat != m_CurrentDatum.Monat)
                     text = Color.LightGray;
-                else if (bIstSamstagOderPartiellerFeiertag || bIstSonntagIngOderFeiertag)
+                else if (bIstSamstagOderPartiellerFeiertag || bIstSonntagOderFeiertag)
                     text = MFColors.m_MFBlau;
                 else
                     text = MFColors.m_ColorForeground;
@@ -222,7 +222,7 @@ namespace ObbeNex.Base
             }
             // Bold marks selected cells and Sundays or holidays, but not Saturdays or partial
             // holidays.
-            bool bIsBold = bIstSelectiert || bIstSonntagIngOderFeiertag;
+            bool bIsBold = bIstKWOderSelektiert || bIstSonntagOderFeiertag;
             m_Tabelle.SetBold(Row, Col, bIsBold);
         }
 

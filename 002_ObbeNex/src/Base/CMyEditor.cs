@@ -38,8 +38,7 @@ namespace ObbeNex.Base
 
         protected override SizeRequest OnMeasure(double widthConstraint, double heightConstraint)
         {
-            var result = base.OnMeasure(widthConstraint, heightConstraint);
-            return result;
+            return base.OnMeasure(widthConstraint, heightConstraint);
         }
 
         public void SetTextLater(string Text)

@@ -36,7 +36,7 @@ namespace ObbeNex.Base
         {
             if ((m_SelectedIndex >= 0) && (m_SelectedIndex < m_Values.Count))
             {
-                m_Bezeichnung = m_Values[(int)m_SelectedIndex];
+                m_Bezeichnung = m_Values[m_SelectedIndex];
             }
             else
             {

@@ -63,7 +63,7 @@ namespace ObbeNex.Controls
                 // zero. Example: Current 3, Count 12 gives 0.25.
                 if (Current > 0 && Count > 0)
                 {
-                    m_CtrlProgress_ProgressBar.Progress = ((double)Current) / ((double)Count);
+                    m_CtrlProgress_ProgressBar.Progress = Current / Count;
                 }
                 // Null keeps the current label text; an empty string clears it.
                 if (strProgressText != null)

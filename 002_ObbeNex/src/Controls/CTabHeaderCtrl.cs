@@ -171,12 +171,12 @@ namespace ObbeNex.Controls
         {
             if (m_CurTab != null)
             {
-                CSuccessResult IsOkFTM = await m_CurTab.CanLeave();
-                if (!CSuccessResult.Success(IsOkFTM))
+                CSuccessResult KannVerlassen = await m_CurTab.CanLeave();
+                if (!CSuccessResult.Success(KannVerlassen))
                 {
-                    if (!string.IsNullOrWhiteSpace(IsOkFTM.Fehlermeldung))
+                    if (!string.IsNullOrWhiteSpace(KannVerlassen.Fehlermeldung))
                     {
-                        await CSuccessResult.ShowFehlermeldung(IsOkFTM, m_Parent);
+                        await CSuccessResult.ShowFehlermeldung(KannVerlassen, m_Parent);
                     }
                     return;
                 }

@@ -177,9 +177,8 @@ namespace ObbeNex.Controls
       {
         UpdateUI();
       }
-      catch ( Exception e )
+      catch ( Exception )
       {
-        string ErrorMsg = e.Message;
       }
     }
 

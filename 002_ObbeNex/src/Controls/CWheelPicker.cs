@@ -237,7 +237,7 @@ namespace ObbeNex.Controls
             bool bIndexIstCurrIndex = (m_nCurIndex == Index);
 
             // Every row has the same height, set from the canvas height in the paint handler.
-            int jetztdrawniedy = m_ComponentHeight;
+            int ZeilenHoehe = m_ComponentHeight;
 
             // Paint Object
             SKPaint textPaint = GetDrawTextSKPaint(bIndexIstCurrIndex);
@@ -247,7 +247,7 @@ namespace ObbeNex.Controls
             SKRect textSize = SkiaHelper.MeasureText(sText, textPaint);
 
             float xText = Width / 2;
-            float yText = y + jetztdrawniedy / 2;
+            float yText = y + ZeilenHoehe / 2;
 
             // Zentrieren 
             xText -= textSize.Width / 2f;
@@ -273,14 +273,14 @@ namespace ObbeNex.Controls
                 float x1 = Width;
 
                 float y0 = y - m_LineWidthInPixel / 2;
-                float y1 = y + jetztdrawniedy - m_LineWidthInPixel / 2;
+                float y1 = y + ZeilenHoehe - m_LineWidthInPixel / 2;
 
                 canvas.DrawLine(x0, y0, x1, y0, strokePaint);
                 canvas.DrawLine(x0, y1, x1, y1, strokePaint);
             }
 
             // y geht um height weiter
-            y += jetztdrawniedy;
+            y += ZeilenHoehe;
         }
 
         void SkiaCtrl_PaintSurface(object sender, SKPaintSurfaceEventArgs args)

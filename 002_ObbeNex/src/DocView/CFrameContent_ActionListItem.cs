@@ -278,7 +278,7 @@ namespace ObbeNex.DocView
 		/// Returns the valid prefix before the first invalid character, or null if every character
 		/// is valid. For example, "0123 abc" gives "0123 ".
 		/// </summary>
-		public string HatUngueltigeZeichen()
+		public string GetGueltigenTelNrAnfang()
 		{
 			StringBuilder strOk = new StringBuilder("");
 			string strBez = m_Bez;
@@ -296,7 +296,7 @@ namespace ObbeNex.DocView
 
 		protected override void OpenUri()
 		{
-			string strOk = HatUngueltigeZeichen();
+			string strOk = GetGueltigenTelNrAnfang();
 			// An empty prefix, where the very first character is invalid, falls through and dials
 			// anyway.
 			if (!string.IsNullOrEmpty(strOk))

@@ -53,7 +53,6 @@ namespace ObbeNex.DocView
         public override Stream OpenStreamForRead(string _Filename)
         {
             Assembly assembly = GetType().GetTypeInfo().Assembly;
-            var x = assembly.GetManifestResourceNames();
             Stream stream = assembly.GetManifestResourceStream(_Filename);
             return stream;
         }

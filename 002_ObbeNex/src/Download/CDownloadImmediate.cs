@@ -43,7 +43,7 @@ namespace ObbeNex.Download
             return System.Threading.Interlocked.Add(ref m_LengthContentDatenDownload, 0);
         }
 
-        private static bool StartsWidth(string Val, string Start)
+        private static bool StartsWithKlein(string Val, string Start)
         {
             if(string.IsNullOrEmpty(Val))
             {
@@ -54,11 +54,11 @@ namespace ObbeNex.Download
         }
         public static bool IsHttp(string Val)
         {
-            return StartsWidth(Val, UrlStartHTTP);
+            return StartsWithKlein(Val, UrlStartHTTP);
         }
         public static bool IsHttps(string Val)
         {
-            return StartsWidth(Val, UrlStartHTTPS);
+            return StartsWithKlein(Val, UrlStartHTTPS);
         }
 
         /// <summary>

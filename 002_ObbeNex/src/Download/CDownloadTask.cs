@@ -147,20 +147,20 @@ namespace ObbeNex.Download
             CDownloadImmediate DownloadImmediate = new CDownloadImmediate();
             //-------
 
-            CSuccessResult ResulktResult = await DownloadImmediate.DownloadImmediate(urlToDownload, 
+            CSuccessResult DownloadResult = await DownloadImmediate.DownloadImmediate(urlToDownload, 
                                                                                      strFingerabdruckZertifikat,
                                                                                      RelAppDataSubDir, filename,
                                                                                      HttpPostDataEntityArray,
                                                                                      cancellationToken,
                                                                                      progress, GetDefaultHttpClientTimeout());
 
-            if (CSuccessResult.Success(ResulktResult))
+            if (CSuccessResult.Success(DownloadResult))
             {
                 return true;
             }
             // The message is set only on failure, so after a success it still holds any earlier
             // error.
-            m_LetzteFehlermeldung = ResulktResult.Fehlermeldung;
+            m_LetzteFehlermeldung = DownloadResult.Fehlermeldung;
             //-------
             return false;
         }

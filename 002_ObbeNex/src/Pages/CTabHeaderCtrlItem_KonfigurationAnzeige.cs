@@ -34,7 +34,7 @@ namespace ObbeNex.Pages
         protected override void GetFrameContentList(List<CFrameContent> content)
         {
             // Slider range runs from 50 to 200 percent, starting from the stored factor.
-            m_FrameContent_MitSlider = new CFrameContent_MitTextgroesseSlider(m_ParentContentPage, CProgrammKonfigurationBase.m_ProzentFaktorAnzeigeGroesse, 50, 200, "Textdarstellung");
+            m_FrameContent_MitSlider = new CFrameContent_MitTextgroesseSlider(m_ParentContentPage, CProgrammKonfigurationBase.m_ProzentFaktorAnzeigeGroesse, CProgrammKonfigurationBase.MinProzentFaktor, CProgrammKonfigurationBase.MaxProzentFaktor, "Textdarstellung");
             m_FrameContent_DarkMode = new CFrameContent_Darkmode(m_ParentContentPage);
             content.Add(m_FrameContent_MitSlider);
             content.Add(m_FrameContent_DarkMode);

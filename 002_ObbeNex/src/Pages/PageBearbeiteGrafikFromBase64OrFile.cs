@@ -145,15 +145,15 @@ namespace ObbeNex.Pages
         {
             // Cropping reuses the resize pipeline: the target size is the crop size, and only the
             // source rectangle differs from a plain resize.
-            return OnPictSizeChanged_H(rcAusschnitt.Size, (System.Action<SKCanvas, SKBitmap, SKSizeI>)((SKCanvas surface, SKBitmap SrcBitmap, SKSizeI szNew) =>
+            return OnPictSizeChanged_H(rcAusschnitt.Size, (SKCanvas surface, SKBitmap SrcBitmap, SKSizeI szNew) =>
             {
                 surface.DrawBitmap(SrcBitmap, (SKRect)rcAusschnitt, new SKRect(0, 0, szNew.Width, szNew.Height));
-            }), (System.Action<SKBitmap, SKBitmap>)((SKBitmap OldBitmap, SKBitmap NewBitmap) =>
+            }, (SKBitmap OldBitmap, SKBitmap NewBitmap) =>
             {
                 // Runs after the crop has been drawn but while the source bitmap is still open,
                 // because the old pixel size is needed to map the stored fractions.
                 RecalcFingerPaintCoord(OldBitmap, rcAusschnitt);
-            }));
+            });
         }
         void RecalcFingerPaintCoord(SKBitmap OldBitmap, SKRectI rcAusschnitt)
         {
@@ -274,10 +274,10 @@ namespace ObbeNex.Pages
         }
         CSuccessResult OnPictSizeChanged(SKSizeI sz)
         {
-            return OnPictSizeChanged_H(sz, (System.Action<SKCanvas, SKBitmap, SKSizeI>)((SKCanvas surface, SKBitmap SrcBitmap, SKSizeI szNew) =>
+            return OnPictSizeChanged_H(sz, (SKCanvas surface, SKBitmap SrcBitmap, SKSizeI szNew) =>
             {
                 surface.DrawBitmap(SrcBitmap, new SKRect(0, 0, szNew.Width, szNew.Height));
-            }), null);
+            }, null);
         }
     }
 

@@ -43,7 +43,7 @@ namespace ObbeNex.Pages
         {
             var RealContent = new CFrameContent_ActionListItem_Tel(this, "", m_Input.Text);
 
-            var ProposedTelNr = RealContent.HatUngueltigeZeichen();
+            var ProposedTelNr = RealContent.GetGueltigenTelNrAnfang();
 
             if (ProposedTelNr != null)
             {

@@ -39,7 +39,6 @@ namespace ObbeNex.Pages
 
             var Type = GetType().GetTypeInfo();
             var Asm = Type.Assembly;
-            var Names = Asm.GetManifestResourceNames();
 
             // The resource name must match the embedded resource exactly.
             // GetManifestResourceStream returns null when the name is absent.

@@ -45,10 +45,8 @@ namespace ObbeNex.XMLHelper
 
                 CSuccessResult Z;
 
-                int i = 0;
                 foreach (XmlElementDataBase Item in m_Children.Values)
                 {
-                    string msg = string.Format("Item[{0}].WriteTo", i++);
                     Z = Item.WriteTo(MainVersion, Parent, bWriteAll);
                     if (!CSuccessResult.Success(Z))
                     {
