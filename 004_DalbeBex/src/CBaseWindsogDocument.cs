@@ -219,7 +219,7 @@ namespace DalbeBex
 			// n objects this means n·(n-1)/2 calls, each working in both directions.
 			for (var i = 0; i < m_PolygonSet.Edges.Count; i++)
 			{
-				var pOriginalEdge = (CEdge) m_PolygonSet.Edges[i];
+				var pOriginalEdge = m_PolygonSet.Edges[i];
 				CBerechnungsObjectArray BerechnungsObjectArray_arr = new CBerechnungsObjectArray();
 				GetBerechnungsObjecte(pOriginalEdge, BerechnungsObjectArray_arr, BerechnungsObjectArray);
 				if (BerechnungsObjectArray_arr.Count > 1)
@@ -545,16 +545,16 @@ namespace DalbeBex
 				pWindsogBerechnung.BerechneBefestigerJeQM(Be);
 			}
 
-			var arUscTable = CStammdatenDarstellungVerlegebereiche.GetBereichfaerbungArray(pWindsogBerechnung.m_BefestigungsArt);
+			var FaerbungArray = CStammdatenDarstellungVerlegebereiche.GetBereichfaerbungArray(pWindsogBerechnung.m_BefestigungsArt);
 
-			var arry = 0;
+			var FarbIndex = 0;
 			// Colours are assigned from the last summary zone to the first. With 5 zones and 3
 			// table colours, B5, B4 and B3 get colours 0, 1 and 2, and B2 and B1 wrap around to
 			// colours 0 and 1.
 			for (var i = Zusammenfassung.Count - 1; i >= 0; i--)
 			{
 				var Za = Zusammenfassung[i];
-				var Faerbung = arUscTable[arry % arUscTable.Count];
+				var Faerbung = FaerbungArray[FarbIndex % FaerbungArray.Count];
 				Za.Bereich.Bereichfaerbung = Faerbung;
 				// Each source zone gets the same colour as its summary zone, so the 3D view and
 				// the table stay consistent.
@@ -563,7 +563,7 @@ namespace DalbeBex
 					Za.AlleBereiche[j].Bereichfaerbung = Faerbung;
 				}
 
-				arry++;
+				FarbIndex++;
 			}
 
 			for (var i = 0; i < BerechnungsObjectArray.Count; i++)
@@ -1297,12 +1297,12 @@ namespace DalbeBex
 				var pZuBer = Zusammenfassung[i];
 				var pBer = pZuBer.Bereich;
 				pWindsogBerechnung.GetBefestigungsSchema(pBer, BefestSchema);
-				var sug = $"{BefestSchema.AbstandLinien}";
+				var sAbstandLinien = $"{BefestSchema.AbstandLinien}";
 				if (BefestSchema.Fehler_AbstandLinien)
 				{
-					sug += "(!)";
+					sAbstandLinien += "(!)";
 				}
-				pCol.AddErrorColText(sug, BefestSchema.Fehler_AbstandLinien);
+				pCol.AddErrorColText(sAbstandLinien, BefestSchema.Fehler_AbstandLinien);
 			}
 		}
 

@@ -1246,7 +1246,7 @@ namespace FenbeVan.Ausmittlung
 			bool gefunden;
 			bool IstGleich = false;
 			CPolygon pNewPolygon = null;
-			bool MauerWerkInHoehe = false;
+			bool bVerbunden = false;
 			CEdge pEdge;
 			CVertex pVertex;
 			List<CEdge> NewWaende = new List<CEdge>();
@@ -1626,7 +1626,7 @@ namespace FenbeVan.Ausmittlung
 						return false;
 					}
 
-					MauerWerkInHoehe = false;
+					bVerbunden = false;
 
 					// If an existing face lies on the same plane (all three defining points within
 					// tolerance), the new strip is merged into it instead of adding a parallel
@@ -1643,18 +1643,18 @@ namespace FenbeVan.Ausmittlung
 								{
 									if (pPlane.p3.GetLaenge(pAusmittlungEdge.pPlane.p3) < GET_MINDISTANCE_AUSMITTLUNG_LINIEZUSAMMENFASSEN())
 									{
-										MauerWerkInHoehe = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
+										bVerbunden = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
 
-										if (MauerWerkInHoehe)
+										if (bVerbunden)
 										{
 											break;
 										}
 										else
 										{
 											// A failed merge is retried once and no separate face
-											// is built afterwards, because MauerWerkInHoehe stays
+											// is built afterwards, because bVerbunden stays
 											// false only if both attempts fail.
-											MauerWerkInHoehe = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
+											bVerbunden = VerbindePolygone(pPolygonSet, pPolygon, pAusmittlungEdge, pNextAusmittlungEdge);
 											break;
 										}
 									}
@@ -1663,7 +1663,7 @@ namespace FenbeVan.Ausmittlung
 						}
 					}
 
-					if (!MauerWerkInHoehe)
+					if (!bVerbunden)
 					{
 						// Face of this edge: its two base vertices plus the raised points of this
 						// edge and of its predecessor; a triangle when both raised points
@@ -2530,25 +2530,24 @@ namespace FenbeVan.Ausmittlung
 				{
 					if (HabeHoeherenPunkt(pTraufe, pDoppelteTraufenInfo.Traufen))
 					{
-						HoheTraufe.Add(pTraufe);
+						NiedrigeTraufe.Add(pTraufe);
 					}
 					else
 					{
-						NiedrigeTraufe.Add(pTraufe);
+						HoheTraufe.Add(pTraufe);
 					}
 				}
 
-				if (NiedrigeTraufe.Count > 0 && HoheTraufe.Count > 0)
+				if (HoheTraufe.Count > 0 && NiedrigeTraufe.Count > 0)
 				{
-					// The lower group is labelled "hohe Traufe" and the higher group "niedrige
-					// Traufe", matching the strings as written.
-					foreach (var pTraufe in NiedrigeTraufe)
+					// The lower eaves are labelled "niedrige Traufe", the higher ones "hohe Traufe".
+					foreach (var pTraufe in HoheTraufe)
 					{
 						pTraufe.ClearEigenschaften();
 						pTraufe.SetEigenschaft("hohe Traufe", 0);
 					}
 
-					foreach (var pTraufe in HoheTraufe)
+					foreach (var pTraufe in NiedrigeTraufe)
 					{
 						pTraufe.ClearEigenschaften();
 						pTraufe.SetEigenschaft("niedrige Traufe", 0);
@@ -2836,9 +2835,7 @@ namespace FenbeVan.Ausmittlung
 		/// </summary>
 		public static double GetWinkel(CEdge pEdge, double Hoehe, double TraufHoehe)
 		{
-			double neu = GetDachneigung(pEdge, Hoehe - TraufHoehe) * Math.PI / 180;
-
-			return neu;
+			return GetDachneigung(pEdge, Hoehe - TraufHoehe) * Math.PI / 180;
 		}
 
 		/// <summary>
@@ -3134,9 +3131,7 @@ namespace FenbeVan.Ausmittlung
 				}
 			}
 
-			CClipperPolygon pGPCPolygon = new CClipperPolygon(Ecken, T_Create_HoleOption.NoChange);
-
-			return pGPCPolygon;
+			return new CClipperPolygon(Ecken, T_Create_HoleOption.NoChange);
 		}
 
 		/// <summary>
@@ -3476,7 +3471,7 @@ namespace FenbeVan.Ausmittlung
 			{
 				CPolygon pPolygon = Polygone[l];
 
-				var NewPolygonSet = pPolygonSet.Polygone.Count;
+				var ErsterNeuerIndex = pPolygonSet.Polygone.Count;
 
 				if (!Ausmittlung(pPolygon, pPolygonSet, pBasePolygonSet, PlaneArray))
 				{
@@ -3488,7 +3483,7 @@ namespace FenbeVan.Ausmittlung
 
 				NewPolygonSet1.Polygone.Add(pPolygon);
 
-				for (int j = NewPolygonSet; j < pPolygonSet.Polygone.Count; j++)
+				for (int j = ErsterNeuerIndex; j < pPolygonSet.Polygone.Count; j++)
 				{
 					var pNewPolygon = pPolygonSet.Polygone[j];
 					NewPolygonSet1.Polygone.Add(pNewPolygon);

@@ -101,10 +101,8 @@ namespace FenbeVan.BasePolygon
             CVertex      vx    = new CVertex(1, 0, 0);
             CEdge        kante = new CEdge(u, v);
             CEdge        kantex= new CEdge(u, vx);
-            CVertex      S5;
-            CEdge        k5    = new CEdge(A, B);
 
-            return kante.GetAngle(kantex, out S5);
+            return kante.GetAngle(kantex, out _);
         }
 
 

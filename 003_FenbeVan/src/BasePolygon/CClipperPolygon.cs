@@ -476,8 +476,7 @@ namespace FenbeVan.BasePolygon
 
         public static CVertex GetAsVertex(IntPoint pt)
         {
-            CVertex V = new CVertex(ConvFromClipper(pt.X), ConvFromClipper(pt.Y), 0);
-            return V;
+            return new CVertex(ConvFromClipper(pt.X), ConvFromClipper(pt.Y), 0);
         }
 
         public static CVector2D GetAsVector2D(IntPoint pt)

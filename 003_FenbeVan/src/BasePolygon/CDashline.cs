@@ -41,8 +41,8 @@ namespace FenbeVan.BasePolygon
         {
             float scale = (penSize <= 0) ? 1 : penSize;
 
-            float ph = (float)(scale * 3);
-            float pd = (float)(scale * 6);
+            float ph = scale * 3;
+            float pd = scale * 6;
 
             if ((style == T_DashTyp.DL_DASH_GAP) ||
                 (style == T_DashTyp.DL_DOT_GAP) ||

@@ -180,8 +180,7 @@ namespace FenbeVan.BasePolygon
         /// </summary>
         public static CPolygon CreateGrundflaeche()
         {
-            CPolygon pPolygon = CEigenschaftenNamen.CreateSpecialPolygon(Eigenschaft_Grundriss);
-            return pPolygon;
+            return CEigenschaftenNamen.CreateSpecialPolygon(Eigenschaft_Grundriss);
         }
         public static CPolygon CreateDachflaeche()
         {

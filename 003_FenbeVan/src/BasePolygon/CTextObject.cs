@@ -111,8 +111,7 @@ namespace FenbeVan.BasePolygon
 
         public override CTabHeaderCtrlItem_BearbeitenBaseGrafikObject_MainTab CreateMainBearbeitenTab(ObbeNex.Pages.CTabbedDialogBaseView Parent, CPolygonSet _PolygonSet)
         {
-            CTabHeaderCtrlItem_BearbeitenBaseGrafikObject_MainTab pTab = new CTabHeaderCtrlItem_BearbeitenTextObject_MainTab(Parent, this, _PolygonSet);
-            return pTab;
+            return new CTabHeaderCtrlItem_BearbeitenTextObject_MainTab(Parent, this, _PolygonSet);
         }
 
         public override void AddBearbeitenTabs(CHerstellerDocCache HerstellerDocCache, ObbeNex.Pages.CTabbedDialogBaseView Parent, 

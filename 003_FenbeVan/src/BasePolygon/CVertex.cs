@@ -327,8 +327,7 @@ namespace FenbeVan.BasePolygon
 
         public override CTabHeaderCtrlItem_BearbeitenBaseGrafikObject_MainTab CreateMainBearbeitenTab(ObbeNex.Pages.CTabbedDialogBaseView Parent, CPolygonSet _PolygonSet)
         {
-            CTabHeaderCtrlItem_BearbeitenBaseGrafikObject_MainTab pTab = new CTabHeaderCtrlItem_BearbeitenVertex_MainTab(Parent, this, _PolygonSet);
-            return pTab;
+            return new CTabHeaderCtrlItem_BearbeitenVertex_MainTab(Parent, this, _PolygonSet);
         }
 
         public override IEnumerable<XMLElementBaseHerstellerMaterial> GetVerfuegbareElemente(XMLElementHerstellerItem Hersteller)

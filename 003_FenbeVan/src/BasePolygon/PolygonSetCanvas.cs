@@ -732,10 +732,10 @@ namespace FenbeVan.BasePolygon
         {
             // The arrowhead legs are half a font height long and 30 degrees off the edge on both
             // sides, in object units, so they keep the same screen size.
-            double Labmda = GetFontSizeInMeter(EinpassenValues) / 2;
+            double SchenkelLaenge = GetFontSizeInMeter(EinpassenValues) / 2;
             double Winkel = 30 * Math.PI / 180.0;
-            CVertex v1 = CVertex.DrehePunkt2D(p1, p2, Labmda, -Winkel);
-            CVertex v2 = CVertex.DrehePunkt2D(p1, p2, Labmda, Winkel);
+            CVertex v1 = CVertex.DrehePunkt2D(p1, p2, SchenkelLaenge, -Winkel);
+            CVertex v2 = CVertex.DrehePunkt2D(p1, p2, SchenkelLaenge, Winkel);
             DrawLinie(p1, v1, paintStroke, canvas, EinpassenValues);
             DrawLinie(p1, v2, paintStroke, canvas, EinpassenValues);
         }

@@ -192,8 +192,7 @@ namespace FenbeVan.DachTypen
             // recorded for it.
             IndexDachInReihe -= 1;
             AnzahlDachflaechen.Add(2);
-            // Literal indices 0, 2 and 5 correspond to the RelIndexDachInReihe constants.
-            RelIndexDachInReihe.Add(0);
+            RelIndexDachInReihe.Add(CDachReihen.RelIndexDachInReihe_CPE_mit_Bereich_J_mit_FG);
             if (IndexDachInReihe > 0)
             {
                 int AnzahlDaecherBeiHaus = Math.Min(2, IndexDachInReihe);
@@ -208,14 +207,14 @@ namespace FenbeVan.DachTypen
                 }
                 IndexDachInReihe -= AnzahlDaecherBeiHaus;
                 AnzahlDachflaechen.Add(2 * AnzahlDaecherBeiHaus);
-                RelIndexDachInReihe.Add(2 );
+                RelIndexDachInReihe.Add(CDachReihen.RelIndexDachInReihe_CPE_ohne_Bereich_J_ohne_FG);
             }
             if (IndexDachInReihe > 0)
             {
                 pPolygon = pSattelPolygonIsoliert1.CreateCopy(TempPolygonSet);
                 pPolygon.Name = string.Format("4 bis {0}", 2*AnzahlDaecherInReihe -3);
                 AnzahlDachflaechen.Add(2 * IndexDachInReihe);
-                RelIndexDachInReihe.Add(5);
+                RelIndexDachInReihe.Add(CDachReihen.RelIndexDachInReihe_0_6_CPE_ohne_Bereich_J_ohne_FG);
             }
         }
         /// <summary>

@@ -52,9 +52,9 @@ namespace FenbeVan.Pages
       {
         if (ReferenceEquals(p, m_Polygon))
           continue;
-        var dfd = new CListViewEntry_AbzugVon(p);
-        dfd.m_ListItemChecked = m_Polygon.Abzugsflaechen.Contains(p);
-        Zeilen.Add(dfd);
+        var pEntry = new CListViewEntry_AbzugVon(p);
+        pEntry.m_ListItemChecked = m_Polygon.Abzugsflaechen.Contains(p);
+        Zeilen.Add(pEntry);
       }
     }
     protected override List<CListViewEntry_AbzugVon> GetGesamtArray()

@@ -48,7 +48,6 @@ namespace DalbeBex.Berechnung
             CVertex LeftHelperVertex2 = CVertex.DrehePunkt2D(LV2, LV1, HM, -Math.PI / 2);
 
             CEdge LefthelperEdge = new CEdge(LeftHelperVertex1, RightHelperVertex2);
-            CEdge RightHelperEdge = new CEdge(RightHelperVertex1, LeftHelperVertex2);
 
             // If the left test copy lies in the face, the face is on that side. The test offset is
             // small (0.1) so that it stays within narrow faces.

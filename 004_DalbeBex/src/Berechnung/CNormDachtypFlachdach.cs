@@ -64,7 +64,7 @@ namespace DalbeBex.Berechnung
             CVertex v2 = new CVertex(x2 + IncrX, y2 + IncrY, IncrZ);
             CVertex v3 = new CVertex(x1 + IncrX, y1 + IncrY, IncrZ);
             CPolygon pPolygon = CMakePolygon.MakePolygon4(pPolygonSet, v0, v1, v2, v3, true);
-            ((CBaseGrafikObject)pPolygon)._ForegroundColor = Xamarin.Forms.Color.FromRgb(140, 190, 180);
+            pPolygon._ForegroundColor = Xamarin.Forms.Color.FromRgb(140, 190, 180);
             pPolygonSet.Polygone.Add(pPolygon);
         }
 
@@ -77,7 +77,7 @@ namespace DalbeBex.Berechnung
             CPolygon pPolygon = CMakePolygon.MakePolygon4(pPolygonSet, v0, v1, v2, v3, true);
             pPolygonSet.Polygone.Add(pPolygon);
             CEigenschaftenNamen.SetDachflaeche(pPolygon);
-            ((CBaseGrafikObject)pPolygon)._ForegroundColor = Xamarin.Forms.Color.FromRgb(222, 92, 30);
+            pPolygon._ForegroundColor = Xamarin.Forms.Color.FromRgb(222, 92, 30);
             // Parapet width is one tenth of the shorter side, at most 0.5. For 8 by 3 this gives
             // 0.3.
             if (Dialog.m_Attika > 0)

@@ -36,7 +36,7 @@ namespace DalbeBex.Berechnung
             CPolygon pPolygon = CMakePolygon.MakePolygon4(pPolygonSet, v0, v1, v2, v3, true);
             pPolygonSet.Polygone.Add(pPolygon);
             CEigenschaftenNamen.SetDachflaeche(pPolygon);
-            ((CBaseGrafikObject)pPolygon)._ForegroundColor = Xamarin.Forms.Color.FromRgb(222, 92, 30);
+            pPolygon._ForegroundColor = Xamarin.Forms.Color.FromRgb(222, 92, 30);
         }
     }
 }

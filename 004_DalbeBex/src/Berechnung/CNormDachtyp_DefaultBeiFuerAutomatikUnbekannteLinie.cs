@@ -148,7 +148,7 @@ namespace DalbeBex.Berechnung
                 }
             if (EndeBreitenArray.Count == 0)
                 {
-                Bereichsbreite = 10000;
+                Bereichsbreite = CBaseWindsogBerechnungsTyp.GrosseZahlBereich;
                 }
             else
                 {

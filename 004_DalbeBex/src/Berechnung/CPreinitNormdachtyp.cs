@@ -356,9 +356,9 @@ namespace DalbeBex.Berechnung
 			List<CEdge> OrtgaengeArray = new List<CEdge>();
 			List<CEdge> OriginalOrtgaengeArray = new List<CEdge>();
 			
-			List<CEdge> NiedrigeOrtgaenge = new List<CEdge>();
 			List<CEdge> HoheOrtgaenge = new List<CEdge>();
-			List<CEdge> FirtArray = new List<CEdge>();
+			List<CEdge> NiedrigeOrtgaenge = new List<CEdge>();
+			List<CEdge> FirstGratKnickArray = new List<CEdge>();
 
 			if (IstFlachdachBzglAktuellerNorm(pDoc, pBerechnungsObject))
 			{
@@ -366,7 +366,7 @@ namespace DalbeBex.Berechnung
 			}
 
 			// A ridge rules out a mono-pitch roof.
-			if (GetKanten("First", FirtArray, pBerechnungsObject))
+			if (GetKanten("First", FirstGratKnickArray, pBerechnungsObject))
 			{
 				return;
 			}
@@ -382,15 +382,15 @@ namespace DalbeBex.Berechnung
 
 			if (!HabeHohUndNiedrigTraufen)
 			{
-				if (GetKanten("Grat", FirtArray, pBerechnungsObject))
+				if (GetKanten("Grat", FirstGratKnickArray, pBerechnungsObject))
 				{
 					return;
 				}
-				if (GetKanten("Mansardknick", FirtArray, pBerechnungsObject))
+				if (GetKanten("Mansardknick", FirstGratKnickArray, pBerechnungsObject))
 				{
 					return;
 				}
-				if (GetKanten("Dachknick", FirtArray, pBerechnungsObject))
+				if (GetKanten("Dachknick", FirstGratKnickArray, pBerechnungsObject))
 				{
 					return;
 				}
@@ -424,9 +424,7 @@ namespace DalbeBex.Berechnung
 				return;
 			}
 
-			// The outputs are passed as high then low, so NiedrigeOrtgaenge receives the higher
-			// verges.
-			KlassifiziereOrtgaenge(OrtgaengeArray, OriginalOrtgaengeArray, HoheOrtgaenge, NiedrigeOrtgaenge);
+			KlassifiziereOrtgaenge(OrtgaengeArray, OriginalOrtgaengeArray, NiedrigeOrtgaenge, HoheOrtgaenge);
 
 			for (int i = 0; i < pBerechnungsObject.pPolygon.Edges.Count; i++)
 			{
@@ -450,7 +448,7 @@ namespace DalbeBex.Berechnung
 						NewNormDachtypPultdach.Dialog.m_Breite = R.Breite;
 					}
 					NewNormDachtypPultdach.Dialog.m_Neigung = pBerechnungsObject.DachNeigung;
-					if (NiedrigeOrtgaenge.IndexOf(pEdge) >= 0)
+					if (HoheOrtgaenge.IndexOf(pEdge) >= 0)
 					{
 						NewNormDachtypPultdach.Dialog.m_OrtgangOption = T_PultdachOrtgangOption.NurHhoch;
 					}
@@ -616,8 +614,7 @@ namespace DalbeBex.Berechnung
 
 			// From here on, mansard and roof breaks are handled like eaves.
 			UnspezifizierteTraufen.AddRange(UnspezifizierteKanten);
-            CGroesstesUmschliessendeRechteck R = new CGroesstesUmschliessendeRechteck();
-			R = CPreinitNormdachtyp.GetGroesstesUmschliessendeRechteck(EckenArray, PolygonArray);
+			CGroesstesUmschliessendeRechteck R = CPreinitNormdachtyp.GetGroesstesUmschliessendeRechteck(EckenArray, PolygonArray);
             if (!R.HabeDaten())
             {
                 return;
@@ -748,8 +745,7 @@ namespace DalbeBex.Berechnung
 
 			TraufenArray.AddRange(MansardknickarrayArray);
 
-			CGroesstesUmschliessendeRechteck R = new CGroesstesUmschliessendeRechteck();
-			R = CPreinitNormdachtyp.GetGroesstesUmschliessendeRechteck(TraufenArray, PolygonArray);
+			CGroesstesUmschliessendeRechteck R = CPreinitNormdachtyp.GetGroesstesUmschliessendeRechteck(TraufenArray, PolygonArray);
 			if (!R.HabeDaten())
 			{
 				return;

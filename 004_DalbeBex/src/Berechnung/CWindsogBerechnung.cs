@@ -133,11 +133,11 @@ namespace DalbeBex.Berechnung
 
         public double BerechneCPE(CBerechnungsObjectBereich pBereich, CTabellenCPEWertArray.T_InitTabellenCPEWertArray GetTabelle)
         {
-            double m_Dachneigung = pBereich.pKantenBerechnung.pBerechnungsObject.DachNeigung;
-            return BerechneCPE(m_Dachneigung, GetTabelle);
+            double Dachneigung = pBereich.pKantenBerechnung.pBerechnungsObject.DachNeigung;
+            return BerechneCPE(Dachneigung, GetTabelle);
         }
 
-        public double BerechneCPE(double m_Dachneigung, CTabellenCPEWertArray.T_InitTabellenCPEWertArray GetTabelle)
+        public double BerechneCPE(double Dachneigung, CTabellenCPEWertArray.T_InitTabellenCPEWertArray GetTabelle)
         {
             // -----
             // Zugriff auf den Tabellenwert abhängig von der Dachneigung
@@ -146,7 +146,7 @@ namespace DalbeBex.Berechnung
 
             // The sign of the pitch is dropped so that negative pitches look up the same table
             // rows as positive ones.
-            m_Dachneigung = Math.Abs(m_Dachneigung);
+            Dachneigung = Math.Abs(Dachneigung);
 
             GetTabelle.Invoke(Tabelle);
 
@@ -154,7 +154,7 @@ namespace DalbeBex.Berechnung
             // first row whose pitch is not above the roof pitch is the lower bracket.
             for (int i = Tabelle.Count - 1; i >= 0; i--)
             {
-                if (m_Dachneigung >= Tabelle[i].Neigung)
+                if (Dachneigung >= Tabelle[i].Neigung)
                 {
                     // Interpolation only happens between two rows whose cpe10 and cpe1 keep their
                     // sign. When the sign flips (suction to pressure), the lower row is taken as
@@ -163,8 +163,8 @@ namespace DalbeBex.Berechnung
                         Math.Sign(Tabelle[i].cpe10) == Math.Sign(Tabelle[i + 1].cpe10) &&
                         Math.Sign(Tabelle[i].cpe1) == Math.Sign(Tabelle[i + 1].cpe1))
                     {
-                        double cpe10 = CLineareInterpolation.Calc(m_Dachneigung, Tabelle[i].Neigung, Tabelle[i].cpe10, Tabelle[i + 1].Neigung, Tabelle[i + 1].cpe10);
-                        double cpe1 = CLineareInterpolation.Calc(m_Dachneigung, Tabelle[i].Neigung, Tabelle[i].cpe1, Tabelle[i + 1].Neigung, Tabelle[i + 1].cpe1);
+                        double cpe10 = CLineareInterpolation.Calc(Dachneigung, Tabelle[i].Neigung, Tabelle[i].cpe10, Tabelle[i + 1].Neigung, Tabelle[i + 1].cpe10);
+                        double cpe1 = CLineareInterpolation.Calc(Dachneigung, Tabelle[i].Neigung, Tabelle[i].cpe1, Tabelle[i + 1].Neigung, Tabelle[i + 1].cpe1);
                         return BerechneCPE(cpe10, cpe1);
                     }
                     else
@@ -342,13 +342,13 @@ namespace DalbeBex.Berechnung
             // its lower limit above.
             if (m_Tragdecke == T_WindsogSteildachTragdeckeArt.Trapezblech)
             {
-                int Obergruntabstand = m_ObergurtAbstand;
-                if (Obergruntabstand <= 0)
+                int Obergurtabstand = m_ObergurtAbstand;
+                if (Obergurtabstand <= 0)
                 {
-                    Obergruntabstand = 250;
+                    Obergurtabstand = 250;
                 }
-                Schema.FaktorObergurt = Schema.BefestAbstand / Obergruntabstand;
-                Schema.BefestAbstand = Schema.FaktorObergurt * Obergruntabstand;
+                Schema.FaktorObergurt = Schema.BefestAbstand / Obergurtabstand;
+                Schema.BefestAbstand = Schema.FaktorObergurt * Obergurtabstand;
             }
 
             // Fasteners per m² worked out from the final spacing. Example: 1000 / (0.5 m * 500 mm)
@@ -422,30 +422,30 @@ namespace DalbeBex.Berechnung
 
             if (m_Tragdecke == T_WindsogSteildachTragdeckeArt.Trapezblech)
             {
-                int Obergruntabstand = m_ObergurtAbstand;
-                if (Obergruntabstand <= 0)
+                int Obergurtabstand = m_ObergurtAbstand;
+                if (Obergurtabstand <= 0)
                 {
-                    Obergruntabstand = 250;
+                    Obergurtabstand = 250;
                 }
                 // Rounds down to a multiple of the top-flange spacing, at least one. The
                 // comparison below then picks the larger multiple if it looks closer. That
-                // comparison sets a per-m² quotient against a spacing in mm.
-                Schema.FaktorObergurt = Schema.BefestAbstand / Obergruntabstand;
+                // comparison sets a line spacing against a fastener spacing, both in mm.
+                Schema.FaktorObergurt = Schema.BefestAbstand / Obergurtabstand;
                 if (Schema.FaktorObergurt == 0)
                 {
                     Schema.FaktorObergurt = 1;
                 }
 
-                int Befestigungsabstand_1 = Schema.FaktorObergurt * Obergruntabstand;
-                int Befestigungsabstand_2 = (Schema.FaktorObergurt + 1) * Obergruntabstand;
-                int BefJeQM1 = (int)(1000 / ((double)Befestigungsabstand_1 / 1000.0 * BefJeQM));
-                int BefJeQM2 = (int)(1000 / ((double)Befestigungsabstand_2 / 1000.0 * BefJeQM));
-                if (Math.Abs(BefJeQM1 - Befestigungsabstand_1) > Math.Abs(BefJeQM2 - Befestigungsabstand_2))
+                int Befestigungsabstand_1 = Schema.FaktorObergurt * Obergurtabstand;
+                int Befestigungsabstand_2 = (Schema.FaktorObergurt + 1) * Obergurtabstand;
+                int AbstandLinien1 = (int)(1000 / ((double)Befestigungsabstand_1 / 1000.0 * BefJeQM));
+                int AbstandLinien2 = (int)(1000 / ((double)Befestigungsabstand_2 / 1000.0 * BefJeQM));
+                if (Math.Abs(AbstandLinien1 - Befestigungsabstand_1) > Math.Abs(AbstandLinien2 - Befestigungsabstand_2))
                 {
                     Schema.FaktorObergurt++;
                 }
 
-                Schema.BefestAbstand = Schema.FaktorObergurt * Obergruntabstand;
+                Schema.BefestAbstand = Schema.FaktorObergurt * Obergurtabstand;
             }
 
             // The line distance follows from the chosen spacing, so that the product still carries

@@ -247,16 +247,15 @@ namespace DalbeBex.Berechnung
         /// </summary>
         private static bool IstGleichesMass(CVertex M1V1, CVertex M1V2, CVertex M2V1, CVertex M2V2)
         {
-            CEdge edg1 = new CEdge(M1V1, M1V2);
             CEdge edg2 = new CEdge(M2V1, M2V2);
-            CVertex idee1 = edg2.GetFusspunkt(M1V1);
-            CVertex idee2 = edg2.GetFusspunkt(M1V2);
+            CVertex Fusspunkt1 = edg2.GetFusspunkt(M1V1);
+            CVertex Fusspunkt2 = edg2.GetFusspunkt(M1V2);
 
-            if (LiegtInDerNaehe(M2V1, idee1))
-                if (LiegtInDerNaehe(M2V2, idee2))
+            if (LiegtInDerNaehe(M2V1, Fusspunkt1))
+                if (LiegtInDerNaehe(M2V2, Fusspunkt2))
                     return true;
-            if (LiegtInDerNaehe(M2V1, idee2))
-                if (LiegtInDerNaehe(M2V2, idee1))
+            if (LiegtInDerNaehe(M2V1, Fusspunkt2))
+                if (LiegtInDerNaehe(M2V2, Fusspunkt1))
                     return true;
             return false;
         }
@@ -277,7 +276,6 @@ namespace DalbeBex.Berechnung
         /// </summary>
         public static CEdge GetBasisEdge(CPolygonSet PolygonSet, CVertex v1, CVertex v2)
         {
-            CEdge tef_edge = new CEdge(v1, v2);
             foreach (CEdge pEdge in PolygonSet.Edges)
             {
                 CVertex p1 = pEdge.p1;
@@ -298,12 +296,12 @@ namespace DalbeBex.Berechnung
         /// </summary>
         public static bool HabeBereitsMassAnGrundlinie(CPolygonSet ParentPolygonSet, CWindsogSteildachBemassung pBemassung, CWindsogSteildachBemassungBaseArray Array)
         {
-            foreach (CWindsogSteildachBemassung tef_v1 in Array)
+            foreach (CWindsogSteildachBemassung pVorhandeneBemassung in Array)
             {
-                if (Ist_Art_MassAnGrunsdlinie(tef_v1.Art))
-                    if (GetBasisEdge(ParentPolygonSet, tef_v1.v1, tef_v1.v2) != null)
+                if (Ist_Art_MassAnGrunsdlinie(pVorhandeneBemassung.Art))
+                    if (GetBasisEdge(ParentPolygonSet, pVorhandeneBemassung.v1, pVorhandeneBemassung.v2) != null)
                     {
-                        if (IstGleichesMass(pBemassung.v1, pBemassung.v2, tef_v1.v1, tef_v1.v2))
+                        if (IstGleichesMass(pBemassung.v1, pBemassung.v2, pVorhandeneBemassung.v1, pVorhandeneBemassung.v2))
                             return true;
                     }
             }

@@ -1,4 +1,5 @@
 using System;
+using FenbeVan.DachTypen;
 
 namespace DalbeBex.Berechnung.Eurocode2005
 {
@@ -35,7 +36,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
         protected static bool BraucheBereichJ(CBerechnungsObject pBerechnungsObject)
         {
             // Dach-Vorne
-            if (pBerechnungsObject.RelIndexDachInReihe == 0)
+            if (pBerechnungsObject.RelIndexDachInReihe == CDachReihen.RelIndexDachInReihe_CPE_mit_Bereich_J_mit_FG)
             {
                 // True only for relative index 0 or 1. Every other index, including negative ones,
                 // falls through to false.
@@ -43,7 +44,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
             }
 
             // Dach-Hinten
-            if (pBerechnungsObject.RelIndexDachInReihe == 1)
+            if (pBerechnungsObject.RelIndexDachInReihe == CDachReihen.RelIndexDachInReihe_CPE_mit_Bereich_J_ohne_FG)
             {
                 return true;
             }
@@ -61,7 +62,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
         protected static bool BraucheBereichF0G0(CBerechnungsObject pBerechnungsObject)
         {
             // Dach-Vorne
-            if (pBerechnungsObject.RelIndexDachInReihe == 0)
+            if (pBerechnungsObject.RelIndexDachInReihe == CDachReihen.RelIndexDachInReihe_CPE_mit_Bereich_J_mit_FG)
             {
                 // True only for relative index 0 or 3. This is a different pair from
                 // BraucheBereichJ, which checks 0 and 1.
@@ -69,7 +70,7 @@ namespace DalbeBex.Berechnung.Eurocode2005
             }
 
             // Dach-Hinten
-            if (pBerechnungsObject.RelIndexDachInReihe == 3)
+            if (pBerechnungsObject.RelIndexDachInReihe == CDachReihen.RelIndexDachInReihe_CPE_ohne_Bereich_J_mit_FG)
             {
                 return true;
             }

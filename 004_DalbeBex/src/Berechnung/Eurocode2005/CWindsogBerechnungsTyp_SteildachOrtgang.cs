@@ -48,14 +48,13 @@ namespace DalbeBex.Berechnung.Eurocode2005
 			CEdge pOriginalEdge = pKantenBerechnung.GetOriginalEdge();
 			CVertex p1 = pOriginalEdge.Vertices[0];
 			CVertex p2 = pOriginalEdge.Vertices[1];
-			// b carries the roof slope in degrees into each mode item.
-			double b = pKantenBerechnung.pBerechnungsObject.DachNeigung;
+			// NeigungDeg carries the roof slope in degrees into each mode item.
+			double NeigungDeg = pKantenBerechnung.pBerechnungsObject.DachNeigung;
 			GetFNamen(WindsogBerechnung, pKantenBerechnung, p1.z, p2.z, out NameF1, out NameF2);
-			double l = pOriginalEdge.GetLaenge();
 			CModus_AnlegenBereicheFG Modus = new CModus_AnlegenBereicheFG();
-			CModus_AnlegenBereiche_Item Modus_F = new CModus_AnlegenBereiche_Item(NameF1, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameF1), b);
-			CModus_AnlegenBereiche_Item Modus_G = new CModus_AnlegenBereiche_Item(NameG, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameG), b);
-			CModus_AnlegenBereiche_Item Modus_nF = new CModus_AnlegenBereiche_Item(NameF2, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameF2), b);
+			CModus_AnlegenBereiche_Item Modus_F = new CModus_AnlegenBereiche_Item(NameF1, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameF1), NeigungDeg);
+			CModus_AnlegenBereiche_Item Modus_G = new CModus_AnlegenBereiche_Item(NameG, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameG), NeigungDeg);
+			CModus_AnlegenBereiche_Item Modus_nF = new CModus_AnlegenBereiche_Item(NameF2, GetCPEWertArray(WindsogBerechnung, pKantenBerechnung, NameF2), NeigungDeg);
 			Modus.InitModus_FGF(Modus_F, Modus_G, Modus_nF);
 			// The zones are sized from the other edge length, not from this verge's own length.
 			AnlegenBereicheFG(Modus, WindsogBerechnung, NameF1, NameG, NameF2, pKantenBerechnung, false, true, BpEdgeOther);

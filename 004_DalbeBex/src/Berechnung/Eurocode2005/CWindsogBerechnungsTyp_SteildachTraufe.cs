@@ -1,6 +1,7 @@
 using System;
 using ObbeNex;
 using FenbeVan.BasePolygon;
+using FenbeVan.DachTypen;
 using Xamarin.Forms;
 
 
@@ -60,14 +61,14 @@ namespace DalbeBex.Berechnung.Eurocode2005
 			if (pBereich.Name == "H0")
 				switch (pBereich.pBerechnungsObjectZugehoerig.RelIndexDachInReihe)
 				{
-					case 4: Faktor = 0.8; break;
-					case 5: Faktor = 0.6; break;
+					case CDachReihen.RelIndexDachInReihe_0_8_CPE_ohne_Bereich_J_ohne_FG: Faktor = 0.8; break;
+					case CDachReihen.RelIndexDachInReihe_0_6_CPE_ohne_Bereich_J_ohne_FG: Faktor = 0.6; break;
 				}
 			else if (pBereich.Name == "I0")
 				switch (pBereich.pBerechnungsObjectZugehoerig.RelIndexDachInReihe)
 				{
-					case 4: Faktor = 0.8; break;
-					case 5: Faktor = 0.6; break;
+					case CDachReihen.RelIndexDachInReihe_0_8_CPE_ohne_Bereich_J_ohne_FG: Faktor = 0.8; break;
+					case CDachReihen.RelIndexDachInReihe_0_6_CPE_ohne_Bereich_J_ohne_FG: Faktor = 0.6; break;
 				}
 
 			pBereich.LastUndBeiwerte.cpe = Faktor * BerechneCPE_Satteldach(WindsogBerechnung, pBereich, cpeFunc);

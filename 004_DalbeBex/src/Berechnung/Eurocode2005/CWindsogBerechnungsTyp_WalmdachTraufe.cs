@@ -20,10 +20,10 @@ namespace DalbeBex.Berechnung.Eurocode2005
 		public override void AnlegenBereiche(CWindsogBerechnung WindsogBerechnung, CKantenBerechnung pKantenBerechnung)
 		{
 			double AlphaRad = pKantenBerechnung.pBerechnungsObject.DachNeigung * Math.PI / 180;
-			double e = GetTraufLaengeB(pKantenBerechnung);
-			// Here e holds a length, not the e value itself; GetE derives that from it.
-			AnlegenBereicheFG(WindsogBerechnung, "F", "G", "F", pKantenBerechnung, true, false, e);
-			double Y3 = WindsogBerechnung.GetE(e, pKantenBerechnung) / 10.0;
+			double B = GetTraufLaengeB(pKantenBerechnung);
+			// Here B holds a length, not the e value itself; GetE derives that from it.
+			AnlegenBereicheFG(WindsogBerechnung, "F", "G", "F", pKantenBerechnung, true, false, B);
+			double Y3 = WindsogBerechnung.GetE(B, pKantenBerechnung) / 10.0;
 			Y3 /= Math.Cos(AlphaRad);
 			CRunden.SicherAufrunden(ref Y3, 2);    //<runde Y3 JEDES Mal auf "auf" - Punkt 4.4.3 (2) der DIN EN 1991-1-4:2010-12>
 			AnlegenBereichStreifen(Y3, GrosseZahlBereich, "H", pKantenBerechnung, false);
@@ -35,16 +35,16 @@ namespace DalbeBex.Berechnung.Eurocode2005
 				return;
 			}
 			double BpEdgeOther = GetOtherLaengeB(pKantenBerechnung);
-			CEdge e2 = pKantenBerechnung.pEdgeBerechnungsObject;
-			CVertex p1 = e2.Vertices[0];
-			CVertex p2 = e2.Vertices[1];
+			CEdge pEdge = pKantenBerechnung.pEdgeBerechnungsObject;
+			CVertex p1 = pEdge.Vertices[0];
+			CVertex p2 = pEdge.Vertices[1];
 			double AbstandsWert = WindsogBerechnung.GetE2(BpEdgeOther, pKantenBerechnung);
 			// M is placed from each end, measured inward by e/2.
 			AnlegenBereich(p1, p2, AbstandsWert, GrosseZahlBereich, "M", pKantenBerechnung, true, false, GrosseZahlBereich);
 			AnlegenBereich(p2, p1, AbstandsWert, GrosseZahlBereich, "M", pKantenBerechnung, true, false, GrosseZahlBereich);
 			// N fills the middle, from e/2 to the edge length minus e/2. For example, a 10 m edge
 			// with e/2 = 2 gives 2 to 8 m.
-			AnlegenBereich(p1, p2, AbstandsWert, e2.GetLaenge() - AbstandsWert, GrosseZahlBereich, "N", pKantenBerechnung);
+			AnlegenBereich(p1, p2, AbstandsWert, pEdge.GetLaenge() - AbstandsWert, GrosseZahlBereich, "N", pKantenBerechnung);
 		}
 
 
