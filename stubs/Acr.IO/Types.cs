@@ -10,7 +10,7 @@ namespace Acr.IO
     public enum FileShare { None = 0, Read = 1 }
     public enum FsSearchOption { TopDirectoryOnly, AllDirectories }
 
-    // Only named in the signature of a copy method that 007's own IFile class declares; nothing reports progress.
+    // Only named in the signature of a copy method that WebServerBase's own IFile class declares; nothing reports progress.
     public class FileCopyProgress
     {
     }

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.App core types used by 006 and the app head: Activity (lifecycle driven
+// Stand-in for Mono.Android's Android.App core types used by PlattformSpecific.Android and the app head: Activity (lifecycle driven
 // by the host through the Perform* calls, like the Android framework), Application, Service, Result,
 // [Activity], PendingIntent and the system DownloadManager (downloads over HttpClient into the data folder).
 using System;

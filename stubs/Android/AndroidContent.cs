@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.Content (Context, Intent, ComponentName, ContentUris, BroadcastReceiver),
-// Android.Content.PM (ConfigChanges) and Android.Net (Uri, ConnectivityManager) as used by 006 and the app head.
+// Android.Content.PM (ConfigChanges) and Android.Net (Uri, ConnectivityManager) as used by PlattformSpecific.Android and the app head.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.OS types that 006 and the app head use: Bundle, Build.VERSION,
+// Stand-in for Mono.Android's Android.OS types that PlattformSpecific.Android and the app head use: Bundle, Build.VERSION,
 // Parcel/IParcelable, ParcelFileDescriptor; plain .NET over an in-memory value list and System.IO.
 using System;
 using System.Collections.Generic;

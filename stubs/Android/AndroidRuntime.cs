@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.Runtime (GeneratedEnum, ResourceIdManager, ResourceDesigner), Android.Util
-// (ComplexUnitType) and the namespaces Android.Provider / Android.Telephony that 006 names in using lines only.
+// (ComplexUnitType) and the namespaces Android.Provider / Android.Telephony that PlattformSpecific.Android names in using lines only.
 using System;
 using System.Reflection;
 
@@ -50,12 +50,12 @@ namespace Android.Util
 
 namespace Android.Provider
 {
-    // Only named in using lines of 006 (no type of it is used); the placeholder makes the namespace exist.
+    // Only named in using lines of PlattformSpecific.Android (no type of it is used); the placeholder makes the namespace exist.
     internal static class NamespacePlaceholder { }
 }
 
 namespace Android.Telephony
 {
-    // Only named in using lines of 006 (no type of it is used); the placeholder makes the namespace exist.
+    // Only named in using lines of PlattformSpecific.Android (no type of it is used); the placeholder makes the namespace exist.
     internal static class NamespacePlaceholder { }
 }

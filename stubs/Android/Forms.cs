@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android (which needs Mono.Android): Forms.Init setting Xamarin.Forms up headless,
 // [ExportRenderer], FormsAppCompatActivity (LoadApplication; the activity lifecycle drives the app's Start/Sleep/Resume
-// and the pages' Appearing), the renderers 006 derives from (EntryRenderer, EditorRenderer on a FormsEditText),
+// and the pages' Appearing), the renderers PlattformSpecific.Android derives from (EntryRenderer, EditorRenderer on a FormsEditText),
 // ElementChangedEventArgs, Color.ToAndroid(), PlatformEffect and Platform (renderer lookup through the Registrar;
 // views with effects and no exported renderer get a DefaultRenderer, so their platform effects attach),
 // Context.FromPixels.

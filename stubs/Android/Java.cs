@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Java.Lang, Java.IO and Java.Interop types that 006 uses
+// Stand-in for Mono.Android's Java.Lang, Java.IO and Java.Interop types that PlattformSpecific.Android uses
 // (Java.Lang.Object with its Class, ICharSequence, Java.IO.File, [ExportField]), as plain .NET.
 using System;
 

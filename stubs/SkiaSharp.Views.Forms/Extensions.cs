@@ -14,6 +14,6 @@ namespace SkiaSharp.Views.Forms
 
 namespace SkiaSharp.Views.Forms.Helpers
 {
-    // Only named in "using static" lines of 003 (no member of it is used); the class makes them compile.
+    // Only named in "using static" lines of FenbeVan (no member of it is used); the class makes them compile.
     public static class PropertyConverters { }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the product's web server (the "MobilSchnittstelle" that 007_WebServerBase talks to).
+// Stand-in for the product's web server (the "MobilSchnittstelle" that WebServerBase talks to).
 // It serves one folder for real over HTTP, bound to 127.0.0.1 only.
 //
-// Protocol as implemented (client side: 007 CDownloadTaskWebServer*, ObbeNex CDownloadImmediate):
+// Protocol as implemented (client side: WebServerBase CDownloadTaskWebServer*, ObbeNex CDownloadImmediate):
 //  Request:  POST <BaseUrl>[any/path/]MobilSchnittstelle.html, body (Content-Type ignored) UTF-8
 //            "name=value&name=value", both sides Uri.EscapeDataString-escaped ('+' stays '+'). Empty fields are
 //            not sent by the client, so a missing field counts as "". Common fields: cmd, user, pwd, version.

@@ -89,7 +89,7 @@ namespace VelviRex.Tests
         [InlineData("max(2.5,4) + min(2.5,4) + 2*pi ; Kommentar", 12.783185307, null)]
         // in den Argumenten von max/min trennt das Komma die Argumente
         [InlineData("max(2,4) + min(2,4)", 6.0, null)]
-        // so baut 004 (CWindsogBerechnung) die Auflast-Formel:
+        // so baut DalbeBex (CWindsogBerechnung) die Auflast-Formel:
         [InlineData("0,9 * cos(30°) * 45,00  * 9,81  / 1000,0", 0.344076223, null)]
         [InlineData("Aufrunden(2.3) * 10 + Aufrunden(2.0005)", 32.0, null)]
         [InlineData("Abrunden(-2.3) * 10 + Abrunden(2.99995)", -27.0, null)]

@@ -12,7 +12,7 @@ namespace VelviRex.Tests
 {
     /// <summary>
     /// Antworten des Servers (MFResult) so, wie sie der Download in die temporäre Datei schreibt, durch die
-    /// Aufgaben von 007 lesen (LadeXmlDaten: Parsen, dann Version/Fehler prüfen).
+    /// Aufgaben von WebServerBase lesen (LadeXmlDaten: Parsen, dann Version/Fehler prüfen).
     /// </summary>
     public class WebServerBaseAntwortTests
     {
