@@ -3,6 +3,7 @@ using System.Reflection;
 using AndroidHost;
 using ObbeNex;
 using ObbeNex.Base;
+using ObbeNex.Pages;
 using Xunit;
 
 namespace VelviRex.Tests
@@ -87,6 +88,37 @@ namespace VelviRex.Tests
             Assert.True(m_Phone.Tap("Konfiguration"));
             Assert.Contains(" 150%", m_Phone.Screen());
             Assert.Equal(150, CProgrammKonfigurationBase.m_ProzentFaktorAnzeigeGroesse);
+        }
+
+        class CSperrSeite : PageBaseWithProgress
+        {
+            public CSperrSeite(string Sperre) { m_strDocumentLockObject = Sperre; }
+        }
+
+        // Zurück in der App kann die untere von zwei Seiten ihre Sperre nicht wieder holen (inzwischen anderswo geöffnet):
+        // die App kehrt zur Startseite zurück, und die obere Seite gibt ihre wieder geholte Sperre frei.
+        [Fact]
+        public void Wiederaufnahme_SperreVergeben_ZurStartseiteUndSperrenFrei()
+        {
+            string A = Guid.NewGuid().ToString(), B = Guid.NewGuid().ToString();
+            var Start = (PageBaseWithProgress)m_Phone.Page;
+            var Unten = new CSperrSeite(A);
+            var Oben = new CSperrSeite(B);
+            Start.StartNewPage(Unten);
+            m_Phone.Settle();
+            Unten.StartNewPage(Oben);
+            m_Phone.Settle();
+            Unten.OnSleep();
+            Oben.OnSleep();
+            Oben.OnResume();
+            Assert.True(CDocumentLock.Current.TryAquireLock(A));
+            Unten.OnResume();
+            m_Phone.Settle();
+            Assert.Contains("(toast) Seite kann nicht reaktiviert werden", m_Phone.Screen());
+            Assert.Same(Start, m_Phone.Page);
+            Assert.True(CDocumentLock.Current.TryAquireLock(B));
+            CDocumentLock.Current.ReleaseLock(A);
+            CDocumentLock.Current.ReleaseLock(B);
         }
     }
 }

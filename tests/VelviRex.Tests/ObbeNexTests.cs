@@ -2,10 +2,14 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml.Linq;
 using ObbeNex;
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
 using ObbeNex.DocView;
+using ObbeNex.Tabelle;
 using ObbeNex.XMLHelper;
 using Xunit;
 
@@ -122,6 +126,48 @@ namespace VelviRex.Tests
         public void Zahl_OhneNullenAmEnde(double Wert, int Nachkommastellen, string Erwartet)
         {
             Assert.Equal(Erwartet, CCommon.FormatLocale_OhneNullenAmEnde(Wert, Nachkommastellen));
+        }
+    }
+
+    public class ObbeNexSperreTests
+    {
+        // Wird ein Schlüssel freigegeben, während ein zweiter Halter auf ihn wartet, bekommt ihn nur dieser; ein dritter
+        // findet ihn belegt.
+        [Fact]
+        public void Sperre_FreigabeMitWartendem_NurEinHalter()
+        {
+            var Verwaltung = new CLockVerwaltungBase("gesperrt");
+            Assert.True(Verwaltung.TryAquireLock("K"));
+            var Gestartet = new ManualResetEventSlim();
+            var Wartender = Task.Run(() => { Gestartet.Set(); return Verwaltung.TryAquireLock("K"); });
+            Gestartet.Wait();
+            Thread.Sleep(20);
+            Verwaltung.ReleaseLock("K");
+            Assert.True(Wartender.Result);
+            Assert.False(Verwaltung.TryAquireLock("K", out var Meldung));
+            Assert.Equal("K gesperrt", Meldung);
+        }
+    }
+
+    public class ObbeNexXmlTabelleTests
+    {
+        // Ein Zahlenelement, dessen Text keine Zahl seines Typs ist, lässt das Lesen scheitern.
+        [Fact]
+        public void Zahlenelement_MitFalschemText_LesenScheitert()
+        {
+            var Elemente = new XmlElementDataValue[] { new XmlElementDataValueDouble("W"), new XmlElementDataValueInteger("W"),
+                new XmlElementDataValueLong("W"), new XmlElementDataValueUnsignedInteger("W"), new XmlElementDataValueEnum<T_TableTextAusrichtung>("W") };
+            foreach (var Element in Elemente)
+                Assert.False(CSuccessResult.Success(Element.ReadFrom(1, XElement.Parse("<W>1x</W>"))), Element.GetType().Name);
+        }
+
+        // Auf die Spaltenbreite aufgefüllt steht links ausgerichteter Text links, rechts ausgerichteter rechts.
+        [Theory]
+        [InlineData(T_TableTextAusrichtung.Links, "ab   ")]
+        [InlineData(T_TableTextAusrichtung.Rechts, "   ab")]
+        public void Tabellenzelle_MitLeerzeichenAusgerichtet(T_TableTextAusrichtung Ausrichtung, string Erwartet)
+        {
+            Assert.Equal(Erwartet, new CTabelleItem("ab") { m_Ausrichtung = Ausrichtung }.MitLeerzeichenAusrichten(5));
         }
     }
 

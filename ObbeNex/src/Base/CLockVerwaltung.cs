@@ -106,10 +106,9 @@ namespace ObbeNex.Base
 
             try
             {
-                // The entry is removed after release, so the next request for the key gets a fresh
-                // semaphore.
+                // The entry stays after release: a thread may still be waiting on this semaphore,
+                // and the next request for the key must wait on the same one.
                 GetSemaphore(Key).Release();
-                RemoveSemaphore(Key);
             }
             catch(Exception)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -784,7 +785,7 @@ namespace ObbeNex.Pages
         /// <summary>
         /// OnSleep gave up the lock. The page may only stay open if it can take the lock again. If
         /// not, the app shows a toast and goes back to the root page. That navigation is not
-        /// awaited.
+        /// awaited; the pages it removes get their post-pop cleanup, such as the lock release.
         /// </summary>
         public virtual void OnResume()
         {
@@ -793,7 +794,10 @@ namespace ObbeNex.Pages
                 if (!ObbeNex.Base.CSuccessResult.Success(AquireLock()))            //Kann nun nicht mehr gesperrt werden -> Rausschmeissen aus Seite
                 {
                     PlattformSpecific.NotificationImpl.CNotificator.DoShowToast("Seite kann nicht reaktiviert werden da mittlerweile blockiert.", PlattformSpecific.NotificationImpl.ToastNotificatorDuration.Long);
+                    var Entfernt = Navigation.NavigationStack.Skip(1).OfType<PageBaseWithProgress>().ToList();
                     Navigation.PopToRootAsync();
+                    foreach (var P in Entfernt)
+                        P.OnPostPoppedFromNavigation();
                 }
             }
         }

@@ -203,8 +203,8 @@ namespace ObbeNex.Tabelle
 		}
 
 		/// <summary>
-		/// The padding goes on the opposite side of the name. Links adds spaces before the text and
-		/// Rechts adds them after, kept exactly as written. Mitte gives the odd space to the end,
+		/// Links adds spaces after the text and Rechts adds them before, as CTableCanvas aligns the
+		/// drawn text. Mitte gives the odd space to the end,
 		/// for example width 7 with text 4 gives 1 space before and 2 after. Text longer than the
 		/// width gives negative counts, and StringBuilder.Append then throws.
 		/// </summary>
@@ -216,7 +216,7 @@ namespace ObbeNex.Tabelle
 			{
 			case T_TableTextAusrichtung.Links:
 				{
-					Vorher = MaxAnzahlZeichenSpalte - m_Text.Length;
+					Nachher = MaxAnzahlZeichenSpalte - m_Text.Length;
 				}
 				break;
 			case T_TableTextAusrichtung.Mitte:
@@ -227,7 +227,7 @@ namespace ObbeNex.Tabelle
 				break;
 			case T_TableTextAusrichtung.Rechts:
 				{
-					Nachher = MaxAnzahlZeichenSpalte - m_Text.Length;
+					Vorher = MaxAnzahlZeichenSpalte - m_Text.Length;
 				}
 				break;
 			}

@@ -34,11 +34,9 @@ namespace ObbeNex.XMLHelper
         }
         protected override CSuccessResult SetValueFromString(int MainVersion, string Val)
         {
-            // The failure result is discarded, so a bad string still returns OK and stores
-            // whatever the parser put into erg.
             if (!CCommon.GetValueFromString(Val, out double erg))
             {
-                CSuccessResult.Fehler(string.Format("double erwartet. gefunden: {0}", Val));
+                return CSuccessResult.Fehler(string.Format("double erwartet. gefunden: {0}", Val));
             }
             Value = erg;
             return CSuccessResult.OK();

@@ -32,8 +32,7 @@ namespace ObbeNex.XMLHelper
         {
             if (!int.TryParse(Val, out int erg))
             {
-                // The failure result is discarded; a bad string stores 0 and returns OK.
-                CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
+                return CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
             }
             SetValueFromInt(erg);
             return CSuccessResult.OK();

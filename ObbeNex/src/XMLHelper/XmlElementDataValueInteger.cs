@@ -32,10 +32,9 @@ namespace ObbeNex.XMLHelper
         }
         protected override CSuccessResult SetValueFromString(int MainVersion, string Val)
         {
-            // The failure result is discarded; a bad string sets 0 and still reports OK.
             if (!int.TryParse(Val, out int erg))
             {
-                CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
+                return CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
             }
             Value = erg;
             return CSuccessResult.OK();

@@ -31,10 +31,9 @@ namespace ObbeNex.XMLHelper
         }
         protected override CSuccessResult SetValueFromString(int MainVersion, string Val)
         {
-            // The failure result is discarded; a bad string sets 0 and still reports OK.
             if (!long.TryParse(Val, out long erg))
             {
-                CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
+                return CSuccessResult.Fehler(string.Format("int erwartet. gefunden: {0}", Val));
             }
             Value = erg;
             return CSuccessResult.OK();
