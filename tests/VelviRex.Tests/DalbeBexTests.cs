@@ -121,9 +121,9 @@ namespace VelviRex.Tests
         // darunter Flachdach) und Pultdach 5° nach Eurocode (Metalldeckung, unter 5° Flachdach). Die aus der 3D-Ebene
         // zurückgemessene Neigung (9,999999999999977° bzw. 4,999999999999992°) darf die Grenze nicht kippen.
         [Theory]
-        [InlineData(typeof(CSteildach_Satteldach), 10.0, T_WindsogSteildach_Windsognorm.FachRegel_2009, T_WindsogSteildachBefestigungsArt.Ziegel, typeof(CNormDachtypSatteldach))]
-        [InlineData(typeof(CSteildach_Pultdach), 5.0, T_WindsogSteildach_Windsognorm.EUROCODE2005, T_WindsogSteildachBefestigungsArt.Metalldeckung, typeof(CNormDachtypPultdach))]
-        public void Dachneigung_AufDerGrenze_GiltWieEingegeben(Type Dachtyp, double Neigung, T_WindsogSteildach_Windsognorm Norm, T_WindsogSteildachBefestigungsArt Befestigung, Type Normdachtyp)
+        [InlineData(typeof(CSteildach_Satteldach), 10.0, T_WindsogSteildach_Windsognorm.FachRegel_2009, T_WindsogSteildachBefestigungsArt.Ziegel, typeof(CNormDachtypSatteldach), "10,00°")]
+        [InlineData(typeof(CSteildach_Pultdach), 5.0, T_WindsogSteildach_Windsognorm.EUROCODE2005, T_WindsogSteildachBefestigungsArt.Metalldeckung, typeof(CNormDachtypPultdach), "5,00°")]
+        public void Dachneigung_AufDerGrenze_GiltWieEingegeben(Type Dachtyp, double Neigung, T_WindsogSteildach_Windsognorm Norm, T_WindsogSteildachBefestigungsArt Befestigung, Type Normdachtyp, string NeigungText)
         {
             using (new TempDataFolder())
             {
@@ -133,6 +133,7 @@ namespace VelviRex.Tests
                 // Alle Kanten werden nach dem geneigten Dach berechnet, keine als Flachdach.
                 Assert.Equal(new[] { Normdachtyp }, Doc.BerechnungsObjectArray.SelectMany(b => b.EdgesKantenBerechnungArray)
                     .SelectMany(a => a).Select(k => k.pNormDachtyp.GetType()).Distinct());
+                Assert.Equal(NeigungText, Doc.m_BaseWindsogDaten.GetDachneigungAlsText());
             }
         }
 

@@ -226,7 +226,8 @@ namespace DalbeBex.Base
 		}
 
 		/// <summary>
-		/// Returns exactly one slope of 0 for a flat roof; for any other roof the list is empty.
+		/// Returns exactly one slope of 0 for a flat roof; for any other roof the document's slopes of
+		/// its calculation objects.
 		/// </summary>
 		public List<double> GetDachneigungen()
 		{
@@ -235,6 +236,10 @@ namespace DalbeBex.Base
 			if (m_Doc.IstFlachdach())
 			{
 				akDachneigungen.Add(0);
+			}
+			else
+			{
+				m_Doc.GetDachneigungen(akDachneigungen);
 			}
 			return akDachneigungen;
 		}

@@ -58,7 +58,8 @@ namespace DalbeBex.Berechnung
         }
 
         /// <summary>
-        /// True when no value is greater than the one after it, within a tolerance of 0.001; empty
+        /// True when no value is smaller than the one after it, within a tolerance of 0.001: the
+        /// items hold cpe with its sign flipped, so the cpe values rise from left to right. Empty
         /// and one-item lists count as true.
         /// </summary>
         private bool CPELinksNachRechtsAufsteigend(CModus_AnlegenBereiche_ItemArray ItemArray, PItemCPE pCPE)
@@ -76,7 +77,7 @@ namespace DalbeBex.Berechnung
             return true;
         }
         /// <summary>
-        /// Mirror of the ascending check: false as soon as a value is smaller than the one after
+        /// Mirror of the ascending check: false as soon as a value is greater than the one after
         /// it.
         /// </summary>
         private bool CPELinksNachRechtsAbfallend(CModus_AnlegenBereiche_ItemArray ItemArray, PItemCPE pCPE)
