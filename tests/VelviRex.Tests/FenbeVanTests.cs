@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using FenbeVan.Ausmittlung;
 using FenbeVan.BasePolygon;
 using FenbeVan.DachTypen;
@@ -312,10 +313,10 @@ namespace VelviRex.Tests
         static void Warte(Func<bool> Bedingung, string Was) => Assert.True(AndroidHostRuntime.RunUntil(Bedingung, TimeSpan.FromSeconds(10)), Was);
 
         /// <summary>
-        /// Startet die App mit einer Startseite, öffnet Seite darüber, wählt in der Zeile "Stil" das Muster Ziel
-        /// und bestätigt mit OK; wartet, bis die Seite geschlossen ist.
+        /// Startet die App mit einer Startseite, öffnet die neue Seite darüber und lässt Pruefe (Startseite, Seite, Öffnen)
+        /// sie bedienen; beendet die App danach.
         /// </summary>
-        static void StilWaehlenUndBestaetigen(Func<PageBaseWithProgress> NeueSeite, T_HatchStyle Ziel)
+        static void Geoeffnet(Func<PageBaseWithProgress> NeueSeite, Action<PageBaseWithProgress, PageBaseWithProgress, Task> Pruefe)
         {
             var Activity = new CTestActivity();
             try
@@ -327,7 +328,23 @@ namespace VelviRex.Tests
                 Activity.Laden(App);
                 Activity.PerformResume();
                 var Seite = NeueSeite();
-                var Oeffnen = Start.StartNewPage(Seite);
+                Pruefe(Start, Seite, Start.StartNewPage(Seite));
+            }
+            finally
+            {
+                Activity.PerformDestroy();
+                Application.Current = null;
+            }
+        }
+
+        /// <summary>
+        /// Öffnet Seite über einer Startseite, wählt in der Zeile "Stil" das Muster Ziel und bestätigt mit OK; wartet, bis
+        /// die Seite geschlossen ist.
+        /// </summary>
+        static void StilWaehlenUndBestaetigen(Func<PageBaseWithProgress> NeueSeite, T_HatchStyle Ziel)
+        {
+            Geoeffnet(NeueSeite, (Start, Seite, Oeffnen) =>
+            {
                 Label Titel = null;
                 Warte(() => Oeffnen.IsCompleted && (Titel = Baum(Seite).OfType<Label>().FirstOrDefault(l => l.Text == "Stil" && l.Parent is Grid)) != null, "Zeile Stil fehlt");
 
@@ -346,12 +363,7 @@ namespace VelviRex.Tests
                 Tippe(Ok);
                 Warte(() => ((NavigationPage)Application.Current.MainPage).CurrentPage == Start, "Seite bleibt offen");
                 Assert.Empty(AndroidHostRuntime.OpenDialogs);
-            }
-            finally
-            {
-                Activity.PerformDestroy();
-                Application.Current = null;
-            }
+            });
         }
 
         // CBaseGrafikObject.CreatePageBearbeiten für eine Fläche: neues Muster wird bei OK übernommen.
@@ -365,6 +377,22 @@ namespace VelviRex.Tests
                 StilWaehlenUndBestaetigen(() => Flaeche.CreatePageBearbeiten(new CHerstellerDocCache(), new CPolygonSet(), () => Geaendert++), T_HatchStyle.STYLE_HS_CROSS);
                 Assert.Equal(T_HatchStyle.STYLE_HS_CROSS, Flaeche.Style);
                 Assert.Equal(1, Geaendert);
+            }
+        }
+
+        // CBaseGrafikObject.CreatePageBearbeiten für eine Kante eines Satzes ohne Flächen: neben der Länge lassen sich die
+        // Winkel zur Horizontalen und zur Vertikalen eingeben.
+        [Fact]
+        public void Bearbeiten_KanteOhneFlaechen_WinkelEingaben()
+        {
+            using (new TempDataFolder())
+            {
+                Geoeffnet(() => new CEdge(new CVertex(0, 0), new CVertex(4, 3)).CreatePageBearbeiten(new CHerstellerDocCache(), new CPolygonSet(), null), (Start, Seite, Oeffnen) =>
+                {
+                    Func<string, bool> Zeile = t => Baum(Seite).OfType<Label>().Any(l => l.Text == t);
+                    Warte(() => Oeffnen.IsCompleted && Zeile("Länge"), "Zeile Länge fehlt");
+                    Assert.True(Zeile("zur Horizontalen") && Zeile("zur Vertikalen"));
+                });
             }
         }
 

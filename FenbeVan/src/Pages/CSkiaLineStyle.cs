@@ -158,21 +158,21 @@ namespace FenbeVan.Pages
           else
             m_Vorgaenger = p.Edges[index];
         }
-        if (m_Vorgaenger != null)
-        {
-          m_VorgaengerDX = m_Vorgaenger.p2.x - m_Vorgaenger.p1.x;
-          m_VorgaengerDY = m_Vorgaenger.p2.y - m_Vorgaenger.p1.y;
-          // The predecessor's direction is rebuilt from this edge's start point and scaled to this
-          // edge's length, so both reference lines share p1.
-          m_Vorgaenger = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x + m_VorgaengerDX, m_Edge.p1.y + m_VorgaengerDY, 0));
-          m_Vorgaenger.p2.CopyKoordinaten(m_Vorgaenger.GetPointOnEdge(m_Edge.GetLaenge() / m_Vorgaenger.GetLaenge()));
-        }
-
-        // Reference lines start at p1 and have the edge's length; the vertical one points towards
-        // negative y.
-        m_Horizontal = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x + m_Edge.GetLaenge(), m_Edge.p1.y, 0));
-        m_Vertikal = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x, m_Edge.p1.y - m_Edge.GetLaenge(), 0));
       }
+      if (m_Vorgaenger != null)
+      {
+        m_VorgaengerDX = m_Vorgaenger.p2.x - m_Vorgaenger.p1.x;
+        m_VorgaengerDY = m_Vorgaenger.p2.y - m_Vorgaenger.p1.y;
+        // The predecessor's direction is rebuilt from this edge's start point and scaled to this
+        // edge's length, so both reference lines share p1.
+        m_Vorgaenger = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x + m_VorgaengerDX, m_Edge.p1.y + m_VorgaengerDY, 0));
+        m_Vorgaenger.p2.CopyKoordinaten(m_Vorgaenger.GetPointOnEdge(m_Edge.GetLaenge() / m_Vorgaenger.GetLaenge()));
+      }
+
+      // Reference lines start at p1 and have the edge's length; the vertical one points towards
+      // negative y.
+      m_Horizontal = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x + m_Edge.GetLaenge(), m_Edge.p1.y, 0));
+      m_Vertikal = new FenbeVan.BasePolygon.CEdge(m_Edge.p1, new FenbeVan.BasePolygon.CVertex(m_Edge.p1.x, m_Edge.p1.y - m_Edge.GetLaenge(), 0));
     }
     private double GetLaenge()
     {
