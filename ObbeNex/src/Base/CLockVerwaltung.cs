@@ -70,14 +70,6 @@ namespace ObbeNex.Base
             }
         }
 
-        void RemoveSemaphore(string Key)
-        {
-            lock(m_Semaphoren)
-            {
-                m_Semaphoren.Remove(Key);
-            }
-        }
-
         public virtual bool TryAquireLock(string Key)
         {
             // Waits at most m_TryLockWait milliseconds (100) before reporting the key as busy.
